@@ -7,7 +7,6 @@ namespace RalvoDor
 {
     partial class MainForm
     {
-        private System.Xml.Linq.XElement fill_root;
 
         void fill_ip()
         {
