@@ -1,13 +1,4 @@
 // TEMPORARY compile placeholder: replaced by the real IOT code. Never lands.
-namespace IDevicePart.Tools
-{
-    public static class BytesToolsHelper
-    {
-        public static byte[] MyByteTakeSpecial(byte[] source, int start, int length) { throw new System.NotImplementedException(); }
-        public static string MyVerToString(byte[] four) { throw new System.NotImplementedException(); }
-        public static string MyMACToString(byte[] six) { throw new System.NotImplementedException(); }
-    }
-}
 namespace Sys
 {
     public class Cmdpacket_Down
