@@ -1,0 +1,215 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DeviceStandIn;
+using Xunit;
+
+namespace RalvoDor.Tests
+{
+    /// <summary>The gateway link (issue 5) against the gateway stand-in on a free 127.0.0.1 port.</summary>
+    public class GatewayLinkTests
+    {
+        static MainForm Start(int port)
+        {
+            GlobalClass.Language = "en";
+            MainForm form = new MainForm();
+            Ui.Call(form, "MainForm_Load", null, EventArgs.Empty);
+            Ui.Set(form, "ipEndPoint", new IPEndPoint(IPAddress.Loopback, port));
+            return form;
+        }
+
+        // Clicks the button, then lets the program's timer tick until it stops itself.
+        static void Run(MainForm form, string button, string timer)
+        {
+            Ui.Click(form, button);
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (Ui.Get<System.Windows.Forms.Timer>(form, timer).Enabled && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        static string Text(MainForm form, string control)
+        {
+            object c = Ui.Get<object>(form, control);
+            return c is CheckBox ? ((CheckBox)c).Checked.ToString() : c is Control ? ((Control)c).Text : ((ToolStripItem)c).Text;
+        }
+
+        static void Type(MainForm form, string box, string text)
+        {
+            Ui.Get<TextBox>(form, box).Text = text;
+        }
+
+        static string Tree(TreeNodeCollection nodes)
+        {
+            return string.Concat(nodes.Cast<TreeNode>().Select(n => n.Name + "/" + n.Text + "(" + Tree(n.Nodes) + ")"));
+        }
+
+        // What the window shows and the configuration holds (the MAC is the gateway's own).
+        static string Shown(MainForm form)
+        {
+            XElement config = new XElement(GlobalClass.config.Root);
+            config.Descendants("MAC").Remove();
+            string[] fields = { "MGIP_TEXTBOX", "MGSUBIP_TEXTBOX", "NET_GW_TEXTBOX", "DNSMainIP_TEXTBOX", "DNSBackupIP_TEXTBOX",
+                "MGPORT_DATA_TEXTBOX", "MGPORT_CONTROL_TEXTBOX", "TEXTBOX_WatchDogOutTime", "CheckBox_DHCPEnable", "CheckBox_WatchDogEnable", "workmode_tipbar" };
+            return Tree(Ui.Get<TreeView>(form, "ConfigTree").Nodes) + "\n" + string.Join("|", fields.Select(f => Text(form, f)))
+                + "\n" + Ui.Get<int>(form, "workmode") + "\n" + config;
+        }
+
+        static XElement Row(string fc, string from, string count, string to, string timeout, string change)
+        {
+            return new XElement("sladdress", new XElement("MODUFC", fc), new XElement("Modeladdress", from), new XElement("datanum", count),
+                new XElement("MGaddress", to), new XElement("timeout", timeout), new XElement("datachangeout", change));
+        }
+
+        [Theory]
+        [InlineData(1, "NORVERIO-S2E1", 1)]
+        [InlineData(2, "NORVERIO-S4E2", 2)]
+        public void DownloadThenAFreshUploadGivesTheConfigurationBack(int mode, string model, byte code)
+        {
+            GatewayStandIn gateway = new GatewayStandIn(0, code);
+            gateway.Start();
+            GlobalClass.PortTypeCan_Dev = true;
+            MainForm form = Start(gateway.Port);
+            if (mode == 2)
+            {
+                Ui.Click(form, "refliction_menu_item_Click");
+            }
+            Ui.Call(form, "add_device", model);
+            XElement address = GlobalClass.config.Root.Element("address");
+            if (mode == 1)
+            {
+                address.Add(new XElement("slaves", new XAttribute("name", "COM1_3#"), new XAttribute("comport", "COM1"), new XAttribute("slavenum", "3"), new XAttribute("timeout", "500")),
+                    new XElement("slaves", new XAttribute("name", "COM2_7#"), new XAttribute("comport", "COM2"), new XAttribute("slavenum", "7"), new XAttribute("timeout", "1000")));
+            }
+            else
+            {
+                address.Add(new XElement("slaves", new XAttribute("name", "COM1_5#"), new XAttribute("comport", "COM1"), new XAttribute("slavenum", "5"),
+                        Row("03", "0100", "10", "0000", "500", "True"), Row("16", "0300", "2", "0010", "300", "False")),
+                    new XElement("slaves", new XAttribute("name", "COM3_9#"), new XAttribute("comport", "COM3"), new XAttribute("slavenum", "9"),
+                        Row("01", "0000", "8", "0020", "1000", "False")));
+                GlobalClass.config.Root.Element("ComPort").Elements("COM").ElementAt(2).Element("ComType").Value = "2";
+            }
+            GlobalClass.config.Root.Element("ComPort").Elements("COM").Last().Element("BaudRate").Value = "115200";
+            Ui.Call(form, "setfrom_config_tree_slave");
+            Type(form, "MGIP_TEXTBOX", "127.0.0.1");
+            Type(form, "MGSUBIP_TEXTBOX", "255.255.0.0");
+            Type(form, "NET_GW_TEXTBOX", "10.1.2.3");
+            Type(form, "DNSMainIP_TEXTBOX", "10.9.8.7");
+            Type(form, "DNSBackupIP_TEXTBOX", "10.6.5.4");
+            Type(form, "MGPORT_DATA_TEXTBOX", "1502");
+            Type(form, "MGPORT_CONTROL_TEXTBOX", gateway.Port.ToString());
+            Type(form, "TEXTBOX_WatchDogOutTime", "300");
+            Ui.Get<CheckBox>(form, "CheckBox_WatchDogEnable").Checked = true;
+
+            Run(form, "download_address_btn_Click", "timer_DownLoadConn");
+            Assert.Equal("Download completed!", Text(form, "sending_info_tipbar"));
+            Assert.Equal("Version：H1.0.0.0&S2.1.0.0", Text(form, "toolStripStatus_DVVS"));
+            string sent = Shown(form);
+            form.Dispose();
+
+            MainForm fresh = Start(gateway.Port);
+            Run(fresh, "upload_address_btn_Click", "data_receive_timer");
+            Assert.Equal("Upload complete", Text(fresh, "sending_info_tipbar"));
+            Assert.Equal(sent, Shown(fresh));
+            fresh.Dispose();
+            gateway.Stop();
+        }
+
+        [Fact]
+        public void AGatewayOfAnotherModelRefusesTheDownload()
+        {
+            GatewayStandIn gateway = new GatewayStandIn(0, 2);
+            gateway.Start();
+            MainForm form = Start(gateway.Port);
+            Ui.Call(form, "add_device", "NORVERIO-S2E1");
+            Type(form, "MGIP_TEXTBOX", "127.0.0.1");
+            Type(form, "MGPORT_CONTROL_TEXTBOX", gateway.Port.ToString());
+            Run(form, "download_address_btn_Click", "timer_DownLoadConn");
+            Assert.Equal("The device type does not match, please change!", Text(form, "sending_info_tipbar"));
+            Assert.False(Ui.Get<bool>(form, "isconnect"));
+            form.Dispose();
+            gateway.Stop();
+        }
+
+        [Fact]
+        public void SettingsPointTheLinkAtTheGatewayAndARefusedConnectionReopensThem()
+        {
+            GatewayStandIn gateway = new GatewayStandIn(0, 1);
+            gateway.Start();
+            MainForm form = Start(1);
+            Ui.Answering(() => Ui.Click(form, "toolStripMenuItem1_Click"), dialog =>
+            {
+                Ui.Get<TextBox>(dialog, "textBox2").Text = gateway.Port.ToString();
+                Ui.Click(dialog, "button1_Click");
+                return DialogResult.None;
+            });
+            Ui.Click(form, "Connect_btn_Click");
+            Assert.True(Ui.Get<ToolStripMenuItem>(form, "ConnectMG_menu").Checked);
+            Assert.False(Ui.Get<ToolStripMenuItem>(form, "DisConnect_menu").Checked);
+            Ui.Click(form, "DisConnect_btn_Click");
+            Assert.False(Ui.Get<ToolStripMenuItem>(form, "ConnectMG_menu").Checked);
+            Assert.True(Ui.Get<ToolStripMenuItem>(form, "DisConnect_menu").Checked);
+
+            gateway.Stop();
+            var seen = Ui.Answering(() => Ui.Click(form, "Connect_btn_Click"), dialog => DialogResult.Cancel);
+            Assert.Equal(new[] { "Connection gateway failed, Please check the configure port is correct!", "Configuration for communication" }, seen);
+            Assert.False(Ui.Get<bool>(form, "isconnect"));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void SettingsDialogKeepsOnlyAWellFormedAddressAndPort()
+        {
+            GlobalClass.Language = "en";
+            IPEndPoint point = new IPEndPoint(IPAddress.Loopback, 1024);
+            Form_IPConfig dialog = new Form_IPConfig(point);
+            TextBox ip = Ui.Get<TextBox>(dialog, "textBox1"), port = Ui.Get<TextBox>(dialog, "textBox2");
+            ip.Text = "10.1";
+            Assert.Equal(new[] { "IP address is not correct!" }, Ui.Answering(() => Ui.Click(dialog, "button1_Click")));
+            ip.Text = "127.0.0.2";
+            port.Text = "65536";
+            Assert.Equal(new[] { "Port range （0-65535）" }, Ui.Answering(() => Ui.Click(dialog, "button1_Click")));
+            Assert.Equal("127.0.0.1:1024", point.ToString());
+            Ui.Click(dialog, "button_Reset_Click");
+            Assert.Equal("192.168.1.254:1024", ip.Text + ":" + port.Text);
+            Ui.Click(dialog, "button1_Click");
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.Equal("192.168.1.254:1024", point.ToString());
+            dialog.Dispose();
+        }
+
+        // Frame: workmode, model, Ethernet block (35 bytes), a block per port (ComType first only
+        // when both PortTypeCan flags are set), row count, 12-byte rows; numbers big-endian.
+        [Fact]
+        public void FramePortsCarryComTypeOnlyWithBothFlagsAndNumbersAreBigEndian()
+        {
+            MainForm form = Start(1);
+            Ui.Call(form, "add_device", "NORVERIO-S4E2");
+            XElement root = GlobalClass.config.Root;
+            root.Element("InternetPort").Element("IntPort").Element("ModTcpPort").Value = "502";
+            root.Element("InternetPort").Element("IntPort").Element("MGConfigPort").Value = "1024";
+            root.Element("ComPort").Elements("COM").ElementAt(1).Element("BaudRate").Value = "115200";
+            root.Element("address").Add(new XElement("slaves", new XAttribute("name", "S"), new XAttribute("comport", "COM2"), new XAttribute("slavenum", "7"), new XAttribute("timeout", "1000")));
+            GlobalClass.PortTypeCan_Ver = true;
+            foreach (bool comType in new[] { true, false })
+            {
+                GlobalClass.PortTypeCan_Dev = comType;
+                Ui.Call(form, "set_data");
+                byte[] frame = GlobalClass.send_data.Take(GlobalClass.data_length).ToArray();
+                int size = comType ? 16 : 15, com2 = 37 + size, rows = 37 + 4 * size;
+                Assert.Equal(rows + 2 + 12, frame.Length);
+                Assert.Equal(new byte[] { 1, 2 }, frame.Take(2));
+                Assert.Equal(new byte[] { 0x01, 0xF6, 0x04, 0x00 }, frame.Skip(30).Take(4));
+                Assert.Equal(new byte[] { 0x00, 0x01, 0xC2, 0x00 }, frame.Skip(com2 + size - 14).Take(4));
+                Assert.Equal(new byte[] { 0, 1, 2, 7 }, frame.Skip(rows).Take(4));
+                Assert.Equal(new byte[] { 0x03, 0xE8 }, frame.Skip(rows + 2 + 9).Take(2));
+            }
+            form.Dispose();
+        }
+    }
+}
