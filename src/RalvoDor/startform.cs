@@ -93,6 +93,8 @@ namespace RalvoDor
         {
             instance = new startform();
             instance.Show();
+            // Lets the splash paint before Main sleeps.
+            Application.DoEvents();
         }
 
         protected override void Dispose(bool disposing)
