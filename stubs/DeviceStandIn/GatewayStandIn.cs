@@ -4,7 +4,7 @@
 // MainForm.5.cs SET_MGDPM, MainForm.8.cs getback_address).
 //   0x0A 0x0A alone        -> 0x0A 0x0A, hardware version (4 bytes), software version (4 bytes)
 //   0x0A 0x0A then a frame -> keeps the frame's configuration, 0xA0 0xA0 (0xEE 0xEE: not its model)
-//   0x0B 0x0B              -> the version answer; the next 0x0B 0x0B -> the stored configuration
+//   0x0B 0x0B              -> 0x0B 0x0B and the versions; the next 0x0B 0x0B -> the stored configuration
 // Frame and upload: workmode, model code, Ethernet block (35 bytes), one block per COM port
 // (ComType byte, then 15 bytes), 2-byte row count, 12 bytes a row; big-endian numbers.
 using System;
@@ -19,7 +19,7 @@ namespace DeviceStandIn
     public class GatewayStandIn
     {
         const int Head = 37;
-        static readonly byte[] Version = { 0x0A, 0x0A, 1, 0, 0, 0, 2, 1, 0, 0 };
+        static readonly byte[] Version = { 1, 0, 0, 0, 2, 1, 0, 0 };
         readonly byte model;
         readonly int ports;
         TcpListener listener;
@@ -52,15 +52,16 @@ namespace DeviceStandIn
             listener.Stop();
         }
 
-        // Factory configuration: transparent mode, its own address 127.0.0.1 and port, no slaves.
+        // Factory configuration: the program's template values, but its own address 127.0.0.1 and port
+        // (the program takes them as its link's endpoint after an upload); no slaves.
         void Factory()
         {
             head = new byte[] { 1, model, 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E, 127, 0, 0, 1, 255, 255, 255, 0,
-                127, 0, 0, 1, 127, 0, 0, 1, 127, 0, 0, 1, 0, 1, 0x01, 0xF6, (byte)(Port >> 8), (byte)Port, 0, 0, 60 };
+                192, 168, 1, 1, 192, 168, 1, 1, 0, 0, 0, 0, 0, 1, 0x01, 0xF6, (byte)(Port >> 8), (byte)Port, 1, 0, 60 };
             blocks = new byte[ports][];
             for (int i = 0; i < ports; i++)
             {
-                blocks[i] = new byte[] { 1, 1, 0, 0, 0x25, 0x80, 8, 0, 1, 1, 0, 100, 1, 1, 0, 100 };
+                blocks[i] = new byte[] { 1, 1, 0, 0, 0x25, 0x80, 8, 0, 1, 1, 0x03, 0xE8, 1, 1, 0, 0 };
             }
             rows = new byte[2];
         }
@@ -107,11 +108,11 @@ namespace DeviceStandIn
                             frame.AddRange(new ArraySegment<byte>(buffer, 0, count));
                         }
                         shaken = true;
-                        socket.Send(frame.Count == 0 ? Version : Keep(frame.ToArray()));
+                        socket.Send(frame.Count == 0 ? command.Concat(Version).ToArray() : Keep(frame.ToArray()));
                     }
                     else if (command[0] == 0x0B && command[1] == 0x0B)
                     {
-                        socket.Send(++uploads % 2 == 1 ? Version : Stored());
+                        socket.Send(++uploads % 2 == 1 ? command.Concat(Version).ToArray() : Stored());
                     }
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Threading;
@@ -14,23 +15,27 @@ namespace RalvoDor.Tests
     {
         static MainForm Start(int port)
         {
-            GlobalClass.Language = "en";
             MainForm form = new MainForm();
+            GlobalClass.Language = "en";
             Ui.Call(form, "MainForm_Load", null, EventArgs.Empty);
             Ui.Set(form, "ipEndPoint", new IPEndPoint(IPAddress.Loopback, port));
             return form;
         }
 
-        // Clicks the button, then lets the program's timer tick until it stops itself.
-        static void Run(MainForm form, string button, string timer)
+        // Clicks the button, then lets the program's timer tick until it stops itself; returns
+        // the messages shown meanwhile.
+        static List<string> Run(MainForm form, string button, string timer)
         {
-            Ui.Click(form, button);
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (Ui.Get<System.Windows.Forms.Timer>(form, timer).Enabled && DateTime.Now < end)
+            return Ui.Answering(() =>
             {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
+                Ui.Click(form, button);
+                DateTime end = DateTime.Now.AddSeconds(20);
+                while (Ui.Get<System.Windows.Forms.Timer>(form, timer).Enabled && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            });
         }
 
         static string Text(MainForm form, string control)
@@ -42,6 +47,20 @@ namespace RalvoDor.Tests
         static void Type(MainForm form, string box, string text)
         {
             Ui.Get<TextBox>(form, box).Text = text;
+        }
+
+        // The Ethernet fields as a user types them, the link's own address and port among them.
+        static void Fields(MainForm form, int port)
+        {
+            Type(form, "MGIP_TEXTBOX", "127.0.0.1");
+            Type(form, "MGSUBIP_TEXTBOX", "255.255.0.0");
+            Type(form, "NET_GW_TEXTBOX", "10.1.2.3");
+            Type(form, "DNSMainIP_TEXTBOX", "10.9.8.7");
+            Type(form, "DNSBackupIP_TEXTBOX", "10.6.5.4");
+            Type(form, "MGPORT_DATA_TEXTBOX", "1502");
+            Type(form, "MGPORT_CONTROL_TEXTBOX", port.ToString());
+            Type(form, "TEXTBOX_WatchDogOutTime", "300");
+            Ui.Get<CheckBox>(form, "CheckBox_WatchDogEnable").Checked = true;
         }
 
         static string Tree(TreeNodeCollection nodes)
@@ -96,24 +115,16 @@ namespace RalvoDor.Tests
             }
             GlobalClass.config.Root.Element("ComPort").Elements("COM").Last().Element("BaudRate").Value = "115200";
             Ui.Call(form, "setfrom_config_tree_slave");
-            Type(form, "MGIP_TEXTBOX", "127.0.0.1");
-            Type(form, "MGSUBIP_TEXTBOX", "255.255.0.0");
-            Type(form, "NET_GW_TEXTBOX", "10.1.2.3");
-            Type(form, "DNSMainIP_TEXTBOX", "10.9.8.7");
-            Type(form, "DNSBackupIP_TEXTBOX", "10.6.5.4");
-            Type(form, "MGPORT_DATA_TEXTBOX", "1502");
-            Type(form, "MGPORT_CONTROL_TEXTBOX", gateway.Port.ToString());
-            Type(form, "TEXTBOX_WatchDogOutTime", "300");
-            Ui.Get<CheckBox>(form, "CheckBox_WatchDogEnable").Checked = true;
+            Fields(form, gateway.Port);
 
-            Run(form, "download_address_btn_Click", "timer_DownLoadConn");
+            Assert.Empty(Run(form, "download_address_btn_Click", "timer_DownLoadConn"));
             Assert.Equal("Download completed!", Text(form, "sending_info_tipbar"));
             Assert.Equal("Version：H1.0.0.0&S2.1.0.0", Text(form, "toolStripStatus_DVVS"));
             string sent = Shown(form);
             form.Dispose();
 
             MainForm fresh = Start(gateway.Port);
-            Run(fresh, "upload_address_btn_Click", "data_receive_timer");
+            Assert.Empty(Run(fresh, "upload_address_btn_Click", "data_receive_timer"));
             Assert.Equal("Upload complete", Text(fresh, "sending_info_tipbar"));
             Assert.Equal(sent, Shown(fresh));
             fresh.Dispose();
@@ -127,9 +138,8 @@ namespace RalvoDor.Tests
             gateway.Start();
             MainForm form = Start(gateway.Port);
             Ui.Call(form, "add_device", "NORVERIO-S2E1");
-            Type(form, "MGIP_TEXTBOX", "127.0.0.1");
-            Type(form, "MGPORT_CONTROL_TEXTBOX", gateway.Port.ToString());
-            Run(form, "download_address_btn_Click", "timer_DownLoadConn");
+            Fields(form, gateway.Port);
+            Assert.Empty(Run(form, "download_address_btn_Click", "timer_DownLoadConn"));
             Assert.Equal("The device type does not match, please change!", Text(form, "sending_info_tipbar"));
             Assert.False(Ui.Get<bool>(form, "isconnect"));
             form.Dispose();
