@@ -1,0 +1,77 @@
+namespace RalvoDor
+{
+    partial class inputpassword
+    {
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Label label_password;
+        private System.Windows.Forms.TextBox password_textbox;
+        private System.Windows.Forms.Button OK_btn;
+        private System.Windows.Forms.Button cancel_btn;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.label_password = new System.Windows.Forms.Label();
+            this.password_textbox = new System.Windows.Forms.TextBox();
+            this.OK_btn = new System.Windows.Forms.Button();
+            this.cancel_btn = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // label_password
+            // 
+            this.label_password.AutoSize = true;
+            this.label_password.Location = new System.Drawing.Point(20, 27);
+            this.label_password.Name = "label_password";
+            // 
+            // password_textbox
+            // 
+            this.password_textbox.Location = new System.Drawing.Point(100, 24);
+            this.password_textbox.Name = "password_textbox";
+            this.password_textbox.PasswordChar = '*';
+            this.password_textbox.Size = new System.Drawing.Size(160, 23);
+            // 
+            // OK_btn
+            // 
+            this.OK_btn.Location = new System.Drawing.Point(40, 66);
+            this.OK_btn.Name = "OK_btn";
+            this.OK_btn.Size = new System.Drawing.Size(75, 27);
+            this.OK_btn.UseVisualStyleBackColor = true;
+            this.OK_btn.Click += new System.EventHandler(this.OK_btn_Click);
+            // 
+            // cancel_btn
+            // 
+            this.cancel_btn.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.cancel_btn.Location = new System.Drawing.Point(170, 66);
+            this.cancel_btn.Name = "cancel_btn";
+            this.cancel_btn.Size = new System.Drawing.Size(75, 27);
+            this.cancel_btn.UseVisualStyleBackColor = true;
+            // 
+            // inputpassword
+            // 
+            this.AcceptButton = this.OK_btn;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.cancel_btn;
+            this.ClientSize = new System.Drawing.Size(284, 110);
+            this.Controls.Add(this.cancel_btn);
+            this.Controls.Add(this.OK_btn);
+            this.Controls.Add(this.password_textbox);
+            this.Controls.Add(this.label_password);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "inputpassword";
+            this.ShowIcon = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
