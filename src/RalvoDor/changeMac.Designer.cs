@@ -37,12 +37,14 @@ namespace RalvoDor
             this.mac_textbox.MaxLength = 17;
             this.mac_textbox.Name = "mac_textbox";
             this.mac_textbox.Size = new System.Drawing.Size(160, 23);
+            this.mac_textbox.TabIndex = 0;
             // 
             // OK_btn
             // 
             this.OK_btn.Location = new System.Drawing.Point(45, 66);
             this.OK_btn.Name = "OK_btn";
             this.OK_btn.Size = new System.Drawing.Size(75, 27);
+            this.OK_btn.TabIndex = 1;
             this.OK_btn.UseVisualStyleBackColor = true;
             this.OK_btn.Click += new System.EventHandler(this.OK_btn_Click);
             // 
@@ -52,6 +54,7 @@ namespace RalvoDor
             this.cancel_btn.Location = new System.Drawing.Point(175, 66);
             this.cancel_btn.Name = "cancel_btn";
             this.cancel_btn.Size = new System.Drawing.Size(75, 27);
+            this.cancel_btn.TabIndex = 2;
             this.cancel_btn.UseVisualStyleBackColor = true;
             // 
             // changeMac
