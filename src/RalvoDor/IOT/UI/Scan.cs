@@ -476,6 +476,7 @@ namespace RalvoDor.IOT.UI
             this.DataGridView_SCAN.Name = "DataGridView_SCAN";
             this.DataGridView_SCAN.RowTemplate.Height = 0x17;
             this.DataGridView_SCAN.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            this.DataGridView_SCAN.CellMouseDoubleClick += new DataGridViewCellMouseEventHandler(this.DataGridView_SCAN_CellMouseDoubleClick);
             style4.Alignment = DataGridViewContentAlignment.BottomCenter;
             style4.BackColor = Color.Silver;
             this.DeviceType.DefaultCellStyle = style4;
