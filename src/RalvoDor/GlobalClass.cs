@@ -28,7 +28,7 @@ namespace RalvoDor
 
 
         #region IP LocalIP
-        public static string LocalIP = "0.0.0.0";
+        public static string LocalIP = null;
 
 
 

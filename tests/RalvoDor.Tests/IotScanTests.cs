@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DeviceStandIn;
+using RalvoDor.IOT.UI;
+using Xunit;
+
+namespace RalvoDor.Tests
+{
+    /// <summary>The Scan window against the IOT stand-in, broadcasting from 127.0.0.1 only.</summary>
+    public class IotScanTests : IDisposable
+    {
+        const string StandInMac = "00-1A-2B-3C-4D-5E";
+        readonly IotStandIn device = new IotStandIn(IotStandIn.DefaultPort);
+        bool started;
+        readonly Scan scan;
+
+        public IotScanTests()
+        {
+            GlobalClass.Language = "en";
+            GlobalClass.LocalIP = "127.0.0.1";
+            GlobalClass.Netcard = null;
+            scan = NewScan(null);
+        }
+
+        public void Dispose()
+        {
+            scan.Dispose();
+            if (started) device.Stop();
+        }
+
+        static Scan NewScan(MainForm main)
+        {
+            Scan form = new Scan(main);
+            form.Show();
+            GlobalClass.LocalIP = "127.0.0.1";
+            return form;
+        }
+
+        void StartDevice() { device.Start(); started = true; }
+
+        DataGridView Grid(Scan form = null) => Ui.Get<DataGridView>(form ?? scan, "DataGridView_SCAN");
+        string Status => Ui.Get<ToolStripStatusLabel>(scan, "toolStripStatusLabel_MSG").Text;
+        string[] Row(int i) => Grid().Rows[i].Cells.Cast<DataGridViewCell>().Select(c => c.Value.ToString()).ToArray();
+        List<string> Run(string method) => Ui.Answering(() => Ui.Call(scan, method));
+
+        /// <summary>A row as an import or a scan adds it, made the current one.</summary>
+        void AddRow(Scan form, string mac, string ip, string dhcp)
+        {
+            Ui.Call(form, "DataGridViewAddOne", "MG-IOT01", "1.0.0.0", "1.0.2.0", mac, ip, "255.255.0.0", "10.77.0.1", "1.1.1.1", "9.9.9.9", dhcp);
+            DataGridView grid = Grid(form);
+            grid.CurrentCell = grid.Rows[grid.RowCount - 1].Cells[0];
+        }
+
+        /// <summary>Plays a device that answers the next request with these bytes.</summary>
+        static void AnswerOnceWith(byte[] reply)
+        {
+            UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Any, IotStandIn.DefaultPort));
+            Task.Run(() =>
+            {
+                IPEndPoint from = null;
+                udp.Receive(ref from);
+                udp.Send(reply, reply.Length, from);
+                udp.Close();
+            });
+        }
+
+        [Fact]
+        public void ScanListsTheDevice()
+        {
+            StartDevice();
+            Assert.Empty(Run("StarScan"));
+            Assert.Equal(1, Grid().RowCount);
+            Assert.Equal(new[] { "MG-IOT01", "1.0.0.0", "1.0.2.0", StandInMac, "192.168.1.200", "255.255.255.0", "192.168.1.1", "8.8.8.8", "8.8.4.4", "0" }, Row(0));
+            Assert.StartsWith("Search complete", Status);
+        }
+
+        [Fact]
+        public void ConfigureSendsTheRowAndAScanShowsIt()
+        {
+            StartDevice();
+            AddRow(scan, StandInMac, "10.77.0.50", "1");
+            Assert.Empty(Run("StarConfig"));
+            Assert.Equal("Configuration completed", Status);
+            Run("StarScan");
+            Assert.Equal(new[] { "MG-IOT01", "1.0.0.0", "1.0.2.0", StandInMac, "10.77.0.50", "255.255.0.0", "10.77.0.1", "1.1.1.1", "9.9.9.9", "1" }, Row(0));
+        }
+
+        [Fact]
+        public void LightIsAnsweredByTheDevice()
+        {
+            StartDevice();
+            AddRow(scan, StandInMac, "192.168.1.200", "0");
+            Assert.Empty(Run("Light"));
+            Assert.Equal("Successful lighting", Status);
+        }
+
+        [Fact]
+        public void AnswersWithABadCrcAWrongLengthOrAnotherMacAreRefused()
+        {
+            byte[] badCrc = IotStandIn.Seal(0x1A, new byte[67]);
+            badCrc[72] ^= 1;
+            AnswerOnceWith(badCrc);
+            Assert.Equal(new[] { "CRC error,please search again" }, Run("StarScan"));
+            AnswerOnceWith(IotStandIn.Seal(0x1A, new byte[66]));
+            Assert.Equal(new[] { "Length error of returned data" }, Run("StarScan"));
+            Assert.Equal(0, Grid().RowCount);
+
+            AddRow(scan, StandInMac, "192.168.1.200", "0");
+            AnswerOnceWith(IotStandIn.Seal(0x1C, new byte[] { 0, 0x1A, 0x2B, 0x3C, 0x4D, 0x5F }));
+            Assert.Equal(new[] { "MAC address error in response message " }, Run("Light"));
+        }
+    }
+}
