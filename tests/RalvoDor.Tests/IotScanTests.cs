@@ -101,6 +101,47 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
+        public void ExportWritesTheListAndImportReadsItBack()
+        {
+            StartDevice();
+            Run("StarScan");
+            string file = Path.Combine(Path.GetTempPath(), "iot-scan-test.xml");
+            // button_Export_Click after its save dialog:
+            Ui.Call(scan, "Updataxml");
+            GlobalClass.IOTGetwayconfig.Save(file);
+            string[] scanned = Row(0);
+            Ui.Call(scan, "ClearDataGridView_SCAN");
+            Ui.Call(scan, "ImportConfig", file);
+            Assert.Equal(1, Grid().RowCount);
+            Assert.Equal(scanned, Row(0));
+            Assert.Equal("1 informations has been imported", Status);
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void OkOrADoubleClickFillsTheMainWindow()
+        {
+            using (MainForm main = new MainForm())
+            {
+                Ui.Call(main, "MainForm_Load", null, EventArgs.Empty);
+                GlobalClass.Language = "en";
+                Scan viaOk = NewScan(main);
+                AddRow(viaOk, StandInMac, "10.77.0.50", "1");
+                Ui.Click(viaOk, "button_Ok_Click");
+                Assert.Equal(new[] { "10.77.0.50", "255.255.0.0", "10.77.0.1", "1.1.1.1", "9.9.9.9" },
+                    new[] { "MGIP_TEXTBOX", "MGSUBIP_TEXTBOX", "NET_GW_TEXTBOX", "DNSMainIP_TEXTBOX", "DNSBackupIP_TEXTBOX" }.Select(n => Ui.Get<TextBox>(main, n).Text));
+                Assert.True(Ui.Get<CheckBox>(main, "CheckBox_DHCPEnable").Checked);
+                Assert.True(viaOk.IsDisposed);
+
+                Scan viaDoubleClick = NewScan(main);
+                AddRow(viaDoubleClick, StandInMac, "10.77.0.60", "0");
+                Ui.Call(Grid(viaDoubleClick), "OnCellMouseDoubleClick", new DataGridViewCellMouseEventArgs(0, 0, 1, 1, new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0)));
+                Assert.Equal("10.77.0.60", Ui.Get<TextBox>(main, "MGIP_TEXTBOX").Text);
+                Assert.False(Ui.Get<CheckBox>(main, "CheckBox_DHCPEnable").Checked);
+            }
+        }
+
+        [Fact]
         public void AnswersWithABadCrcAWrongLengthOrAnotherMacAreRefused()
         {
             byte[] badCrc = IotStandIn.Seal(0x1A, new byte[67]);
