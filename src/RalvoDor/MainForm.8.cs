@@ -228,7 +228,7 @@ namespace RalvoDor
                 var infos = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort")
                             where (string)el.Attribute("name") == "EHT1"
                             select el;
-                DNSBackupIP_TEXTBOX.Text = infos.First().Element("DNSMainIP").Value;
+                DNSBackupIP_TEXTBOX.Text = infos.First().Element("DNSBackupIP").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("输入的DNS服务器IP格式不正确！");
