@@ -43,6 +43,7 @@ namespace RalvoDor
             this.oldname_textbox.Location = new System.Drawing.Point(105, 15);
             this.oldname_textbox.Name = "oldname_textbox";
             this.oldname_textbox.ReadOnly = true;
+            this.oldname_textbox.TabStop = false;
             this.oldname_textbox.Size = new System.Drawing.Size(170, 21);
             // 
             // newname_textbox
