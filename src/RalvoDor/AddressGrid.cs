@@ -1765,7 +1765,7 @@ namespace RalvoDor
         /// </summary>
         private void name_textbox_Leave(object sender, EventArgs e)
         {
-            if (slave_num_textbox.Text.Trim() != GlobalClass.Slavename &
+            if (name_textbox.Text.Trim() != GlobalClass.Slavename &
                 GlobalClass.slavenmae_group.Keys.Contains(COMport_name + name_textbox.Text.Trim()))
             {
                 if (GlobalClass.Language == "zh")

@@ -278,7 +278,7 @@ namespace RalvoDor
                             GlobalClass.slavenmae_group.Remove(ConfigTree.SelectedNode.Parent.Text + ConfigTree.SelectedNode.Text);
                             // The node is removed last, since the lines above still read
                             // SelectedNode and its Parent.
-                            ConfigTree.Nodes.Remove(ConfigTree.SelectedNode);
+                            ConfigTree.SelectedNode.Remove();
                         }
                     }
                     else
@@ -294,7 +294,7 @@ namespace RalvoDor
                                 result.First().Remove();
                             }
                             GlobalClass.slavenmae_group.Remove(ConfigTree.SelectedNode.Parent.Text + ConfigTree.SelectedNode.Text);
-                            ConfigTree.Nodes.Remove(ConfigTree.SelectedNode);
+                            ConfigTree.SelectedNode.Remove();
                         }
                     }
                 }

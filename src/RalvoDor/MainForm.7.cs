@@ -713,7 +713,7 @@ namespace RalvoDor
                         }
                         if (ConfigTree.SelectedNode.Level == 2)
                         {
-                            if (GlobalClass.config.Root.Elements("address").Elements("slaves").Where(el => (string)el.Attribute("name") == ConfigTree.SelectedNode.Name & (string)el.Attribute("comport") == ConfigTree.SelectedNode.Parent.Name).Count() > 0)
+                            if (GlobalClass.config.Root.Elements("address").Elements("slaves").Where(el => (string)el.Attribute("name") == ConfigTree.SelectedNode.Text & (string)el.Attribute("comport") == ConfigTree.SelectedNode.Parent.Name).Count() > 0)
                             {
                                 ToolStripMenuItem_copy_Click(sender, e);
                             }
