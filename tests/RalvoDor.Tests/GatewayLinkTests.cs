@@ -88,7 +88,7 @@ namespace RalvoDor.Tests
         [Theory]
         [InlineData(1, "NORVERIO-S2E1", 1)]
         [InlineData(2, "NORVERIO-S4E2", 2)]
-        public void DownloadThenAFreshUploadGivesTheConfigurationBack(int mode, string model, byte code)
+        public void Download_then_a_fresh_upload_gives_the_configuration_back(int mode, string model, byte code)
         {
             GatewayStandIn gateway = new GatewayStandIn(0, code);
             gateway.Start();
@@ -132,7 +132,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void AGatewayOfAnotherModelRefusesTheDownload()
+        public void A_gateway_of_another_model_refuses_the_download()
         {
             GatewayStandIn gateway = new GatewayStandIn(0, 2);
             gateway.Start();
@@ -147,7 +147,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void SettingsPointTheLinkAtTheGatewayAndARefusedConnectionReopensThem()
+        public void Settings_point_the_link_at_the_gateway_and_a_refused_connection_reopens_them()
         {
             GatewayStandIn gateway = new GatewayStandIn(0, 1);
             gateway.Start();
@@ -173,7 +173,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void SettingsDialogKeepsOnlyAWellFormedAddressAndPort()
+        public void Settings_dialog_keeps_only_a_well_formed_address_and_port()
         {
             GlobalClass.Language = "en";
             IPEndPoint point = new IPEndPoint(IPAddress.Loopback, 1024);
@@ -196,7 +196,7 @@ namespace RalvoDor.Tests
         // Frame: workmode, model, Ethernet block (35 bytes), a block per port (ComType first only
         // when both PortTypeCan flags are set), row count, 12-byte rows; numbers big-endian.
         [Fact]
-        public void FramePortsCarryComTypeOnlyWithBothFlagsAndNumbersAreBigEndian()
+        public void Frame_ports_carry_com_type_only_with_both_flags_and_numbers_are_big_endian()
         {
             MainForm form = Start(1);
             Ui.Call(form, "add_device", "NORVERIO-S4E2");

@@ -71,7 +71,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void ScanListsTheDevice()
+        public void Scan_lists_the_device()
         {
             StartDevice();
             Assert.Empty(Run("StarScan"));
@@ -81,7 +81,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void ConfigureSendsTheRowAndAScanShowsIt()
+        public void Configure_sends_the_row_and_a_scan_shows_it()
         {
             StartDevice();
             AddRow(scan, StandInMac, "10.77.0.50", "1");
@@ -92,7 +92,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void LightIsAnsweredByTheDevice()
+        public void Light_is_answered_by_the_device()
         {
             StartDevice();
             AddRow(scan, StandInMac, "192.168.1.200", "0");
@@ -101,7 +101,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void ExportWritesTheListAndImportReadsItBack()
+        public void Export_writes_the_list_and_import_reads_it_back()
         {
             StartDevice();
             Run("StarScan");
@@ -119,7 +119,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void OkOrADoubleClickFillsTheMainWindow()
+        public void Ok_or_a_double_click_fills_the_main_window()
         {
             using (MainForm main = new MainForm())
             {
@@ -142,7 +142,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void AnswersWithABadCrcAWrongLengthOrAnotherMacAreRefused()
+        public void Answers_with_a_bad_crc_a_wrong_length_or_another_mac_are_refused()
         {
             byte[] badCrc = IotStandIn.Seal(0x1A, new byte[67]);
             badCrc[72] ^= 1;

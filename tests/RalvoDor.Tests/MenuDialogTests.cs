@@ -23,7 +23,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void PasswordDialogRefusesAnEntryAndCancelOpensNothing()
+        public void Password_dialog_refuses_an_entry_and_cancel_opens_nothing()
         {
             using (MainForm form = NewMainForm(false))
             {
@@ -47,7 +47,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void DebugWindowShowsTheFrameSetDataBuilt()
+        public void Debug_window_shows_the_frame_set_data_built()
         {
             using (MainForm form = NewMainForm(true))
             {
@@ -64,7 +64,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void ChangeMacKeepsTheMacAndTheNextDownloadSendsIt()
+        public void Change_mac_keeps_the_mac_and_the_next_download_sends_it()
         {
             using (MainForm form = NewMainForm(true))
             {
@@ -82,7 +82,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void ChangeMacRefusesAMalformedMac()
+        public void Change_mac_refuses_a_malformed_mac()
         {
             using (MainForm form = NewMainForm(true))
             {
