@@ -309,6 +309,12 @@ namespace RalvoDor
                 can_save_end = false;
                 return;
             }
+            if (name_taken())
+            {
+                name_textbox.Focus();
+                can_save_end = false;
+                return;
+            }
             // can_save_end is set true only in this step, and every later check can only clear it,
             // so each save attempt is judged afresh. Convert.ToInt32 throws on non-digit text or
             // values outside Int32, and the catch reports that as the same range message.
@@ -772,12 +778,12 @@ namespace RalvoDor
                                      where (string)el.Attribute("slavenum") != slaveaddreold | (string)el.Attribute("comport") != COMport_name
                                      select el;
 
-                        foreach (var el in oldelement.Elements("slaves").Elements("sladdress"))
+                        foreach (var el in oldac1.Elements("sladdress"))
                         {
                             if (el.Parent.Attribute("name").Value != name_textbox.Text.Trim())      //判断不是自己规定的名字的从站
                             {
                                 FUNC_BACK_AREA = choose_area(el.Element("MODUFC").Value);
-                                if (FUNC_BACK_AREA != "错误" & this.AddressView_grid.Rows[i].Cells[0].Value.ToString().Substring(4, 2) ==
+                                if (FUNC_BACK_AREA != "错误" & choose_area(this.AddressView_grid.Rows[i].Cells[0].Value.ToString().Substring(0, 2)) ==
                                     FUNC_BACK_AREA)                                         //判断功能码后的区域
                                 {
                                     if (!check_address(Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[3].Value),
@@ -1110,13 +1116,14 @@ namespace RalvoDor
                 {
                     MessageBox.Show("Please correct the error and save again");
                 }
+                return;
             }
             if (GlobalClass.slavenmae_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
                 GlobalClass.slavenmae_group.Remove(COMport_name + GlobalClass.Slavename);
             // The registry key is port + slave name and the value is port + slave number. For
             // example, port "COM1", name "COM1_2#" and number "2" give key "COM1COM1_2#" and value
             // "COM12". The entry for the current Slavename is removed first so that a rename
-            // replaces it. This step runs whether or not the checks passed.
+            // replaces it. A refused save returns before this step.
             GlobalClass.slavenmae_group.Add(COMport_name + name_textbox.Text.Trim(),
                 COMport_name + slave_num_textbox.Text.Trim());
             GlobalClass.Slavename = name_textbox.Text.Trim();
@@ -1673,16 +1680,19 @@ namespace RalvoDor
                                 }
                         }
             // Compares the edited row with the stored entries of the other slaves on all ports,
-            // once the row has a function, a count and a gateway address.
+            // once the row has a function and its count and gateway address are numbers (one that
+            // is not was reported above).
+            UInt32 number;
             if (AddressView_grid.Rows[e.RowIndex].Cells[2].Value != null && AddressView_grid.Rows[e.RowIndex].Cells[3].Value != null &&
-                AddressView_grid.Rows[e.RowIndex].Cells[0].Value != null)
+                AddressView_grid.Rows[e.RowIndex].Cells[0].Value != null && UInt32.TryParse(AddressView_grid.Rows[e.RowIndex].Cells[2].Value.ToString(), out number) &&
+                UInt32.TryParse(AddressView_grid.Rows[e.RowIndex].Cells[3].Value.ToString(), out number))
             {
                 foreach (var el in GlobalClass.config.Root.Elements("address").Elements("slaves").Elements("sladdress"))
                 {
                     if (el.Parent.Attribute("name").Value != name_textbox.Text.Trim())      //判断不是自己规定的名字的从站
                     {
                         FUNC_BACK_AREA = choose_area(el.Element("MODUFC").Value);
-                        if (FUNC_BACK_AREA != "错误" & AddressView_grid.Rows[e.RowIndex].Cells[0].Value.ToString().Substring(4, 2) ==
+                        if (FUNC_BACK_AREA != "错误" & choose_area(AddressView_grid.Rows[e.RowIndex].Cells[0].Value.ToString().Substring(0, 2)) ==
                             FUNC_BACK_AREA)                                        //判断功能码后的区域
                         {
                             if (!check_address(Convert.ToUInt32(AddressView_grid.Rows[e.RowIndex].Cells[3].Value),
@@ -1765,6 +1775,15 @@ namespace RalvoDor
         /// </summary>
         private void name_textbox_Leave(object sender, EventArgs e)
         {
+            if (name_taken())
+                slave_num_textbox.Focus();
+        }
+
+        /// <summary>
+        /// True, after the warning, when another slave of this port already has the name in the box.
+        /// </summary>
+        private bool name_taken()
+        {
             if (name_textbox.Text.Trim() != GlobalClass.Slavename &
                 GlobalClass.slavenmae_group.Keys.Contains(COMport_name + name_textbox.Text.Trim()))
             {
@@ -1776,8 +1795,9 @@ namespace RalvoDor
                 {
                     MessageBox.Show("The slave name already exists. Please rename!");
                 }
-                slave_num_textbox.Focus();
+                return true;
             }
+            return false;
         }
 
         private void AddressView_grid_CellContentClick(object sender, DataGridViewCellEventArgs e)

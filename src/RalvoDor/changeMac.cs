@@ -8,8 +8,8 @@ namespace RalvoDor
 {
     /// <summary>
     /// Changes the MAC kept in EHT1's MAC element of GlobalClass.config. OK sets
-    /// GlobalClass.DownloadMac, so the next download asks to confirm the MAC and sends it
-    /// (fill_ip); Cancel changes nothing.
+    /// GlobalClass.DownloadMac, which nothing resets, so every later download asks to confirm
+    /// the MAC and sends it (fill_ip); Cancel changes nothing.
     /// </summary>
     public partial class changeMac : Form
     {

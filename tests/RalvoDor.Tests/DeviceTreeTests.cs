@@ -189,6 +189,79 @@ namespace RalvoDor.Tests
             }
         }
 
+        const string Read03 = "03 (4x) Read Holding Registers(读保持寄存器)";
+
+        /// <summary>Opens AddressGrid from the COM menu on port, lets act fill and save it, then closes it.</summary>
+        static System.Collections.Generic.List<string> MappingSlave(MainForm form, string port, Action<AddressGrid> act)
+        {
+            Select(form, port);
+            return Ui.Answering(() => Ui.Click(form, "menu_addsalve_click"), Answer(act, "GridClose_btn_Click"));
+        }
+
+        /// <summary>Types the name, the number and one row (function, gateway address), then presses Save.</summary>
+        static void Save(AddressGrid dialog, string name, string number, string function, string gateway)
+        {
+            Control<TextBox>(dialog, "name_textbox").Text = name;
+            Control<TextBox>(dialog, "slave_num_textbox").Text = number;
+            Control<DataGridView>(dialog, "AddressView_grid").Rows.Add(function, "100", "10", gateway, "500", false);
+            Ui.Click(dialog, "OK_GridClose_btn_Click");
+        }
+
+        [Fact]
+        public void Mapping_slave_with_a_taken_name_is_refused()
+        {
+            using (MainForm form = Open("NORVERIO-S4E2"))
+            {
+                Ui.Click(form, "refliction_menu_item_Click");
+                MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor1", "5", Read03, "0"));
+                var registry = GlobalClass.slavenmae_group.ToList();
+                bool open = false;
+                var seen = MappingSlave(form, "COM1", dialog =>
+                {
+                    Save(dialog, "Sensor1", "6", Read03, "20");
+                    open = dialog.Visible;
+                });
+                Assert.Equal(new[] { "The slave name already exists. Please rename!", "Please correct the error and save again" }, seen.Skip(1).Take(2));
+                Assert.True(open);
+                Assert.Equal("5", (string)Slave("COM1", "Sensor1").Attribute("slavenum"));
+                Assert.Single(GlobalClass.config.Root.Element("address").Elements("slaves"));
+                Assert.Equal(registry, GlobalClass.slavenmae_group.ToList());
+            }
+        }
+
+        [Fact]
+        public void Mapping_slave_overlapping_another_slave_is_refused()
+        {
+            using (MainForm form = Open("NORVERIO-S4E2"))
+            {
+                Ui.Click(form, "refliction_menu_item_Click");
+                MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor1", "5", Read03, "0"));
+                bool refused = false;
+                var seen = MappingSlave(form, "COM2", dialog =>
+                {
+                    Save(dialog, "Drive2", "7", Read03, "5");
+                    refused = Slave("COM2", "Drive2") == null;
+                    Ui.Call(dialog, "AddressView_grid_CellEndEdit", null, new DataGridViewCellEventArgs(3, 0));
+                    Control<DataGridView>(dialog, "AddressView_grid").Rows[0].Cells[3].Value = "10";
+                    Ui.Click(dialog, "OK_GridClose_btn_Click");
+                });
+                Assert.True(refused);
+                Assert.Contains("the slave Sensor1 under theCOM1", seen[1]);
+                Assert.Equal(new[] { seen[1], "Please correct the error and save again", seen[1] }, seen.Skip(1));
+                Assert.Equal("10", Slave("COM2", "Drive2").Element("sladdress").Element("MGaddress").Value);
+                // Another area of the gateway may use the same addresses.
+                Assert.Single(MappingSlave(form, "COM3", dialog => Save(dialog, "Meter3", "8", "04 (3x) Read Input Registers(读输入寄存器)", "5")));
+                Assert.NotNull(Slave("COM3", "Meter3"));
+                // A count that is no number is reported, and not compared with the other slaves.
+                using (AddressGrid grid = new AddressGrid { COMport_name = "COM4" })
+                {
+                    Ui.Call(grid, "AddressGrid_Load", null, EventArgs.Empty);
+                    Control<DataGridView>(grid, "AddressView_grid").Rows.Add(Read03, "0", "abc", "5", "500", false);
+                    Assert.Equal(2, Ui.Answering(() => Ui.Call(grid, "AddressView_grid_CellEndEdit", null, new DataGridViewCellEventArgs(2, 0))).Count);
+                }
+            }
+        }
+
         [Fact]
         public void Slaves_are_renamed_copied_pasted_and_deleted()
         {

@@ -23,6 +23,22 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
+        public void About_shows_the_name_and_version()
+        {
+            using (MainForm form = NewMainForm(false))
+            {
+                string[] shown = null;
+                var seen = Ui.Answering(() => Ui.Click(form, "关于ToolStripMenuItem_Click"), dialog =>
+                {
+                    shown = new[] { Ui.Get<Label>(dialog, "label_name").Text, Ui.Get<Label>(dialog, "label_version").Text };
+                    return DialogResult.OK;
+                });
+                Assert.Equal("About", seen.Single());
+                Assert.Equal(new[] { "Name: RalvoDor", "Version: " + typeof(MainForm).Assembly.GetName().Version }, shown);
+            }
+        }
+
+        [Fact]
         public void Password_dialog_refuses_an_entry_and_cancel_opens_nothing()
         {
             using (MainForm form = NewMainForm(false))
