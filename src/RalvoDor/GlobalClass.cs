@@ -338,17 +338,16 @@ namespace RalvoDor
                                         // Adapters sharing a MAC collapse into the first entry.
                                         // That entry keeps its first Name and Description, and
                                         // only its IP is replaced with the later adapter's
-                                        // address.
+                                        // address, when that adapter has an IPv4 address.
                                         var neeNetcardinfo = result
                                                              .Where(m => GlobalClass.ByteEquals(m.IPandMAC.MAC, info.IPandMAC.MAC));
 
                                         if (neeNetcardinfo.Any())
                                         {
                                             var toDelete = neeNetcardinfo.FirstOrDefault();
-                                            // If an exception is raised here, for example while
-                                            // comparing a null address, the inner catch handles it
-                                            // and this adapter only sets the error string.
-                                            if (!toDelete.IPandMAC.IPAddress.Equals(info.IPandMAC.IPAddress))
+                                            // If an exception is raised here, the inner catch
+                                            // handles it and this adapter only sets the error string.
+                                            if (info.IPandMAC.IPAddress != null && !info.IPandMAC.IPAddress.Equals(toDelete.IPandMAC.IPAddress))
                                             {
                                                 toDelete.IPandMAC.IPAddress = info.IPandMAC.IPAddress;
                                             }

@@ -388,6 +388,7 @@ namespace RalvoDor
                 {
                     // Exceptions thrown by the socket calls end up here and reset the same state
                     // as the other failure paths.
+                    MG_CPMFIG.Close();
                     isconnect = false;
                     timer_DownLoadConn.Enabled = false;
                     data_receive_timer.Enabled = false;

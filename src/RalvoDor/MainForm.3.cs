@@ -274,8 +274,8 @@ namespace RalvoDor
         {
 
             // Disconnecting is ignored when there is no connection. If a SocketException occurs,
-            // the state is still marked as disconnected so that the UI does not keep a dead socket
-            // as live.
+            // the socket is still closed and the state marked as disconnected so that the UI does
+            // not keep a dead socket as live.
             if (isconnect)
             {
                 try
@@ -299,6 +299,7 @@ namespace RalvoDor
                 }
                 catch (SocketException ex)
                 {
+                    MG_CPMFIG.Close();
                     MessageBox.Show(ex.Message);
                     isconnect = false;
                 }

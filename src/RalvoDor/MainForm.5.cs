@@ -329,6 +329,7 @@ namespace RalvoDor
             {
                 ipEndPoint = frm.ipEndPoint;
             }
+            frm.Dispose();
         }
     }
 }

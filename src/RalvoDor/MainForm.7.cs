@@ -577,7 +577,7 @@ namespace RalvoDor
                     }
                 }
 
-                if (mg_4 > 2048)
+                if (mg_4 > 2047)
                 {
                     if (GlobalClass.Language == "zh")
                     {

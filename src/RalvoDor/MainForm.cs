@@ -18,7 +18,7 @@ namespace RalvoDor
     {
         public MainForm()
         {
-            // A Config.xml beside the program takes priority over the copy embedded in the
+            // A Config.xml in the working directory takes priority over the copy embedded in the
             // assembly. Both sources must have a root child named "language", or reading its Value
             // throws a NullReferenceException.
             if (File.Exists("Config.xml"))
@@ -35,6 +35,7 @@ namespace RalvoDor
                 System.IO.Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("RalvoDor.Config.xml");
 
                 docTemp = XDocument.Load(stream);
+                stream.Dispose();
                 GlobalClass.Language = docTemp.Root.Element("language").Value;
             }
             // The UI culture must be set before InitializeComponent. The localized designer

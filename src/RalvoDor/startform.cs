@@ -34,6 +34,7 @@ namespace RalvoDor
             {
                 System.IO.Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("RalvoDor.Config.xml");
                 docTemp = XDocument.Load(stream);
+                stream.Dispose();
                 GlobalClass.Language = docTemp.Root.Element("language").Value;
             }
             this.Controls.Clear();
@@ -101,12 +102,17 @@ namespace RalvoDor
         {
             if (disposing)
             {
-                // Only bitmap is released here; logoicon and docTemp are left to the garbage
+                // bitmap and logoicon are released here; docTemp is left to the garbage
                 // collector.
                 if (bitmap != null)
                 {
                     bitmap.Dispose();
                     bitmap = null;
+                }
+                if (logoicon != null)
+                {
+                    logoicon.Dispose();
+                    logoicon = null;
                 }
                 if (components != null)
                 {
