@@ -272,7 +272,7 @@ namespace RalvoDor
         }
 
         /// <summary>
-        /// Runs every save check in order: name, slave number in 1-247, blank cells and numeric
+        /// Runs every save check in order: name, free slave number in 1-247, blank cells and numeric
         /// fields per row, count range per function, gateway end address, overlaps within the
         /// table, overlaps with other slaves, and total entry count. It stops at the first failure,
         /// shows one message and leaves can_save_end false. Cell indices 0-5 follow the column
@@ -353,6 +353,27 @@ namespace RalvoDor
                 can_save_end = false;
                 return;
             }
+            // Another slave of this port with the same number refuses the save, as the number box
+            // warns.
+            var same_num = from el in GlobalClass.config.Root.Elements("address").Elements("slaves")
+                           where (string)el.Attribute("slavenum") == slave_num_textbox.Text.Trim() & (string)el.Attribute("comport") == COMport_name
+                           & (string)el.Attribute("name") != GlobalClass.Slavename
+                           select el;
+            if (same_num.Count() > 0)
+            {
+                if (GlobalClass.Language == "zh")
+                {
+                    MessageBox.Show("从站站号与" + same_num.First().Attribute("comport").Value + "下的“" +
+                        same_num.First().Attribute("name").Value + "”站号相同，请更改");
+                }
+                else
+                {
+                    MessageBox.Show("The slave address already exists");
+                }
+                slave_num_textbox.Focus();
+                can_save_end = false;
+                return;
+            }
             if (this.AddressView_grid.Rows.Count > 1)
             {
                 // RowCount - 1 leaves out the placeholder row.
@@ -381,9 +402,10 @@ namespace RalvoDor
                     {
                         try
                         {
-                            // The slave start address must fit in 0-65535, and the raw exception
-                            // text is shown to the user.
+                            // The slave start address and the timeout must fit in 0-65535, and the
+                            // raw exception text is shown to the user.
                             Convert.ToUInt16(this.AddressView_grid.Rows[i].Cells[1].Value);
+                            Convert.ToUInt16(this.AddressView_grid.Rows[i].Cells[4].Value);
                         }
                         catch (Exception ex)
                         {
@@ -484,7 +506,7 @@ namespace RalvoDor
                                     break;
                                 case "16 (4x) Write Multiple Register(写多个寄存器)":
                                     AddressView_grid.Rows[i].Cells[2].ReadOnly = false;
-                                    if (Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value) > 2000 |
+                                    if (Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value) > 125 |
                                     Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value) < 1)
                                     {
                                         if (GlobalClass.Language == "zh")
@@ -780,7 +802,7 @@ namespace RalvoDor
 
                         foreach (var el in oldac1.Elements("sladdress"))
                         {
-                            if (el.Parent.Attribute("name").Value != name_textbox.Text.Trim())      //判断不是自己规定的名字的从站
+                            if (el.Parent.Attribute("name").Value != name_textbox.Text.Trim() | el.Parent.Attribute("comport").Value != COMport_name)      //判断不是自己规定的名字的从站
                             {
                                 FUNC_BACK_AREA = choose_area(el.Element("MODUFC").Value);
                                 if (FUNC_BACK_AREA != "错误" & choose_area(this.AddressView_grid.Rows[i].Cells[0].Value.ToString().Substring(0, 2)) ==
@@ -823,11 +845,12 @@ namespace RalvoDor
 
                 // The stored slave is found by the number it had when the form opened or was last
                 // saved, together with the port, not by name. A rename typed into the name box
-                // therefore still finds the old element.
+                // therefore still finds the old element. A slave not stored yet counts as an empty
+                // element, so the limit applies to it too.
                 var oldac1_1 =
-                    from el in oldelement1.Element("address").Elements("slaves")
+                    (from el in oldelement1.Element("address").Elements("slaves")
                     where (string)el.Attribute("slavenum") == slaveaddreold & (string)el.Attribute("comport") == COMport_name
-                    select el; //oldac1_1是匹配的地址 或者没有匹配的地址
+                    select el).DefaultIfEmpty(new XElement("slaves")); //oldac1_1是匹配的地址 或者没有匹配的地址
 
                 if (oldac1_1.Count() > 0)
                 {
@@ -862,8 +885,8 @@ namespace RalvoDor
         }
         /// <summary>
         /// Save handler. It validates with endcheck first. On success it writes this slave back
-        /// into the shared config, or removes it when the table has no rows, and then refreshes the
-        /// slave's entry in slavenmae_group.
+        /// into the shared config and then refreshes the slave's entry in slavenmae_group, or
+        /// removes both when the table has no rows.
         /// </summary>
         private void OK_GridClose_btn_Click(object sender, EventArgs e)
         {
@@ -1063,9 +1086,9 @@ namespace RalvoDor
                         }
                         ac1.Add(newelement);
                     }
-                    // slaveaddreold takes the number accepted by the number box, so the next save
-                    // looks for the element under that number.
-                    slaveaddreold = slaveaddre;
+                    // slaveaddreold takes the number just stored, so the next save looks for the
+                    // element under that number.
+                    slaveaddreold = slave_num_textbox.Text;
                 }
 
                 else
@@ -1085,9 +1108,9 @@ namespace RalvoDor
                     oldelement = GlobalClass.config.Root;
                     var oldac1 =
                             oldelement.Elements("address").Elements("slaves");
-                    // The slave to remove is found by the name in the box.
+                    // The slave to remove is found by the name in the box on this port.
                     var oldac2 = from el in oldac1
-                                 where (string)el.Attribute("name") == name_textbox.Text.Trim()
+                                 where (string)el.Attribute("name") == name_textbox.Text.Trim() & (string)el.Attribute("comport") == COMport_name
                                  select el;
                     if (oldac2.Count() > 0)
                         oldac2.First().Remove();
@@ -1118,12 +1141,16 @@ namespace RalvoDor
                 }
                 return;
             }
+            // A slave removed for its empty table stays out of the registry, and its empty
+            // Slavename tells the caller to remove its node.
+            if (this.AddressView_grid.Rows.Count <= 1)
+                return;
             if (GlobalClass.slavenmae_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
                 GlobalClass.slavenmae_group.Remove(COMport_name + GlobalClass.Slavename);
             // The registry key is port + slave name and the value is port + slave number. For
             // example, port "COM1", name "COM1_2#" and number "2" give key "COM1COM1_2#" and value
             // "COM12". The entry for the current Slavename is removed first so that a rename
-            // replaces it. A refused save returns before this step.
+            // replaces it. A refused save and a removed slave return before this step.
             GlobalClass.slavenmae_group.Add(COMport_name + name_textbox.Text.Trim(),
                 COMport_name + slave_num_textbox.Text.Trim());
             GlobalClass.Slavename = name_textbox.Text.Trim();
@@ -1315,7 +1342,7 @@ namespace RalvoDor
                     }
                 }
                 // Count limits per function are 1-2000 for the coil and discrete-input functions
-                // and 1-125 for the register reads.
+                // and 1-125 for the register reads and the multiple-register write.
                 try
                 {
                     Convert.ToUInt16(AddressView_grid.Rows[e.RowIndex].Cells[2].Value);
@@ -1399,16 +1426,16 @@ namespace RalvoDor
                                 break;
                             case "16 (4x) Write Multiple Register(写多个寄存器)":
                                 AddressView_grid.Rows[e.RowIndex].Cells[2].ReadOnly = false;
-                                if (Convert.ToUInt32(this.AddressView_grid.Rows[e.RowIndex].Cells[2].Value) > 2000 |
+                                if (Convert.ToUInt32(this.AddressView_grid.Rows[e.RowIndex].Cells[2].Value) > 125 |
                                     Convert.ToUInt32(this.AddressView_grid.Rows[e.RowIndex].Cells[2].Value) < 1)
                                 {
                                     if (GlobalClass.Language == "zh")
                                     {
-                                        MessageBox.Show("该功能码对应的数据个数范围为1-2000");
+                                        MessageBox.Show("该功能码对应的数据个数范围为1-125");
                                     }
                                     else
                                     {
-                                        MessageBox.Show("The \"number of data\" range is 1-2000");
+                                        MessageBox.Show("The \"number of data\" range is 1-125");
                                     }
                                 }
                                 break;                        
@@ -1689,7 +1716,7 @@ namespace RalvoDor
             {
                 foreach (var el in GlobalClass.config.Root.Elements("address").Elements("slaves").Elements("sladdress"))
                 {
-                    if (el.Parent.Attribute("name").Value != name_textbox.Text.Trim())      //判断不是自己规定的名字的从站
+                    if (el.Parent.Attribute("name").Value != name_textbox.Text.Trim() | el.Parent.Attribute("comport").Value != COMport_name)      //判断不是自己规定的名字的从站
                     {
                         FUNC_BACK_AREA = choose_area(el.Element("MODUFC").Value);
                         if (FUNC_BACK_AREA != "错误" & choose_area(AddressView_grid.Rows[e.RowIndex].Cells[0].Value.ToString().Substring(0, 2)) ==

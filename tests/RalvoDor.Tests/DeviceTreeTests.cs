@@ -174,11 +174,20 @@ namespace RalvoDor.Tests
             {
                 Ui.Click(form, "refliction_menu_item_Click");
                 Select(form, "COM1");
-                Ui.Answering(() => Ui.Click(form, "menu_addsalve_click"), Answer<AddressGrid>(dialog =>
+                bool refused = false;
+                var added = Ui.Answering(() => Ui.Click(form, "menu_addsalve_click"), Answer<AddressGrid>(dialog =>
                 {
-                    Control<DataGridView>(dialog, "AddressView_grid").Rows.Add("03 (4x) Read Holding Registers(读保持寄存器)", "0", "10", "0", "500", false);
+                    DataGridView grid = Control<DataGridView>(dialog, "AddressView_grid");
+                    grid.Rows.Add("03 (4x) Read Holding Registers(读保持寄存器)", "0", "10", "0", "500", false);
+                    // A write of multiple registers takes 1-125 of them, as its message says.
+                    grid.Rows.Add("16 (4x) Write Multiple Register(写多个寄存器)", "100", "126", "100", "500", false);
+                    Ui.Click(dialog, "OK_GridClose_btn_Click");
+                    refused = Slave("COM1", "COM1_2#") == null;
+                    grid.Rows.RemoveAt(1);
                     Ui.Click(dialog, "OK_GridClose_btn_Click");
                 }, "GridClose_btn_Click"));
+                Assert.True(refused);
+                Assert.Equal("Row 2 the \"Number of data\" range is 1-125", added[1]);
                 Assert.Equal("COM1_2#", Tree(form).Nodes[0].Nodes[0].Nodes[0].Text);
                 Assert.Equal("10", Slave("COM1", "COM1_2#").Element("sladdress").Element("datanum").Value);
                 // Its own name is no clash when the table is opened again.
@@ -186,6 +195,14 @@ namespace RalvoDor.Tests
                 var seen = Ui.Answering(() => Ui.Click(form, "数据地址映射表ToolStripMenuItem_Click"),
                     Answer<AddressGrid>(dialog => Ui.Click(dialog, "name_textbox_Leave"), "GridClose_btn_Click"));
                 Assert.Single(seen);
+                // A new slave that would bring the entries of all slaves past 512 is refused.
+                XElement stored = Slave("COM1", "COM1_2#");
+                for (int i = 1; i < 512; i++)
+                    stored.Add(new XElement("sladdress", new XElement("MODUFC", "01"), new XElement("Modeladdress", "0000"), new XElement("datanum", "1"),
+                        new XElement("MGaddress", i.ToString()), new XElement("timeout", "500"), new XElement("datachangeout", "False")));
+                seen = MappingSlave(form, "COM2", dialog => Save(dialog, "Meter", "3", Read03, "100"));
+                Assert.Contains("The total number of orders will be 513, more than 512, please modify!", seen);
+                Assert.Null(Slave("COM2", "Meter"));
             }
         }
 
@@ -208,7 +225,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void Mapping_slave_with_a_taken_name_is_refused()
+        public void Mapping_slave_with_a_taken_name_or_number_is_refused()
         {
             using (MainForm form = Open("NORVERIO-S4E2"))
             {
@@ -223,6 +240,8 @@ namespace RalvoDor.Tests
                 });
                 Assert.Equal(new[] { "The slave name already exists. Please rename!", "Please correct the error and save again" }, seen.Skip(1).Take(2));
                 Assert.True(open);
+                seen = MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor2", "5", Read03, "20"));
+                Assert.Equal(new[] { "The slave address already exists", "Please correct the error and save again" }, seen.Skip(1).Take(2));
                 Assert.Equal("5", (string)Slave("COM1", "Sensor1").Attribute("slavenum"));
                 Assert.Single(GlobalClass.config.Root.Element("address").Elements("slaves"));
                 Assert.Equal(registry, GlobalClass.slavenmae_group.ToList());
@@ -252,6 +271,10 @@ namespace RalvoDor.Tests
                 // Another area of the gateway may use the same addresses.
                 Assert.Single(MappingSlave(form, "COM3", dialog => Save(dialog, "Meter3", "8", "04 (3x) Read Input Registers(读输入寄存器)", "5")));
                 Assert.NotNull(Slave("COM3", "Meter3"));
+                // A slave of the same name on another port is another slave.
+                seen = MappingSlave(form, "COM4", dialog => Save(dialog, "Sensor1", "9", Read03, "0"));
+                Assert.Contains(seen, text => text.Contains("the slave Sensor1 under theCOM1"));
+                Assert.Null(Slave("COM4", "Sensor1"));
                 // A count that is no number is reported, and not compared with the other slaves.
                 using (AddressGrid grid = new AddressGrid { COMport_name = "COM4" })
                 {
@@ -259,6 +282,38 @@ namespace RalvoDor.Tests
                     Control<DataGridView>(grid, "AddressView_grid").Rows.Add(Read03, "0", "abc", "5", "500", false);
                     Assert.Equal(2, Ui.Answering(() => Ui.Call(grid, "AddressView_grid_CellEndEdit", null, new DataGridViewCellEventArgs(2, 0))).Count);
                 }
+            }
+        }
+
+        [Fact]
+        public void Mapping_slave_emptied_is_removed_from_its_own_port()
+        {
+            using (MainForm form = Open("NORVERIO-S4E2"))
+            {
+                Ui.Click(form, "refliction_menu_item_Click");
+                MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor1", "5", Read03, "0"));
+                MappingSlave(form, "COM2", dialog => Save(dialog, "Sensor1", "5", Read03, "100"));
+                int stored = 0;
+                Select(form, "COM2/Sensor1");
+                Ui.Answering(() => Ui.Call(form, "ConfigTree_DoubleClick", null, EventArgs.Empty), Answer<AddressGrid>(dialog =>
+                {
+                    // A number changed and changed back, saved twice, keeps one element.
+                    TextBox number = Control<TextBox>(dialog, "slave_num_textbox");
+                    number.Text = "6";
+                    Ui.Click(dialog, "slave_num_textbox_Leave");
+                    number.Text = "5";
+                    Ui.Click(dialog, "slave_num_textbox_Leave");
+                    Ui.Click(dialog, "OK_GridClose_btn_Click");
+                    Ui.Click(dialog, "OK_GridClose_btn_Click");
+                    stored = GlobalClass.config.Root.Element("address").Elements("slaves").Count(el => (string)el.Attribute("comport") == "COM2");
+                    Control<DataGridView>(dialog, "AddressView_grid").Rows.RemoveAt(0);
+                    Ui.Click(dialog, "OK_GridClose_btn_Click");
+                }, "GridClose_btn_Click"));
+                Assert.Equal(1, stored);
+                Assert.Null(Slave("COM2", "Sensor1"));
+                Assert.NotNull(Slave("COM1", "Sensor1"));
+                Assert.Empty(Tree(form).Nodes[0].Nodes[1].Nodes);
+                Assert.Equal(new[] { "COM1Sensor1" }, GlobalClass.slavenmae_group.Keys);
             }
         }
 
