@@ -91,8 +91,8 @@ namespace RalvoDor
 
             int i;
             // Empty text fails TryParse and gets the range message. The key filter blocks typing
-            // '-'.
-            if (!int.TryParse(this.textBox2.Text, out i) || i > 65535)
+            // '-', but a negative number can still be pasted, so it is refused here too.
+            if (!int.TryParse(this.textBox2.Text, out i) || i < 0 || i > 65535)
             {
                 if (GlobalClass.Language == "zh")
                     MessageBox.Show("端口范围（0-65535）");

@@ -182,8 +182,12 @@ namespace RalvoDor.Tests
             ip.Text = "10.1";
             Assert.Equal(new[] { "IP address is not correct!" }, Ui.Answering(() => Ui.Click(dialog, "button1_Click")));
             ip.Text = "127.0.0.2";
-            port.Text = "65536";
-            Assert.Equal(new[] { "Port range （0-65535）" }, Ui.Answering(() => Ui.Click(dialog, "button1_Click")));
+            foreach (string bad in new[] { "65536", "-1" })
+            {
+                // The key filter blocks '-', but a negative number can be pasted.
+                port.Text = bad;
+                Assert.Equal(new[] { "Port range （0-65535）" }, Ui.Answering(() => Ui.Click(dialog, "button1_Click")));
+            }
             Assert.Equal("127.0.0.1:1024", point.ToString());
             Ui.Click(dialog, "button_Reset_Click");
             Assert.Equal("192.168.1.254:1024", ip.Text + ":" + port.Text);
