@@ -90,6 +90,12 @@ namespace RalvoDor
                     textbox_Getwaynumber.Text =intport.First().Element("ModBusNo").Value;
                     textbox_Getwaynumber.Focus();
                 }
+                else if (textbox_Getwaynumber.Text != b.ToString())
+                {
+                    // A leading zero, a sign or spaces are dropped. Setting Text raises TextChanged
+                    // again, so the plain number goes through the checks below and is what OK stores.
+                    textbox_Getwaynumber.Text = b.ToString();
+                }
                 else
                 {
                     XElement el_root = GlobalClass.config.Root;
@@ -97,7 +103,8 @@ namespace RalvoDor
                     // the current combo choice.
                     if (GlobalClass.config.Root.Element("workinfo").Element("workmode").Value == "1")
                     {
-                        // The match is by exact string, so "07" does not match a slavenum of "7".
+                        // The text is the plain number here, as slavenum is, so an exact string
+                        // match finds a used number.
                         IEnumerable<XElement> slaves = from el in el_root.Elements("address").Elements("slaves")
                                     where (string)el.Attribute("slavenum") == this.textbox_Getwaynumber.Text
                                     select el;
