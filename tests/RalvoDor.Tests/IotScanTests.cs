@@ -96,6 +96,9 @@ namespace RalvoDor.Tests
         {
             StartDevice();
             AddRow(scan, StandInMac, "192.168.1.200", "0");
+            AddRow(scan, "00-1A-2B-3C-4D-99", "192.168.1.201", "0");
+            // A right click on the device's row, not the current one, makes it the row the menu acts on.
+            Ui.Call(Grid(), "OnCellMouseDown", new DataGridViewCellMouseEventArgs(4, 0, 1, 1, new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0)));
             Assert.Empty(Run("Light"));
             Assert.Equal("Successful lighting", Status);
         }

@@ -28,8 +28,8 @@ namespace RalvoDor.IOT.UI
         private DataGridViewCheckBoxColumn DHCPEnable;
         private DataGridView DataGridView_SCAN;
         /// <summary>
-        /// This starts true so that rows imported before any scan can be configured or lit. Only a
-        /// scan sets it false.
+        /// This starts true so that rows imported before any scan can be configured or lit. A scan,
+        /// a configure or a light sets it false until it ends, as they share GlobalClass.UDPclient.
         /// </summary>
         private bool FinishScan = true;
         private DataGridViewTextBoxColumn GateWayIP;
@@ -304,8 +304,24 @@ namespace RalvoDor.IOT.UI
 
         private void DataGridView_SCAN_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            // A double click on a column header comes with row -1 and chooses no row; on an empty
+            // list there is no current cell to read.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             this._mainForm.WriteUI(this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[4].Value.ToString(), this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[5].Value.ToString(), this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[6].Value.ToString(), this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[7].Value.ToString(), this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[8].Value.ToString(), this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[9].Value.ToString());
             base.Close();
+        }
+
+        private void DataGridView_SCAN_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            // A right click does not move the current cell by itself, and configure and light act on
+            // the current row, so the clicked row is made current before its menu opens.
+            if ((e.Button == MouseButtons.Right) && (e.RowIndex >= 0))
+            {
+                this.DataGridView_SCAN.CurrentCell = this.DataGridView_SCAN.Rows[e.RowIndex].Cells[0];
+            }
         }
 
         /// <summary>
@@ -477,6 +493,7 @@ namespace RalvoDor.IOT.UI
             this.DataGridView_SCAN.RowTemplate.Height = 0x17;
             this.DataGridView_SCAN.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             this.DataGridView_SCAN.CellMouseDoubleClick += new DataGridViewCellMouseEventHandler(this.DataGridView_SCAN_CellMouseDoubleClick);
+            this.DataGridView_SCAN.CellMouseDown += new DataGridViewCellMouseEventHandler(this.DataGridView_SCAN_CellMouseDown);
             style4.Alignment = DataGridViewContentAlignment.BottomCenter;
             style4.BackColor = Color.Silver;
             this.DeviceType.DefaultCellStyle = style4;
@@ -683,6 +700,7 @@ namespace RalvoDor.IOT.UI
             }
             GlobalClass.UDPclient.Close();
             this.ButtonControl(true, true, true, true);
+            this.FinishScan = true;
         }
 
         private void Scan_Load(object sender, EventArgs e)
@@ -798,6 +816,7 @@ namespace RalvoDor.IOT.UI
             }
             GlobalClass.UDPclient.Close();
             this.ButtonControl(true, true, true, true);
+            this.FinishScan = true;
         }
 
         private void StarScan()
@@ -914,8 +933,7 @@ namespace RalvoDor.IOT.UI
 
         private void ToolStripMenuItem_info_Click(object sender, EventArgs e)
         {
-            // Only a running scan blocks this. A light or config operation does not set
-            // FinishScan.
+            // A running scan, configure or light blocks this.
             if (!this.FinishScan)
             {
                 if (GlobalClass.Language == "zh")
@@ -957,6 +975,8 @@ namespace RalvoDor.IOT.UI
                     this.DataGridView_SCAN.ClearSelection();
                     this.DataGridView_SCAN.CurrentCell = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[0];
                     this.DataGridView_SCAN.EndEdit();
+                    this.ButtonControl(false, false, false, false);
+                    this.FinishScan = false;
                     Task.Factory.StartNew(delegate {
                         try
                         {
@@ -1021,6 +1041,7 @@ namespace RalvoDor.IOT.UI
                     // Light re-enables the buttons when it finishes, whether the device answered
                     // or not.
                     this.ButtonControl(false, false, false, false);
+                    this.FinishScan = false;
                     Task.Factory.StartNew(delegate {
                         try
                         {
@@ -1030,6 +1051,7 @@ namespace RalvoDor.IOT.UI
                         {
                             MessageBox.Show(exception.ToString());
                             this.ButtonControl(true, true, true, true);
+                            this.FinishScan = true;
                             GlobalClass.UDPclient.Close();
                         }
                     });
