@@ -435,6 +435,7 @@ namespace RalvoDor
                         {
                             MessageBox.Show("The port number cannot be greater than 65535");
                         }
+                        return;
                     }
                     if (Convert.ToInt32(MGPORT_DATA_TEXTBOX.Text) > 65535)
                     {
@@ -446,6 +447,7 @@ namespace RalvoDor
                         {
                             MessageBox.Show("The port number cannot be greater than 65535");
                         }
+                        return;
                     }
 
                     // The interface name "EHT1" must match the name setfrom_config_IP searches for
@@ -505,14 +507,14 @@ namespace RalvoDor
             // external entities.
             readerSettings.DtdProcessing = DtdProcessing.Ignore;
             readerSettings.XmlResolver = null;
-            // The load happens outside the try block below, so a malformed XML file throws to the
-            // caller instead of showing the config-file message.
-            using (XmlReader reader = XmlReader.Create(filepath, readerSettings))
-            {
-                Conit = XDocument.Load(reader);
-            }
+            // The load happens inside the try block below, so a malformed XML file shows the
+            // config-file message.
             try
             {
+                using (XmlReader reader = XmlReader.Create(filepath, readerSettings))
+                {
+                    Conit = XDocument.Load(reader);
+                }
                 // If workinfo or modelname is missing, a NullReferenceException is thrown and
                 // caught below as "not a correct configuration file".
                 string devicename = Conit.Root.Element("workinfo").Element("modelname").Value;
@@ -664,7 +666,7 @@ namespace RalvoDor
             {
 
                 // The EHT1 entry is required. Without it, First() throws an
-                // InvalidOperationException, which the SocketException catch does not handle.
+                // InvalidOperationException, which the catch below shows as a message.
                 var result = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort") where (string)el.Attribute("name") == "EHT1" select el;
 
                 MGIP_TEXTBOX.Text = result.First().Element("RemotIP").Value;
@@ -701,8 +703,7 @@ namespace RalvoDor
                     // ipEndPoint is left unchanged.
                     return;
                 }
-                // int.Parse throws on non-numeric text, and that exception is not a
-                // SocketException.
+                // int.Parse throws on non-numeric text, and the catch below shows that too.
                 int tempport = int.Parse(MGPORT_CONTROL_TEXTBOX.Text);
                 if (tempport > 65535)
                 {
@@ -721,7 +722,7 @@ namespace RalvoDor
                 ipEndPoint.Address = validip;
                 ipEndPoint.Port = tempport;
             }            
-            catch (SocketException EXP)
+            catch (Exception EXP)
             {
                 MessageBox.Show(EXP.ToString());
             }

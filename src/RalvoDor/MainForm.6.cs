@@ -716,8 +716,8 @@ namespace RalvoDor
             IPAddress ipAdress;
             bool isLegal = IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAdress);
             // The four-part check rejects inputs that TryParse accepts in shorter forms (e.g.
-            // "10.1" gives two parts) and IPv6 text. Because the handler fires on every keystroke,
-            // a partly typed address is reverted at once.
+            // "10.1" gives two parts) and IPv6 text. The handler hangs on the box's Leave event, so
+            // an address is checked once the user leaves the box, not while it is typed.
             if (!(isLegal & (MGIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))
             {
                 var elecuck =

@@ -102,9 +102,20 @@ namespace RalvoDor
                 if ((this.step_B == 3) & (this.MG_CPMFIG.Available > 0))
                 {
                     Array.Clear(GlobalClass.send_data, 0, GlobalClass.send_data.Length);
-                    // 39-byte fixed header; byte 1 selects the device model.
+                    // 39-byte fixed header; byte 1 selects the device model. A receive may return
+                    // fewer bytes than asked when the reply comes in pieces, so it is repeated until
+                    // the whole header is in (here and for the port block below); zero bytes mean
+                    // the peer closed the link.
                     byte[] receive_data_two = new byte[39];
-                    this.MG_CPMFIG.Receive(receive_data_two, receive_data_two.Length, SocketFlags.None);
+                    for (int got = 0; got < receive_data_two.Length; )
+                    {
+                        int receive_num = this.MG_CPMFIG.Receive(receive_data_two, got, receive_data_two.Length - got, SocketFlags.None);
+                        if (receive_num == 0)
+                        {
+                            throw new SocketException((int)SocketError.ConnectionReset);
+                        }
+                        got += receive_num;
+                    }
                     switch (receive_data_two[1])
                     {
                         case 1:
@@ -166,7 +177,15 @@ namespace RalvoDor
                     {
                         receive_data_one = new byte[0xf * commList.Count<XElement>()];
                     }
-                    this.MG_CPMFIG.Receive(receive_data_one, receive_data_one.Length, SocketFlags.None);
+                    for (int got = 0; got < receive_data_one.Length; )
+                    {
+                        int receive_num = this.MG_CPMFIG.Receive(receive_data_one, got, receive_data_one.Length - got, SocketFlags.None);
+                        if (receive_num == 0)
+                        {
+                            throw new SocketException((int)SocketError.ConnectionReset);
+                        }
+                        got += receive_num;
+                    }
                     receive_data_two = Enumerable.ToArray<byte>(Enumerable.Concat<byte>(receive_data_two, receive_data_one));
                     // Payload length comes from the last two bytes of the header plus port block,
                     // read big-endian and scaled by 12: bytes 0x01,0x02 give 258 * 12 = 3096 bytes

@@ -341,6 +341,18 @@ namespace RalvoDor.Tests
                     Ui.Get<TextBox>(form, box.Split(':')[0] + "_TEXTBOX").Text = box.Split(':')[1];
                 Ui.Get<SaveFileDialog>(form, "saveConFigXml").FileName = file;
                 File.Delete(file);
+                // A port over 65535 (here from an imported file) is refused before the save dialog.
+                XElement eth = GlobalClass.config.Root.Element("InternetPort").Element("IntPort");
+                foreach (var port in new[] { "MGPORT_CONTROL:MGConfigPort", "MGPORT_DATA:ModTcpPort" })
+                {
+                    TextBox box = Ui.Get<TextBox>(form, port.Split(':')[0] + "_TEXTBOX");
+                    string kept = box.Text;
+                    eth.Element(port.Split(':')[1]).Value = "70000";
+                    Ui.Answering(() => box.Text = "70000");
+                    Assert.Equal(new[] { "The port number cannot be greater than 65535" }, Ui.Answering(() => Ui.Click(form, "Save_Config_menu_Click")));
+                    Assert.False(File.Exists(file));
+                    eth.Element(port.Split(':')[1]).Value = box.Text = kept;
+                }
                 // The file dialog saves through its own Save button.
                 var seen = Ui.Answering(() => Ui.Click(form, "Save_Config_menu_Click"), d => { d.AcceptButton.PerformClick(); return DialogResult.None; });
                 Assert.Equal("Save As", seen.Single());
@@ -359,7 +371,7 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void Import_of_an_unknown_model_is_refused()
+        public void Import_of_an_unknown_model_or_a_broken_file_is_reported()
         {
             string file = Path.Combine(Path.GetTempPath(), "tree-test-unknown.xml");
             using (MainForm form = Open("NORVERIO-S2E1"))
@@ -370,6 +382,30 @@ namespace RalvoDor.Tests
                 var seen = Ui.Answering(() => Ui.Call(form, "ImportConfig", file));
                 Assert.Equal("The device was not foundNORVERIO-MG-S1E1", seen.Single());
                 Assert.Equal("NORVERIO-S2E1", GlobalClass.config.Root.Element("workinfo").Element("modelname").Value);
+
+                // A file that is no well-formed XML is refused with a message.
+                File.WriteAllText(file, "<config><workinfo>");
+                seen = Ui.Answering(() => Ui.Call(form, "ImportConfig", file));
+                Assert.Equal("It's not a correct configuration file!", seen.Single());
+                Assert.Equal("NORVERIO-S2E1", GlobalClass.config.Root.Element("workinfo").Element("modelname").Value);
+
+                // A file without its EHT1 entry, or with a control port that is no number, is
+                // reported, and its tree is still built.
+                other.Root.Element("workinfo").Element("modelname").Value = "NORVERIO-S4E2";
+                foreach (string broken in new[] { "name", "MGConfigPort" })
+                {
+                    XDocument copy = new XDocument(other);
+                    if (broken == "name")
+                        copy.Root.Element("InternetPort").Element("IntPort").Attribute("name").Value = "EHT2";
+                    else
+                        copy.Root.Element("InternetPort").Element("IntPort").Element(broken).Value = "abc";
+                    copy.Save(file);
+                    Tree(form).Nodes.Clear();
+                    seen = Ui.Answering(() => Ui.Call(form, "ImportConfig", file));
+                    Assert.NotEmpty(seen);
+                    Assert.Equal("NORVERIO-S4E2", Tree(form).Nodes[0].Text);
+                    Assert.Equal(4, Tree(form).Nodes[0].Nodes.Count);
+                }
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -79,6 +80,43 @@ namespace RalvoDor.Tests
                 + "\n" + Ui.Get<int>(form, "workmode") + "\n" + config;
         }
 
+        // A link passed through to the gateway; the gateway's replies go on in pieces of at most
+        // piece bytes, a pause after each, as a reply split across TCP segments arrives.
+        static int Relay(int gateway, int piece)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                using (Socket client = listener.AcceptSocket())
+                using (Socket device = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+                {
+                    listener.Stop();
+                    device.Connect(IPAddress.Loopback, gateway);
+                    new Thread(() => Pass(client, device, 4096)) { IsBackground = true }.Start();
+                    Pass(device, client, piece);
+                }
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        static void Pass(Socket from, Socket to, int piece)
+        {
+            byte[] buffer = new byte[4096];
+            try
+            {
+                for (int count; (count = from.Receive(buffer)) > 0; )
+                    for (int i = 0; i < count; i += piece)
+                    {
+                        to.Send(buffer, i, Math.Min(piece, count - i), SocketFlags.None);
+                        Thread.Sleep(50);
+                    }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
         static XElement Row(string fc, string from, string count, string to, string timeout, string change)
         {
             return new XElement("sladdress", new XElement("MODUFC", fc), new XElement("Modeladdress", from), new XElement("datanum", count),
@@ -128,6 +166,13 @@ namespace RalvoDor.Tests
             Assert.Equal("Upload complete", Text(fresh, "sending_info_tipbar"));
             Assert.Equal(sent, Shown(fresh));
             fresh.Dispose();
+
+            // The same upload with the configuration reply arriving in pieces of 20 bytes.
+            MainForm pieces = Start(Relay(gateway.Port, 20));
+            Assert.Empty(Run(pieces, "upload_address_btn_Click", "data_receive_timer"));
+            Assert.Equal("Upload complete", Text(pieces, "sending_info_tipbar"));
+            Assert.Equal(sent, Shown(pieces));
+            pieces.Dispose();
             gateway.Stop();
         }
 
