@@ -109,7 +109,7 @@ namespace RalvoDor.Tests
                     for (int i = 0; i < count; i += piece)
                     {
                         to.Send(buffer, i, Math.Min(piece, count - i), SocketFlags.None);
-                        Thread.Sleep(50);
+                        Thread.Sleep(150);
                     }
             }
             catch (Exception)
