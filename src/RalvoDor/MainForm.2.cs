@@ -724,7 +724,7 @@ namespace RalvoDor
             }            
             catch (Exception EXP)
             {
-                MessageBox.Show(EXP.ToString());
+                MessageBox.Show(EXP.Message);
             }
 
         }

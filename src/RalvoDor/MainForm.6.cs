@@ -50,8 +50,8 @@ namespace RalvoDor
                 IPAddress.Parse(DNSBackupIP_TEXTBOX.Text);
                 IPAddress.Parse(NET_GW_TEXTBOX.Text);
                 // Convert.ToUInt32 throws on negative or non-numeric text, which goes to the outer
-                // catch. A value above 65535 only shows a message, and execution then continues on
-                // to save and send.
+                // catch. A value above 65535 shows a message and disconnects, so nothing is saved
+                // or sent.
                 if (Convert.ToUInt32(MGPORT_CONTROL_TEXTBOX.Text) > 65535)
                 {
                     if (GlobalClass.Language == "zh")
@@ -62,6 +62,8 @@ namespace RalvoDor
                     {
                         MessageBox.Show("The port number cannot be greater than 65535");
                     }
+                    DisConnect_btn_Click(sender, e);
+                    return;
                 }
                 if (Convert.ToUInt32(MGPORT_DATA_TEXTBOX.Text) > 65535)
                 {
@@ -73,6 +75,8 @@ namespace RalvoDor
                     {
                         MessageBox.Show("The port number cannot be greater than 65535");
                     }
+                    DisConnect_btn_Click(sender, e);
+                    return;
                 }
                 // The configuration file is written before the gateway handshake. A later
                 // handshake or send failure therefore leaves the new values saved locally even

@@ -192,6 +192,24 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
+        public void A_port_over_65535_stops_the_download()
+        {
+            GatewayStandIn gateway = new GatewayStandIn(0, 1);
+            gateway.Start();
+            MainForm form = Start(gateway.Port);
+            Ui.Call(form, "add_device", "NORVERIO-S2E1");
+            Fields(form, gateway.Port);
+            // Such a port comes in with an imported file; typed, the box refuses it at once.
+            GlobalClass.config.Root.Element("InternetPort").Element("IntPort").Element("ModTcpPort").Value = "70000";
+            Ui.Answering(() => Type(form, "MGPORT_DATA_TEXTBOX", "70000"));
+            Assert.Equal(new[] { "The port number cannot be greater than 65535" }, Run(form, "download_address_btn_Click", "timer_DownLoadConn"));
+            Assert.NotEqual("Download completed!", Text(form, "sending_info_tipbar"));
+            Assert.False(Ui.Get<bool>(form, "isconnect"));
+            form.Dispose();
+            gateway.Stop();
+        }
+
+        [Fact]
         public void Settings_point_the_link_at_the_gateway_and_a_refused_connection_reopens_them()
         {
             GatewayStandIn gateway = new GatewayStandIn(0, 1);
