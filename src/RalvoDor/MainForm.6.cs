@@ -50,8 +50,8 @@ namespace RalvoDor
                 IPAddress.Parse(DNSBackupIP_TEXTBOX.Text);
                 IPAddress.Parse(NET_GW_TEXTBOX.Text);
                 // Convert.ToUInt32 throws on negative or non-numeric text, which goes to the outer
-                // catch. A value above 65535 only shows a message, and execution then continues on
-                // to save and send.
+                // catch. A value above 65535 shows a message and disconnects, so nothing is saved
+                // or sent.
                 if (Convert.ToUInt32(MGPORT_CONTROL_TEXTBOX.Text) > 65535)
                 {
                     if (GlobalClass.Language == "zh")
@@ -62,6 +62,8 @@ namespace RalvoDor
                     {
                         MessageBox.Show("The port number cannot be greater than 65535");
                     }
+                    DisConnect_btn_Click(sender, e);
+                    return;
                 }
                 if (Convert.ToUInt32(MGPORT_DATA_TEXTBOX.Text) > 65535)
                 {
@@ -73,6 +75,8 @@ namespace RalvoDor
                     {
                         MessageBox.Show("The port number cannot be greater than 65535");
                     }
+                    DisConnect_btn_Click(sender, e);
+                    return;
                 }
                 // The configuration file is written before the gateway handshake. A later
                 // handshake or send failure therefore leaves the new values saved locally even
@@ -716,8 +720,8 @@ namespace RalvoDor
             IPAddress ipAdress;
             bool isLegal = IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAdress);
             // The four-part check rejects inputs that TryParse accepts in shorter forms (e.g.
-            // "10.1" gives two parts) and IPv6 text. Because the handler fires on every keystroke,
-            // a partly typed address is reverted at once.
+            // "10.1" gives two parts) and IPv6 text. The handler hangs on the box's Leave event, so
+            // an address is checked once the user leaves the box, not while it is typed.
             if (!(isLegal & (MGIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))
             {
                 var elecuck =
