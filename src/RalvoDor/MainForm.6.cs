@@ -266,14 +266,15 @@ namespace RalvoDor
                                 DisConnect_menu.Checked = true;
                                 ConState_tipbar.Image = Resources.red;
                                 // Shutdown can throw SocketException if the peer has already
-                                // dropped. isconnect is cleared in both paths so the state matches
-                                // the closed socket.
+                                // dropped. The socket is closed and isconnect cleared in both paths
+                                // so the state matches the closed socket.
                                 MG_CPMFIG.Shutdown(SocketShutdown.Both);
                                 MG_CPMFIG.Close();
                                 isconnect = false;
                             }
                             catch (SocketException socketEx)
                             {
+                                MG_CPMFIG.Close();
                                 MessageBox.Show(socketEx.Message);
                                 isconnect = false;
                             }

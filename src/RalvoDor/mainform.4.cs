@@ -102,20 +102,10 @@ namespace RalvoDor
                 if ((this.step_B == 3) & (this.MG_CPMFIG.Available > 0))
                 {
                     Array.Clear(GlobalClass.send_data, 0, GlobalClass.send_data.Length);
-                    // 39-byte fixed header; byte 1 selects the device model. A receive may return
-                    // fewer bytes than asked when the reply comes in pieces, so it is repeated until
-                    // the whole header is in (here and for the port block below); zero bytes mean
-                    // the peer closed the link.
+                    // 39-byte fixed header; byte 1 selects the device model. It may come in
+                    // pieces, as may the port block below, so both are read with ReceiveAll.
                     byte[] receive_data_two = new byte[39];
-                    for (int got = 0; got < receive_data_two.Length; )
-                    {
-                        int receive_num = this.MG_CPMFIG.Receive(receive_data_two, got, receive_data_two.Length - got, SocketFlags.None);
-                        if (receive_num == 0)
-                        {
-                            throw new SocketException((int)SocketError.ConnectionReset);
-                        }
-                        got += receive_num;
-                    }
+                    this.ReceiveAll(receive_data_two);
                     switch (receive_data_two[1])
                     {
                         case 1:
@@ -177,15 +167,7 @@ namespace RalvoDor
                     {
                         receive_data_one = new byte[0xf * commList.Count<XElement>()];
                     }
-                    for (int got = 0; got < receive_data_one.Length; )
-                    {
-                        int receive_num = this.MG_CPMFIG.Receive(receive_data_one, got, receive_data_one.Length - got, SocketFlags.None);
-                        if (receive_num == 0)
-                        {
-                            throw new SocketException((int)SocketError.ConnectionReset);
-                        }
-                        got += receive_num;
-                    }
+                    this.ReceiveAll(receive_data_one);
                     receive_data_two = Enumerable.ToArray<byte>(Enumerable.Concat<byte>(receive_data_two, receive_data_one));
                     // Payload length comes from the last two bytes of the header plus port block,
                     // read big-endian and scaled by 12: bytes 0x01,0x02 give 258 * 12 = 3096 bytes
@@ -351,6 +333,23 @@ namespace RalvoDor
                 this.DisConnect_menu.Checked = true;
                 this.ConState_tipbar.Image = Resources.red;
                 this.MG_CPMFIG.Close();
+            }
+        }
+
+        /// <summary>
+        /// Receives until buffer is full: a reply may come in pieces, so one receive can return
+        /// fewer bytes than asked. Zero bytes mean the peer closed the link.
+        /// </summary>
+        private void ReceiveAll(byte[] buffer)
+        {
+            for (int got = 0; got < buffer.Length; )
+            {
+                int receive_num = this.MG_CPMFIG.Receive(buffer, got, buffer.Length - got, SocketFlags.None);
+                if (receive_num == 0)
+                {
+                    throw new SocketException((int)SocketError.ConnectionReset);
+                }
+                got += receive_num;
             }
         }
     }
