@@ -177,24 +177,9 @@ namespace RalvoDor.Tests
         }
 
         [Fact]
-        public void A_gateway_of_another_model_refuses_the_download()
+        public void A_port_over_65535_or_a_gateway_of_another_model_stops_the_download()
         {
             GatewayStandIn gateway = new GatewayStandIn(0, 2);
-            gateway.Start();
-            MainForm form = Start(gateway.Port);
-            Ui.Call(form, "add_device", "NORVERIO-S2E1");
-            Fields(form, gateway.Port);
-            Assert.Empty(Run(form, "download_address_btn_Click", "timer_DownLoadConn"));
-            Assert.Equal("The device type does not match, please change!", Text(form, "sending_info_tipbar"));
-            Assert.False(Ui.Get<bool>(form, "isconnect"));
-            form.Dispose();
-            gateway.Stop();
-        }
-
-        [Fact]
-        public void A_port_over_65535_stops_the_download()
-        {
-            GatewayStandIn gateway = new GatewayStandIn(0, 1);
             gateway.Start();
             MainForm form = Start(gateway.Port);
             Ui.Call(form, "add_device", "NORVERIO-S2E1");
@@ -203,7 +188,10 @@ namespace RalvoDor.Tests
             GlobalClass.config.Root.Element("InternetPort").Element("IntPort").Element("ModTcpPort").Value = "70000";
             Ui.Answering(() => Type(form, "MGPORT_DATA_TEXTBOX", "70000"));
             Assert.Equal(new[] { "The port number cannot be greater than 65535" }, Run(form, "download_address_btn_Click", "timer_DownLoadConn"));
-            Assert.NotEqual("Download completed!", Text(form, "sending_info_tipbar"));
+            Assert.False(Ui.Get<bool>(form, "isconnect"));
+            Type(form, "MGPORT_DATA_TEXTBOX", "1502");
+            Assert.Empty(Run(form, "download_address_btn_Click", "timer_DownLoadConn"));
+            Assert.Equal("The device type does not match, please change!", Text(form, "sending_info_tipbar"));
             Assert.False(Ui.Get<bool>(form, "isconnect"));
             form.Dispose();
             gateway.Stop();
