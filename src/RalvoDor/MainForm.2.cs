@@ -442,7 +442,7 @@ namespace RalvoDor
                     {
                         if (GlobalClass.Language == "zh")
                         {
-                            MessageBox.Show("控制端口号不能大于65535");
+                            MessageBox.Show("数据端口号不能大于65535");
                         }
                         else
                         {
