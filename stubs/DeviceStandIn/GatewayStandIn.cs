@@ -1,7 +1,7 @@
 // Stand-in for the gateway hardware (not the product): the TCP configuration port of one
 // serial-to-Ethernet gateway, on 127.0.0.1, speaking the protocol as RalvoDor's code speaks it
-// (download: MainForm.6.cs timer_DownLoadConn_Tick; upload: mainform.4.cs data_receive_timer_Tick,
-// MainForm.5.cs SET_MGDPM, MainForm.8.cs getback_address).
+// (download: MainForm.DownloadAndTreeEvents.cs timer_DownLoadConn_Tick; upload: MainForm.Upload.cs
+// data_receive_timer_Tick, MainForm.UploadParse.cs SET_MGDPM, MainForm.Menus.cs getback_address).
 //   0x0A 0x0A alone        -> 0x0A 0x0A, hardware version (4 bytes), software version (4 bytes)
 //   0x0A 0x0A then a frame -> keeps the frame's configuration, 0xA0 0xA0 (0xEE 0xEE: not its model)
 //   0x0B 0x0B              -> 0x0B 0x0B and the versions; the next 0x0B 0x0B -> the stored configuration
