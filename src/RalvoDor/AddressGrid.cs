@@ -50,7 +50,7 @@ namespace RalvoDor
         /// <summary>
         /// Close handler. With unsaved edits, it asks before closing. Without edits, a table that
         /// has rows returns OK to the caller. An empty table also drops its name from
-        /// slavenmae_group so the name can be reused.
+        /// slavename_group so the name can be reused.
         /// </summary>
         private void GridClose_btn_Click(object sender, EventArgs e)
         {
@@ -79,8 +79,8 @@ namespace RalvoDor
                 else
                 {
                     // The registry key is the port followed by the slave name.
-                    if (GlobalClass.slavenmae_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
-                        GlobalClass.slavenmae_group.Remove(COMport_name + GlobalClass.Slavename);
+                    if (GlobalClass.slavename_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
+                        GlobalClass.slavename_group.Remove(COMport_name + GlobalClass.Slavename);
                     this.Close();
                 }                
             }
@@ -206,7 +206,7 @@ namespace RalvoDor
                         // the port in front again. For port "COM1" and n = 2 the candidate key is
                         // "COM1COM1_2#". A number is skipped when that name is already registered
                         // or when it equals the ModBusNo of the EHT1 port.
-                        if (!GlobalClass.slavenmae_group.Keys.Contains(COMport_name + COMport_name + "_" +
+                        if (!GlobalClass.slavename_group.Keys.Contains(COMport_name + COMport_name + "_" +
                                    number_path.ToString() + "#") && number_path != Convert.ToUInt32(xel2.First().Element("ModBusNo").Value))
                         {
                             if (xel1.Count() > 0)
@@ -240,7 +240,7 @@ namespace RalvoDor
                 else
                     while (issame_path)
                     {
-                        if (!GlobalClass.slavenmae_group.Keys.Contains(COMport_name + COMport_name + "_" +
+                        if (!GlobalClass.slavename_group.Keys.Contains(COMport_name + COMport_name + "_" +
                                    number_path.ToString() + "#") && number_path != Convert.ToUInt32(xel2.First().Element("ModBusNo").Value))
                             break;
                         number_path++;
@@ -885,7 +885,7 @@ namespace RalvoDor
         }
         /// <summary>
         /// Save handler. It validates with endcheck first. On success it writes this slave back
-        /// into the shared config and then refreshes the slave's entry in slavenmae_group, or
+        /// into the shared config and then refreshes the slave's entry in slavename_group, or
         /// removes both when the table has no rows.
         /// </summary>
         private void OK_GridClose_btn_Click(object sender, EventArgs e)
@@ -1114,8 +1114,8 @@ namespace RalvoDor
                                  select el;
                     if (oldac2.Count() > 0)
                         oldac2.First().Remove();
-                    if (GlobalClass.slavenmae_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
-                        GlobalClass.slavenmae_group.Remove(COMport_name + GlobalClass.Slavename);
+                    if (GlobalClass.slavename_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
+                        GlobalClass.slavename_group.Remove(COMport_name + GlobalClass.Slavename);
                     GlobalClass.Slavename = "";
                 }
                 // A completed save clears the change flag and the title star.
@@ -1145,13 +1145,13 @@ namespace RalvoDor
             // Slavename tells the caller to remove its node.
             if (this.AddressView_grid.Rows.Count <= 1)
                 return;
-            if (GlobalClass.slavenmae_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
-                GlobalClass.slavenmae_group.Remove(COMport_name + GlobalClass.Slavename);
+            if (GlobalClass.slavename_group.Keys.Contains(COMport_name + GlobalClass.Slavename))
+                GlobalClass.slavename_group.Remove(COMport_name + GlobalClass.Slavename);
             // The registry key is port + slave name and the value is port + slave number. For
             // example, port "COM1", name "COM1_2#" and number "2" give key "COM1COM1_2#" and value
             // "COM12". The entry for the current Slavename is removed first so that a rename
             // replaces it. A refused save and a removed slave return before this step.
-            GlobalClass.slavenmae_group.Add(COMport_name + name_textbox.Text.Trim(),
+            GlobalClass.slavename_group.Add(COMport_name + name_textbox.Text.Trim(),
                 COMport_name + slave_num_textbox.Text.Trim());
             GlobalClass.Slavename = name_textbox.Text.Trim();
         }
@@ -1812,7 +1812,7 @@ namespace RalvoDor
         private bool name_taken()
         {
             if (name_textbox.Text.Trim() != GlobalClass.Slavename &
-                GlobalClass.slavenmae_group.Keys.Contains(COMport_name + name_textbox.Text.Trim()))
+                GlobalClass.slavename_group.Keys.Contains(COMport_name + name_textbox.Text.Trim()))
             {
                 if (GlobalClass.Language == "zh")
                 {

@@ -433,7 +433,7 @@ namespace RalvoDor
 
         #region 设备别名
 
-        public static Dictionary<string, string> slavenmae_group = new Dictionary<string, string>();
+        public static Dictionary<string, string> slavename_group = new Dictionary<string, string>();
 
         #endregion
 

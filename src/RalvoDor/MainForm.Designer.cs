@@ -42,7 +42,7 @@ namespace RalvoDor
             this.MGIP_label = new System.Windows.Forms.Label();
             this.ImportConfig_btn = new System.Windows.Forms.Button();
             this.Output_btn = new System.Windows.Forms.Button();
-            this.ConfigTree_Groubox = new System.Windows.Forms.GroupBox();
+            this.ConfigTree_Groupbox = new System.Windows.Forms.GroupBox();
             this.ConfigTree = new System.Windows.Forms.TreeView();
             this.ConfigTree_context = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.configtree_imageList = new System.Windows.Forms.ImageList(this.components);
@@ -73,8 +73,8 @@ namespace RalvoDor
             this.DeBugForm_show_menuitem = new System.Windows.Forms.ToolStripMenuItem();
             this.changeMAC_menuitem = new System.Windows.Forms.ToolStripMenuItem();
             this.directout_menu_item = new System.Windows.Forms.ToolStripMenuItem();
-            this.directouput_menu_item = new System.Windows.Forms.ToolStripMenuItem();
-            this.refliction_menu_item = new System.Windows.Forms.ToolStripMenuItem();
+            this.directoutput_menu_item = new System.Windows.Forms.ToolStripMenuItem();
+            this.reflection_menu_item = new System.Windows.Forms.ToolStripMenuItem();
             this.languageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.中文ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.englishToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -90,7 +90,7 @@ namespace RalvoDor
             this.timer_DownLoadConn = new System.Windows.Forms.Timer(this.components);
             this.ConfigTree_deldevice = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.toolStripMenuItem_deldevice = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem_deviceserilinf = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItem_deviceserialinf = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem_changedevice = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItem_changeto_odots2e1 = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItem_changeto_odots2e2 = new System.Windows.Forms.ToolStripMenuItem();
@@ -113,7 +113,7 @@ namespace RalvoDor
             this.statusStrip1.SuspendLayout();
             this.tableLayoutPanel1.SuspendLayout();
             this.ETH_Groupbox.SuspendLayout();
-            this.ConfigTree_Groubox.SuspendLayout();
+            this.ConfigTree_Groupbox.SuspendLayout();
             this.ConfigTree_att_contex.SuspendLayout();
             this.MainMenutrip.SuspendLayout();
             this.ConfigTree_deldevice.SuspendLayout();
@@ -168,7 +168,7 @@ namespace RalvoDor
             this.tableLayoutPanel1.Controls.Add(this.ETH_Groupbox, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.ImportConfig_btn, 2, 1);
             this.tableLayoutPanel1.Controls.Add(this.Output_btn, 3, 1);
-            this.tableLayoutPanel1.Controls.Add(this.ConfigTree_Groubox, 2, 0);
+            this.tableLayoutPanel1.Controls.Add(this.ConfigTree_Groupbox, 2, 0);
             this.tableLayoutPanel1.Controls.Add(this.download_address_btn, 1, 1);
             this.tableLayoutPanel1.Controls.Add(this.upload_address_btn, 0, 1);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -352,15 +352,15 @@ namespace RalvoDor
             this.Output_btn.MouseLeave += new System.EventHandler(this.Output_btn_MouseLeave);
             this.Output_btn.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Output_btn_MouseMove);
             // 
-            // ConfigTree_Groubox
+            // ConfigTree_Groupbox
             // 
-            resources.ApplyResources(this.ConfigTree_Groubox, "ConfigTree_Groubox");
-            this.tableLayoutPanel1.SetColumnSpan(this.ConfigTree_Groubox, 2);
-            this.ConfigTree_Groubox.Controls.Add(this.ConfigTree);
-            this.ConfigTree_Groubox.ForeColor = System.Drawing.SystemColors.WindowText;
-            this.ConfigTree_Groubox.Name = "ConfigTree_Groubox";
-            this.ConfigTree_Groubox.TabStop = false;
-            this.ConfigTree_Groubox.MouseHover += new System.EventHandler(this.MainMenutrip_MouseEnter);
+            resources.ApplyResources(this.ConfigTree_Groupbox, "ConfigTree_Groupbox");
+            this.tableLayoutPanel1.SetColumnSpan(this.ConfigTree_Groupbox, 2);
+            this.ConfigTree_Groupbox.Controls.Add(this.ConfigTree);
+            this.ConfigTree_Groupbox.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.ConfigTree_Groupbox.Name = "ConfigTree_Groupbox";
+            this.ConfigTree_Groupbox.TabStop = false;
+            this.ConfigTree_Groupbox.MouseHover += new System.EventHandler(this.MainMenutrip_MouseEnter);
             // 
             // ConfigTree
             // 
@@ -436,7 +436,7 @@ namespace RalvoDor
             // 
             resources.ApplyResources(this.addslave_ToolStripMenuItem, "addslave_ToolStripMenuItem");
             this.addslave_ToolStripMenuItem.Name = "addslave_ToolStripMenuItem";
-            this.addslave_ToolStripMenuItem.Click += new System.EventHandler(this.menu_addsalve_click);
+            this.addslave_ToolStripMenuItem.Click += new System.EventHandler(this.menu_addslave_click);
             // 
             // delslave_ToolStripMenuItem
             // 
@@ -599,23 +599,23 @@ namespace RalvoDor
             // 
             resources.ApplyResources(this.directout_menu_item, "directout_menu_item");
             this.directout_menu_item.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.directouput_menu_item,
-            this.refliction_menu_item});
+            this.directoutput_menu_item,
+            this.reflection_menu_item});
             this.directout_menu_item.Name = "directout_menu_item";
             // 
-            // directouput_menu_item
+            // directoutput_menu_item
             // 
-            resources.ApplyResources(this.directouput_menu_item, "directouput_menu_item");
-            this.directouput_menu_item.Checked = true;
-            this.directouput_menu_item.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.directouput_menu_item.Name = "directouput_menu_item";
-            this.directouput_menu_item.Click += new System.EventHandler(this.directouput_menu_item_Click);
+            resources.ApplyResources(this.directoutput_menu_item, "directoutput_menu_item");
+            this.directoutput_menu_item.Checked = true;
+            this.directoutput_menu_item.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.directoutput_menu_item.Name = "directoutput_menu_item";
+            this.directoutput_menu_item.Click += new System.EventHandler(this.directoutput_menu_item_Click);
             // 
-            // refliction_menu_item
+            // reflection_menu_item
             // 
-            resources.ApplyResources(this.refliction_menu_item, "refliction_menu_item");
-            this.refliction_menu_item.Name = "refliction_menu_item";
-            this.refliction_menu_item.Click += new System.EventHandler(this.refliction_menu_item_Click);
+            resources.ApplyResources(this.reflection_menu_item, "reflection_menu_item");
+            this.reflection_menu_item.Name = "reflection_menu_item";
+            this.reflection_menu_item.Click += new System.EventHandler(this.reflection_menu_item_Click);
             // 
             // languageToolStripMenuItem
             // 
@@ -701,7 +701,7 @@ namespace RalvoDor
             this.ConfigTree_deldevice.ImageScalingSize = new System.Drawing.Size(20, 20);
             this.ConfigTree_deldevice.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItem_deldevice,
-            this.toolStripMenuItem_deviceserilinf,
+            this.toolStripMenuItem_deviceserialinf,
             this.toolStripMenuItem_changedevice});
             this.ConfigTree_deldevice.Name = "contextMenuStrip1";
             // 
@@ -711,11 +711,11 @@ namespace RalvoDor
             this.toolStripMenuItem_deldevice.Name = "toolStripMenuItem_deldevice";
             this.toolStripMenuItem_deldevice.Click += new System.EventHandler(this.toolStripMenuItem_deldevice_Click);
             // 
-            // toolStripMenuItem_deviceserilinf
+            // toolStripMenuItem_deviceserialinf
             // 
-            resources.ApplyResources(this.toolStripMenuItem_deviceserilinf, "toolStripMenuItem_deviceserilinf");
-            this.toolStripMenuItem_deviceserilinf.Name = "toolStripMenuItem_deviceserilinf";
-            this.toolStripMenuItem_deviceserilinf.Click += new System.EventHandler(this.toolStripMenuItem_deviceserilinf_Click);
+            resources.ApplyResources(this.toolStripMenuItem_deviceserialinf, "toolStripMenuItem_deviceserialinf");
+            this.toolStripMenuItem_deviceserialinf.Name = "toolStripMenuItem_deviceserialinf";
+            this.toolStripMenuItem_deviceserialinf.Click += new System.EventHandler(this.toolStripMenuItem_deviceserialinf_Click);
             // 
             // toolStripMenuItem_changedevice
             // 
@@ -874,7 +874,7 @@ namespace RalvoDor
             this.tableLayoutPanel1.ResumeLayout(false);
             this.ETH_Groupbox.ResumeLayout(false);
             this.ETH_Groupbox.PerformLayout();
-            this.ConfigTree_Groubox.ResumeLayout(false);
+            this.ConfigTree_Groupbox.ResumeLayout(false);
             this.ConfigTree_att_contex.ResumeLayout(false);
             this.MainMenutrip.ResumeLayout(false);
             this.MainMenutrip.PerformLayout();

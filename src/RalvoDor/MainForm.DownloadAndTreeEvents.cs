@@ -106,7 +106,7 @@ namespace RalvoDor
                         // Handshake: the command bytes are sent, then after a fixed 100 ms wait
                         // the reply is read. A reply that arrives later than that is treated as
                         // not being the 10-byte form.
-                        MG_CPMFIG.Send(ctrlbyte_A);//发送握手信号
+                        MG_CONFIG.Send(ctrlbyte_A);//发送握手信号
                         System.Threading.Thread.Sleep(100);
                         // The first 50 bytes are zeroed so stale bytes from an earlier reply
                         // cannot pass the echo check below.
@@ -114,9 +114,9 @@ namespace RalvoDor
                         // A reply of exactly 10 bytes is taken as a device that reports version
                         // data. Any other count is handled as a device without version
                         // information, but it is still echo-checked.
-                        if (MG_CPMFIG.Available == 10)//判断接收的信息是否为10字节
+                        if (MG_CONFIG.Available == 10)//判断接收的信息是否为10字节
                         {
-                            MG_CPMFIG.Receive(Ax_byte);//接收握手信息
+                            MG_CONFIG.Receive(Ax_byte);//接收握手信息
                             // The device must echo the first two command bytes. A mismatch aborts
                             // the download and disconnects.
                             if ((Ax_byte[0] != ctrlbyte_A[0]) || (Ax_byte[1] != ctrlbyte_A[1]))//下位机回送命令必须与命令字节一致
@@ -162,7 +162,7 @@ namespace RalvoDor
                         {
                             // Receive blocks until some data arrives. If the device sent nothing,
                             // this waits here.
-                            MG_CPMFIG.Receive(Ax_byte);//接收握手信息
+                            MG_CONFIG.Receive(Ax_byte);//接收握手信息
                             if ((Ax_byte[0] != ctrlbyte_A[0]) || (Ax_byte[1] != ctrlbyte_A[1]))//下位机回送命令必须与命令字节一致
                             {
                                 if (GlobalClass.Language == "zh")
@@ -205,14 +205,14 @@ namespace RalvoDor
                         }
                         // The command bytes are sent again before the payload. The 100 ms pause
                         // separates the command from the data on the stream.
-                        MG_CPMFIG.Send(ctrlbyte_A);//发送命令字节进行下载配置文件
+                        MG_CONFIG.Send(ctrlbyte_A);//发送命令字节进行下载配置文件
                         System.Threading.Thread.Sleep(100);
-                        MG_CPMFIG.Send(GlobalClass.send_data, 0, GlobalClass.data_length, SocketFlags.None);//发送数据
+                        MG_CONFIG.Send(GlobalClass.send_data, 0, GlobalClass.data_length, SocketFlags.None);//发送数据
                         Array.Clear(Ax_byte, 0, 50);//清除数组，保证每次接受的数据完整性
                         // This single Receive reads the device verdict. Its first two bytes select
                         // the outcome: 0xA0 0xA0 means success, 0xEE 0xEE means a device type
                         // mismatch, and anything else means a device-side failure.
-                        MG_CPMFIG.Receive(Ax_byte);//接收数据
+                        MG_CONFIG.Receive(Ax_byte);//接收数据
                         if (Ax_byte[0] == 0xA0 && Ax_byte[1] == 0xA0)
                         {
                             if (GlobalClass.Language == "zh")
@@ -268,13 +268,13 @@ namespace RalvoDor
                                 // Shutdown can throw SocketException if the peer has already
                                 // dropped. The socket is closed and isconnect cleared in both paths
                                 // so the state matches the closed socket.
-                                MG_CPMFIG.Shutdown(SocketShutdown.Both);
-                                MG_CPMFIG.Close();
+                                MG_CONFIG.Shutdown(SocketShutdown.Both);
+                                MG_CONFIG.Close();
                                 isconnect = false;
                             }
                             catch (SocketException socketEx)
                             {
-                                MG_CPMFIG.Close();
+                                MG_CONFIG.Close();
                                 MessageBox.Show(socketEx.Message);
                                 isconnect = false;
                             }
@@ -552,7 +552,7 @@ namespace RalvoDor
                 {
                     // Registry keys are the port name joined to the slave text, e.g. "COM1" plus
                     // "S1" gives "COM1S1". The name must be read before the node is removed.
-                    GlobalClass.slavenmae_group.Remove("COM1" + ConfigTree.Nodes[0].Nodes[0].Nodes[0].Text);
+                    GlobalClass.slavename_group.Remove("COM1" + ConfigTree.Nodes[0].Nodes[0].Nodes[0].Text);
                     ConfigTree.Nodes[0].Nodes[0].Nodes[0].Remove();
                 }
                 // The query is deferred, so it is evaluated here against the config. Remove
@@ -564,7 +564,7 @@ namespace RalvoDor
                 var via = GlobalClass.config.Root.Element("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == "COM2");
                 while (ConfigTree.Nodes[0].Nodes[1].Nodes.Count > 0)
                 {
-                    GlobalClass.slavenmae_group.Remove("COM2" + ConfigTree.Nodes[0].Nodes[1].Nodes[0].Text);
+                    GlobalClass.slavename_group.Remove("COM2" + ConfigTree.Nodes[0].Nodes[1].Nodes[0].Text);
                     ConfigTree.Nodes[0].Nodes[1].Nodes[0].Remove();
                 }
                 via.Remove();
@@ -574,7 +574,7 @@ namespace RalvoDor
                 var via = GlobalClass.config.Root.Element("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == "COM3");
                 while (ConfigTree.Nodes[0].Nodes[2].Nodes.Count > 0)
                 {
-                    GlobalClass.slavenmae_group.Remove("COM3" + ConfigTree.Nodes[0].Nodes[2].Nodes[0].Text);
+                    GlobalClass.slavename_group.Remove("COM3" + ConfigTree.Nodes[0].Nodes[2].Nodes[0].Text);
                     ConfigTree.Nodes[0].Nodes[2].Nodes[0].Remove();
                 }
                 via.Remove();
@@ -585,7 +585,7 @@ namespace RalvoDor
                 var via = GlobalClass.config.Root.Element("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == "COM4");
                 while (ConfigTree.Nodes[0].Nodes[3].Nodes.Count > 0)
                 {
-                    GlobalClass.slavenmae_group.Remove("COM4" + ConfigTree.Nodes[0].Nodes[3].Nodes[0].Text);
+                    GlobalClass.slavename_group.Remove("COM4" + ConfigTree.Nodes[0].Nodes[3].Nodes[0].Text);
                     ConfigTree.Nodes[0].Nodes[3].Nodes[0].Remove();
                 }
                 via.Remove();

@@ -294,7 +294,7 @@ namespace RalvoDor
                 if (change_Name_.ShowDialog() == DialogResult.OK)
                 {
                     //在列表中删除传感器使用的名字
-                    GlobalClass.slavenmae_group.Remove(selectnode.Parent.Text + old_name);
+                    GlobalClass.slavename_group.Remove(selectnode.Parent.Text + old_name);
                     //将新名字付给界面
                     selectnode.Text = GlobalClass.change_name_use;
                     //将新名字修改到配置文件
@@ -307,7 +307,7 @@ namespace RalvoDor
                     {
                         // The duplicate-check entry uses port+new name as its key and port+slave
                         // number as its value.
-                        GlobalClass.slavenmae_group.Add(GlobalClass.Portname + GlobalClass.change_name_use, GlobalClass.Portname + infos.First().Attribute("slavenum").Value);//添加新名字到重名检测列表     
+                        GlobalClass.slavename_group.Add(GlobalClass.Portname + GlobalClass.change_name_use, GlobalClass.Portname + infos.First().Attribute("slavenum").Value);//添加新名字到重名检测列表     
                         infos.First().Attribute("name").Value = GlobalClass.change_name_use;
                     }
                 }

@@ -40,7 +40,7 @@ namespace RalvoDor
             }
         }
 
-        private void toolStripMenuItem_deviceserilinf_Click(object sender, EventArgs e)
+        private void toolStripMenuItem_deviceserialinf_Click(object sender, EventArgs e)
         {
             ConfigTree_DoubleClick(sender, e);
         }
@@ -50,28 +50,28 @@ namespace RalvoDor
             // Switching model drops the whole device node and clears the slave-name registry
             // before the new device's tree is built, so no slaves from the old model carry over.
             ConfigTree.Nodes[0].Remove();
-            GlobalClass.slavenmae_group.Clear();
+            GlobalClass.slavename_group.Clear();
             add_device("NORVERIO-S2E1");
         }
 
         private void ToolStripMenuItem_changeto_odots2e2_Click(object sender, EventArgs e)
         {
             ConfigTree.Nodes[0].Remove();
-            GlobalClass.slavenmae_group.Clear();
+            GlobalClass.slavename_group.Clear();
             add_device("NORVERIO-S2E2");
         }
 
         private void ToolStripMenuItem_changeto_odots4e2_Click(object sender, EventArgs e)
         {
             ConfigTree.Nodes[0].Remove();
-            GlobalClass.slavenmae_group.Clear();
+            GlobalClass.slavename_group.Clear();
             add_device("NORVERIO-S4E2");
         }
 
         private void ToolStripMenuItem_changeto_mgs1ex_Click(object sender, EventArgs e)
         {
             ConfigTree.Nodes[0].Remove();
-            GlobalClass.slavenmae_group.Clear();
+            GlobalClass.slavename_group.Clear();
             add_device("MG-S1EX");
         }
 
@@ -178,9 +178,9 @@ namespace RalvoDor
                     }
                 }
                 
-                // Keeps moving the start past numbers already in slavenmae_group. The key is the
+                // Keeps moving the start past numbers already in slavename_group. The key is the
                 // port text written twice, then "_", the number and "#".
-                while (GlobalClass.slavenmae_group.Keys.Contains(ConfigTree.SelectedNode.Text + ConfigTree.SelectedNode.Text + "_" + (i + 1) + "#"))
+                while (GlobalClass.slavename_group.Keys.Contains(ConfigTree.SelectedNode.Text + ConfigTree.SelectedNode.Text + "_" + (i + 1) + "#"))
                 {
                     i++;
                 }
@@ -346,7 +346,7 @@ namespace RalvoDor
                     }
                 }
 
-                while (GlobalClass.slavenmae_group.Keys.Contains(ConfigTree.SelectedNode.Text + ConfigTree.SelectedNode.Text + "_" + (modbus_no + 1) + "#"))
+                while (GlobalClass.slavename_group.Keys.Contains(ConfigTree.SelectedNode.Text + ConfigTree.SelectedNode.Text + "_" + (modbus_no + 1) + "#"))
                 {
                     modbus_no++;
                 }

@@ -17,7 +17,7 @@ namespace RalvoDor
         /// <summary>
         /// 菜单中的编辑按钮事件
         /// </summary>
-        public void menu_addsalve_click(object sender, EventArgs e)
+        public void menu_addslave_click(object sender, EventArgs e)
         {
             if (ConfigTree.SelectedNode != null)
             {
@@ -235,7 +235,7 @@ namespace RalvoDor
         /// </summary>
         private void toolStripMenuItem_addslave_Click(object sender, EventArgs e)
         {
-            menu_addsalve_click(sender, e);
+            menu_addslave_click(sender, e);
         }
         /// <summary>
         /// 右键菜单中新配置按钮事件
@@ -275,7 +275,7 @@ namespace RalvoDor
                             // The group key is the port text joined to the slave name, so "COM1"
                             // and "S1" give "COM1S1". This line must run before the node is
                             // removed, because Parent is read from the still-attached node.
-                            GlobalClass.slavenmae_group.Remove(ConfigTree.SelectedNode.Parent.Text + ConfigTree.SelectedNode.Text);
+                            GlobalClass.slavename_group.Remove(ConfigTree.SelectedNode.Parent.Text + ConfigTree.SelectedNode.Text);
                             // The node is removed last, since the lines above still read
                             // SelectedNode and its Parent.
                             ConfigTree.SelectedNode.Remove();
@@ -293,7 +293,7 @@ namespace RalvoDor
                             {
                                 result.First().Remove();
                             }
-                            GlobalClass.slavenmae_group.Remove(ConfigTree.SelectedNode.Parent.Text + ConfigTree.SelectedNode.Text);
+                            GlobalClass.slavename_group.Remove(ConfigTree.SelectedNode.Parent.Text + ConfigTree.SelectedNode.Text);
                             ConfigTree.SelectedNode.Remove();
                         }
                     }
@@ -319,13 +319,13 @@ namespace RalvoDor
                 {
                     // A new socket is created on every attempt. Each failure path closes it, so a
                     // closed socket is never reused.
-                    MG_CPMFIG = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);//新建socket
-                    MG_CPMFIG.DontFragment = false;
+                    MG_CONFIG = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);//新建socket
+                    MG_CONFIG.DontFragment = false;
                     // Receives block for up to 40 000 ms (40 s) before timing out.
-                    MG_CPMFIG.ReceiveTimeout = 40000;
+                    MG_CONFIG.ReceiveTimeout = 40000;
                     // The connect is asynchronous so the wait below can bound it, instead of
                     // relying on the system's own connect timeout.
-                    IAsyncResult result = MG_CPMFIG.BeginConnect(ipEndPoint, null, null);
+                    IAsyncResult result = MG_CONFIG.BeginConnect(ipEndPoint, null, null);
                     // Wait at most 5200 ms. If the connect is still pending after that,
                     // IsCompleted is false and the timeout branch runs.
                     result.AsyncWaitHandle.WaitOne(5200, true);
@@ -334,7 +334,7 @@ namespace RalvoDor
                         // The attempt can complete without being connected, for example when the
                         // connection is refused. That case gets its own message pointing at the
                         // configure port.
-                        if (MG_CPMFIG.Connected)
+                        if (MG_CONFIG.Connected)
                         {
                             ConnectMG_menu.Checked=true;
                             DisConnect_menu.Checked=false;
@@ -345,7 +345,7 @@ namespace RalvoDor
                         }
                         else
                         {
-                            MG_CPMFIG.Close();
+                            MG_CONFIG.Close();
                             isconnect = false;
                             timer_DownLoadConn.Enabled = false;
                             data_receive_timer.Enabled = false;
@@ -366,7 +366,7 @@ namespace RalvoDor
                     {
                         // This is the timeout path. The socket is closed and both timers are
                         // stopped, so no transfer runs against a dead connection.
-                        MG_CPMFIG.Close();
+                        MG_CONFIG.Close();
                         isconnect = false;
                         timer_DownLoadConn.Enabled = false;
                         data_receive_timer.Enabled = false;
@@ -388,7 +388,7 @@ namespace RalvoDor
                 {
                     // Exceptions thrown by the socket calls end up here and reset the same state
                     // as the other failure paths.
-                    MG_CPMFIG.Close();
+                    MG_CONFIG.Close();
                     isconnect = false;
                     timer_DownLoadConn.Enabled = false;
                     data_receive_timer.Enabled = false;
@@ -628,8 +628,8 @@ namespace RalvoDor
             string mode = GlobalClass.config.Root.Element("workinfo").Element("workmode").Value;
             if (mode == "1")//透传
             {
-                refliction_menu_item.Checked = false;
-                directouput_menu_item.Checked = true;
+                reflection_menu_item.Checked = false;
+                directoutput_menu_item.Checked = true;
                 workmode = 1;
                 if (GlobalClass.Language == "zh")
                 {
@@ -644,8 +644,8 @@ namespace RalvoDor
             }
             if (mode == "2")//地址影射
             {
-                refliction_menu_item.Checked = true;
-                directouput_menu_item.Checked = false;
+                reflection_menu_item.Checked = true;
+                directoutput_menu_item.Checked = false;
                 workmode = 2;
                 if (GlobalClass.Language == "zh")
                 {
@@ -655,7 +655,7 @@ namespace RalvoDor
                 {
                     workmode_tipbar.Text = "Current mode ：Mapping model";
                 }
-                workmode_tipbar.Image = Resources.refliction;
+                workmode_tipbar.Image = Resources.reflection;
             }
         }
         /// <summary>

@@ -38,21 +38,21 @@ namespace RalvoDor
                 // disconnect. Any socket error returns it to 0.
                 if (this.step_B == 0)
                 {
-                    this.MG_CPMFIG.Send(ctrlbyte_B);
+                    this.MG_CONFIG.Send(ctrlbyte_B);
                     this.step_B = 1;
                     // Short wait so the version reply can arrive before Available is checked in
                     // the same tick.
                     Thread.Sleep(50);
                 }
-                if ((this.MG_CPMFIG.Available > 0) & (this.step_B == 1))
+                if ((this.MG_CONFIG.Available > 0) & (this.step_B == 1))
                 {
                     Array.Clear(Bx_byte, 0, 20);
                     // Only a reply of exactly 10 bytes is taken as carrying hardware and software
                     // versions (bytes 2–5 and 6–9). Any other length is read as a reply without
                     // version data and clears PortTypeCan_Ver.
-                    if (this.MG_CPMFIG.Available == 10)
+                    if (this.MG_CONFIG.Available == 10)
                     {
-                        this.MG_CPMFIG.Receive(Bx_byte);
+                        this.MG_CONFIG.Receive(Bx_byte);
                         // The step moves on only if the first two bytes echo the request. If they
                         // don't, step 1 is retried on a later tick.
                         if ((Bx_byte[0] == ctrlbyte_B[0]) & (Bx_byte[1] == ctrlbyte_B[1]))
@@ -75,7 +75,7 @@ namespace RalvoDor
                     }
                     else
                     {
-                        this.MG_CPMFIG.Receive(Bx_byte);
+                        this.MG_CONFIG.Receive(Bx_byte);
                         if ((Bx_byte[0] == ctrlbyte_B[0]) & (Bx_byte[1] == ctrlbyte_B[1]))
                         {
                             this.step_B = 2;
@@ -93,13 +93,13 @@ namespace RalvoDor
                 }
                 // The request is sent again only once the version reply has been fully drained, so
                 // the two replies are not mixed.
-                if (((this.MG_CPMFIG.Available == 0) & (this.step_B == 2)))
+                if (((this.MG_CONFIG.Available == 0) & (this.step_B == 2)))
                 {
-                    this.MG_CPMFIG.Send(ctrlbyte_B);
+                    this.MG_CONFIG.Send(ctrlbyte_B);
                     Thread.Sleep(100);
                     this.step_B = 3;
                 }
-                if ((this.step_B == 3) & (this.MG_CPMFIG.Available > 0))
+                if ((this.step_B == 3) & (this.MG_CONFIG.Available > 0))
                 {
                     Array.Clear(GlobalClass.send_data, 0, GlobalClass.send_data.Length);
                     // 39-byte fixed header; byte 1 selects the device model. It may come in
@@ -114,7 +114,7 @@ namespace RalvoDor
                             if (this.ConfigTree.Nodes.Count == 1)
                             {
                                 this.ConfigTree.Nodes[0].Remove();
-                                GlobalClass.slavenmae_group.Clear();
+                                GlobalClass.slavename_group.Clear();
                             }
                             this.add_device("NORVERIO-S2E1");
                             GlobalClass.PortTypeCan_Dev = false;
@@ -124,7 +124,7 @@ namespace RalvoDor
                             if (this.ConfigTree.Nodes.Count == 1)
                             {
                                 this.ConfigTree.Nodes[0].Remove();
-                                GlobalClass.slavenmae_group.Clear();
+                                GlobalClass.slavename_group.Clear();
                             }
                             this.add_device("NORVERIO-S4E2");
                             GlobalClass.PortTypeCan_Dev = true;
@@ -134,7 +134,7 @@ namespace RalvoDor
                             if (this.ConfigTree.Nodes.Count == 1)
                             {
                                 this.ConfigTree.Nodes[0].Remove();
-                                GlobalClass.slavenmae_group.Clear();
+                                GlobalClass.slavename_group.Clear();
                             }
                             this.add_device("MG-S1EX");
                             GlobalClass.PortTypeCan_Dev = false;
@@ -143,7 +143,7 @@ namespace RalvoDor
                             if (this.ConfigTree.Nodes.Count == 1)
                             {
                                 this.ConfigTree.Nodes[0].Remove();
-                                GlobalClass.slavenmae_group.Clear();
+                                GlobalClass.slavename_group.Clear();
                             }
                             this.add_device("NORVERIO-S2E2");
                             GlobalClass.PortTypeCan_Dev = false;
@@ -186,7 +186,7 @@ namespace RalvoDor
                     {
                         // Never asks for more than the remaining payload, so bytes after the
                         // announced length stay in the socket.
-                        int receive_num = this.MG_CPMFIG.Receive(receive_data_three, Math.Min(receive_data_three.Length, num2 - sum), SocketFlags.None);
+                        int receive_num = this.MG_CONFIG.Receive(receive_data_three, Math.Min(receive_data_three.Length, num2 - sum), SocketFlags.None);
 
                         // A zero-byte receive means the peer closed the link. Throwing sends it
                         // through the catch below, which resets the state and closes the socket
@@ -233,7 +233,7 @@ namespace RalvoDor
                             this.ConnectMG_menu.Checked = false;
                             this.DisConnect_menu.Checked = true;
                             this.ConState_tipbar.Image = Resources.red;
-                            this.MG_CPMFIG.Close();
+                            this.MG_CONFIG.Close();
                             this.isconnect = false;
                         }
                         catch (SocketException exception)
@@ -332,7 +332,7 @@ namespace RalvoDor
                 this.ConnectMG_menu.Checked = false;
                 this.DisConnect_menu.Checked = true;
                 this.ConState_tipbar.Image = Resources.red;
-                this.MG_CPMFIG.Close();
+                this.MG_CONFIG.Close();
             }
         }
 
@@ -344,7 +344,7 @@ namespace RalvoDor
         {
             for (int got = 0; got < buffer.Length; )
             {
-                int receive_num = this.MG_CPMFIG.Receive(buffer, got, buffer.Length - got, SocketFlags.None);
+                int receive_num = this.MG_CONFIG.Receive(buffer, got, buffer.Length - got, SocketFlags.None);
                 if (receive_num == 0)
                 {
                     throw new SocketException((int)SocketError.ConnectionReset);

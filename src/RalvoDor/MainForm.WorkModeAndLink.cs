@@ -123,7 +123,7 @@ namespace RalvoDor
         {
             // The map is rebuilt from the XML each time, so slaves from an earlier load are not
             // kept.
-            GlobalClass.slavenmae_group.Clear();
+            GlobalClass.slavename_group.Clear();
             foreach (XElement el in from el in GlobalClass.config.Root.Element("address").Elements("slaves") select el)
             {
                 // Each slave goes under the port node whose key equals its comport attribute. A
@@ -134,9 +134,9 @@ namespace RalvoDor
                 // example, a slave "S1" on COM1 with slavenum 3 gives "COM1S1" mapped to "COM13".
                 // A second slave with the same port and name adds a second tree node but only the
                 // first map entry.
-                if (!GlobalClass.slavenmae_group.Keys.Contains((string)el.Attribute("comport").Value + el.Attribute("name").Value))
+                if (!GlobalClass.slavename_group.Keys.Contains((string)el.Attribute("comport").Value + el.Attribute("name").Value))
                 {
-                    GlobalClass.slavenmae_group.Add(el.Attribute("comport").Value + el.Attribute("name").Value, el.Attribute("comport").Value + el.Attribute("slavenum").Value);
+                    GlobalClass.slavename_group.Add(el.Attribute("comport").Value + el.Attribute("name").Value, el.Attribute("comport").Value + el.Attribute("slavenum").Value);
                 }
             }
         }
@@ -158,7 +158,7 @@ namespace RalvoDor
         /// <summary>
         /// 配置界面，点击透传图片时，程序要做出的响应
         /// </summary>
-        private void directouput_menu_item_Click(object sender, EventArgs e)
+        private void directoutput_menu_item_Click(object sender, EventArgs e)
         {
             string str = "";
             // Nothing happens when this mode is already selected, which avoids rebuilding the tree
@@ -171,8 +171,8 @@ namespace RalvoDor
                 {
                     GlobalClass.config.Element("config").Element("workinfo").Element("workmode").Value = "1";
 
-                    refliction_menu_item.Checked = false;
-                    directouput_menu_item.Checked = true;
+                    reflection_menu_item.Checked = false;
+                    directoutput_menu_item.Checked = true;
                     workmode = 1;
                     if (GlobalClass.Language == "zh")
                     {
@@ -188,8 +188,8 @@ namespace RalvoDor
                 {
                     GlobalClass.config.Element("config").Element("workinfo").Element("workmode").Value = "1";
 
-                    refliction_menu_item.Checked = false;
-                    directouput_menu_item.Checked = true;
+                    reflection_menu_item.Checked = false;
+                    directoutput_menu_item.Checked = true;
                     workmode = 1;
                     if (GlobalClass.Language == "zh")
                     {
@@ -208,7 +208,7 @@ namespace RalvoDor
                     // Only the model name is kept for add_device.
                     ConfigTree.Nodes[0].Remove();
 
-                    GlobalClass.slavenmae_group.Clear();
+                    GlobalClass.slavename_group.Clear();
 
                     add_device(str);
                 }
@@ -217,7 +217,7 @@ namespace RalvoDor
         /// <summary>
         /// 配置界面，点击地址映射图片时，程序要做出的响应
         /// </summary>
-        private void refliction_menu_item_Click(object sender, EventArgs e)
+        private void reflection_menu_item_Click(object sender, EventArgs e)
         {
             string str = "";
             if (workmode == 1)
@@ -226,8 +226,8 @@ namespace RalvoDor
                 {
                     GlobalClass.config.Element("config").Element("workinfo").Element("workmode").Value = "2";
 
-                    refliction_menu_item.Checked = true;
-                    directouput_menu_item.Checked = false;
+                    reflection_menu_item.Checked = true;
+                    directoutput_menu_item.Checked = false;
                     workmode = 2;
                     if (GlobalClass.Language == "zh")
                     {
@@ -237,14 +237,14 @@ namespace RalvoDor
                     {
                         workmode_tipbar.Text = "Current mode ：" + "Mapping model";
                     }
-                    workmode_tipbar.Image = Properties.Resources.refliction;
+                    workmode_tipbar.Image = Properties.Resources.reflection;
                 }
                 else
                 {
                     GlobalClass.config.Element("config").Element("workinfo").Element("workmode").Value = "2";
 
-                    refliction_menu_item.Checked = true;
-                    directouput_menu_item.Checked = false;
+                    reflection_menu_item.Checked = true;
+                    directoutput_menu_item.Checked = false;
                     workmode = 2;
                     if (GlobalClass.Language == "zh")
                     {
@@ -254,14 +254,14 @@ namespace RalvoDor
                     {
                         workmode_tipbar.Text = "Current mode ：" + "Mapping model";
                     }
-                    workmode_tipbar.Image = Properties.Resources.refliction;
+                    workmode_tipbar.Image = Properties.Resources.reflection;
                     str = (string)GlobalClass.config.Element("config").Element("workinfo").Element("modelname").Value;
 
                     // Same rebuild as when switching to transparent mode, so nodes from the
                     // previous mode do not remain under the ports.
                     ConfigTree.Nodes[0].Remove();
 
-                    GlobalClass.slavenmae_group.Clear();
+                    GlobalClass.slavename_group.Clear();
 
                     add_device(str);
                 }
@@ -293,13 +293,13 @@ namespace RalvoDor
                     ConnectMG_menu.Checked = false;
                     DisConnect_menu.Checked = true;
                     ConState_tipbar.Image = Properties.Resources.red;
-                    MG_CPMFIG.Shutdown(SocketShutdown.Both);
-                    MG_CPMFIG.Close();
+                    MG_CONFIG.Shutdown(SocketShutdown.Both);
+                    MG_CONFIG.Close();
                     isconnect = false;
                 }
                 catch (SocketException ex)
                 {
-                    MG_CPMFIG.Close();
+                    MG_CONFIG.Close();
                     MessageBox.Show(ex.Message);
                     isconnect = false;
                 }
@@ -371,13 +371,13 @@ namespace RalvoDor
                         // the XML.
                         if (workmode == 2 && GlobalClass.config.Element("config").Element("workinfo").Element("workmode").Value == "1")
                         {
-                            directouput_menu_item_Click(sender, e);
+                            directoutput_menu_item_Click(sender, e);
 
                         }
 
                         if (workmode == 1 && GlobalClass.config.Element("config").Element("workinfo").Element("workmode").Value == "2")
                         {
-                            refliction_menu_item_Click(sender, e);
+                            reflection_menu_item_Click(sender, e);
                         }
 
                         // First() throws when no IntPort named EHT1 exists, so every model that

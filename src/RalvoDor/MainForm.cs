@@ -85,10 +85,10 @@ namespace RalvoDor
         private System.Windows.Forms.OpenFileDialog openConFigXml;
         private System.Windows.Forms.SaveFileDialog saveConFigXml;
         private System.Windows.Forms.ToolStripMenuItem directout_menu_item;
-        private System.Windows.Forms.ToolStripMenuItem directouput_menu_item;
-        private System.Windows.Forms.ToolStripMenuItem refliction_menu_item;
+        private System.Windows.Forms.ToolStripMenuItem directoutput_menu_item;
+        private System.Windows.Forms.ToolStripMenuItem reflection_menu_item;
         private System.Windows.Forms.Button download_address_btn;
-        private System.Windows.Forms.GroupBox ConfigTree_Groubox;
+        private System.Windows.Forms.GroupBox ConfigTree_Groupbox;
         private System.Windows.Forms.TreeView ConfigTree;
         private System.Windows.Forms.ContextMenuStrip ConfigTree_context;
         private System.Windows.Forms.ContextMenuStrip ConfigTree_att_contex;
@@ -122,7 +122,7 @@ namespace RalvoDor
         private System.Windows.Forms.TextBox TEXTBOX_WatchDogOutTime;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.CheckBox CheckBox_WatchDogEnable;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_deviceserilinf;
+        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_deviceserialinf;
         private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem_changedevice;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItem_changeto_odots2e1;
         private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItem_changeto_odots2e2;
@@ -155,7 +155,7 @@ namespace RalvoDor
         /// <summary>
         /// This socket holds the control connection to the gateway.
         /// </summary>
-        Socket MG_CPMFIG;//控制连接
+        Socket MG_CONFIG;//控制连接
         bool isconnect;
         /// <summary>
         /// Workmode 1 is pass-through and 2 is address mapping. The value is copied into the config
@@ -400,7 +400,7 @@ namespace RalvoDor
                             workmode_tipbar.Text = "Current mode ：Mapping model";
                         }
 
-                        workmode_tipbar.Image = RalvoDor.Properties.Resources.refliction;
+                        workmode_tipbar.Image = RalvoDor.Properties.Resources.reflection;
                     }
                 }
                 if (devicename == "MG-S1EX")
@@ -436,7 +436,7 @@ namespace RalvoDor
                             workmode_tipbar.Text = "Current mode ：Mapping model";
                         }
                         
-                        workmode_tipbar.Image = RalvoDor.Properties.Resources.refliction;
+                        workmode_tipbar.Image = RalvoDor.Properties.Resources.reflection;
                     }
                 }
                 // This is the only model with four ports. COM1 to COM4 are added in order, which
@@ -475,7 +475,7 @@ namespace RalvoDor
                         {
                             workmode_tipbar.Text = "Current mode ：Mapping model";
                         }
-                        workmode_tipbar.Image = RalvoDor.Properties.Resources.refliction;
+                        workmode_tipbar.Image = RalvoDor.Properties.Resources.reflection;
                     }
                 }
 
@@ -512,7 +512,7 @@ namespace RalvoDor
                             workmode_tipbar.Text = "Current mode ：Mapping model";
                         }
 
-                        workmode_tipbar.Image = RalvoDor.Properties.Resources.refliction;
+                        workmode_tipbar.Image = RalvoDor.Properties.Resources.reflection;
                     }
                 }
                 if (devicename == "NORVERIO-MG-SXE1")
@@ -567,7 +567,7 @@ namespace RalvoDor
                         GlobalClass.config.Element("config").Element("address").Elements("slaves").Remove();
                         // The slave-name list is cleared along with the XML, so names from the
                         // removed device are not treated as already taken.
-                        GlobalClass.slavenmae_group.Clear();
+                        GlobalClass.slavename_group.Clear();
                         // The status text is set to a single space and the icon is cleared, which
                         // resets the work-mode display until another device sets it.
                         workmode_tipbar.Text = " ";
@@ -581,7 +581,7 @@ namespace RalvoDor
                         ConfigTree.Nodes.Remove(ConfigTree.SelectedNode);
                         ConfigTree.ContextMenuStrip = ConfigTree_context;
                         GlobalClass.config.Element("config").Element("address").Elements("slaves").Remove();
-                        GlobalClass.slavenmae_group.Clear();
+                        GlobalClass.slavename_group.Clear();
                         workmode_tipbar.Text = " ";
                         workmode_tipbar.Image = null;
                     }

@@ -60,7 +60,7 @@ namespace RalvoDor
             // The next free number as AddressGrid proposes it: not registered under its default
             // name, not the gateway's number and not used on this port.
             uint n = 1;
-            while (GlobalClass.slavenmae_group.ContainsKey(comportname + comportname + "_" + n + "#")
+            while (GlobalClass.slavename_group.ContainsKey(comportname + comportname + "_" + n + "#")
                 || n.ToString() == GatewayNo() || NumberUsed(n.ToString(), null))
             {
                 n++;
@@ -79,7 +79,7 @@ namespace RalvoDor
             string message = null;
             if (name == "")
                 message = zh ? "请输入从站名" : "Please enter the slave name";
-            else if (GlobalClass.slavenmae_group.ContainsKey(comportname + name) && (old == null || name != GlobalClass.Slavename))
+            else if (GlobalClass.slavename_group.ContainsKey(comportname + name) && (old == null || name != GlobalClass.Slavename))
                 message = zh ? "该从站名已存在，请重命名！" : "The slave name already exists. Please rename!";
             else if (!int.TryParse(num, out value) || value < 1 || value > 247)
                 message = zh ? "从站号范围只能在1-247" : "Slave address can only be in the range of 1-247";
@@ -98,14 +98,14 @@ namespace RalvoDor
             if (old != null)
             {
                 old.ReplaceWith(slave);
-                GlobalClass.slavenmae_group.Remove(comportname + GlobalClass.Slavename);
+                GlobalClass.slavename_group.Remove(comportname + GlobalClass.Slavename);
             }
             else
             {
                 GlobalClass.config.Root.Element("address").Add(slave);
             }
             // Key port + name, value port + number, as setfrom_config_tree_slave builds them.
-            GlobalClass.slavenmae_group[comportname + name] = comportname + num;
+            GlobalClass.slavename_group[comportname + name] = comportname + num;
             GlobalClass.Slavename = name;
             this.DialogResult = DialogResult.OK;
         }

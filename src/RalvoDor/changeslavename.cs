@@ -37,7 +37,7 @@ namespace RalvoDor
                 MessageBox.Show(GlobalClass.Language == "zh" ? "请输入从站名" : "Please enter the slave name");
                 return;
             }
-            if (GlobalClass.slavenmae_group.ContainsKey(GlobalClass.Portname + name))
+            if (GlobalClass.slavename_group.ContainsKey(GlobalClass.Portname + name))
             {
                 MessageBox.Show(GlobalClass.Language == "zh" ? "该从站名已存在，请重命名！" : "The slave name already exists. Please rename!");
                 return;

@@ -1,5 +1,5 @@
 // Stand-in for the hardware (not the product): one MG-IOT device answering on UDP (8583) on all
-// addresses, in the packet layout written at the top of RalvoDor's Sys/Cmdpacket_Down.cs.
+// addresses, in the packet layout written at the top of RalvoDor's Sys/CmdPacket_Down.cs.
 // It answers a scan, takes a configure request to its MAC, answers a light request to its MAC,
 // stays silent otherwise; answers go back to the sender's address and port.
 using System;

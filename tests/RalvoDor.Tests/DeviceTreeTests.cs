@@ -15,7 +15,7 @@ namespace RalvoDor.Tests
             MainForm form = new MainForm();
             Ui.Call(form, "MainForm_Load", null, EventArgs.Empty);
             GlobalClass.Language = "en";
-            GlobalClass.slavenmae_group.Clear();
+            GlobalClass.slavename_group.Clear();
             if (model != null)
                 Ui.Call(form, "add_device", model);
             return form;
@@ -64,7 +64,7 @@ namespace RalvoDor.Tests
         static System.Collections.Generic.List<string> AddSlave(MainForm form, string port, string name = null, string number = null)
         {
             Select(form, port);
-            return Ui.Answering(() => Ui.Click(form, "menu_addsalve_click"), Answer<StationNumSet>(dialog =>
+            return Ui.Answering(() => Ui.Click(form, "menu_addslave_click"), Answer<StationNumSet>(dialog =>
             {
                 if (name != null) Control<TextBox>(dialog, "name_textbox").Text = name;
                 if (number != null) Control<TextBox>(dialog, "num_textbox").Text = number;
@@ -92,7 +92,7 @@ namespace RalvoDor.Tests
                 Ui.Answering(() => Ui.Click(form, "toolStripMenuItem_deldevice_Click"));
                 Assert.Empty(Tree(form).Nodes);
                 Assert.Empty(GlobalClass.config.Root.Element("address").Elements("slaves"));
-                Assert.Empty(GlobalClass.slavenmae_group);
+                Assert.Empty(GlobalClass.slavename_group);
             }
         }
 
@@ -114,7 +114,7 @@ namespace RalvoDor.Tests
             using (MainForm form = Open("NORVERIO-S2E2"))
             {
                 Select(form, "");
-                Ui.Answering(() => Ui.Click(form, "toolStripMenuItem_deviceserilinf_Click"), Answer<DeviceSerialInf>(dialog =>
+                Ui.Answering(() => Ui.Click(form, "toolStripMenuItem_deviceserialinf_Click"), Answer<DeviceSerialInf>(dialog =>
                 {
                     Control<ComboBox>(dialog, "combox_Getwaymodel").SelectedIndex = 1;
                     Control<TextBox>(dialog, "textbox_Getwaynumber").Text = "9";
@@ -162,8 +162,8 @@ namespace RalvoDor.Tests
                 Assert.Equal("Meter", Tree(form).Nodes[0].Nodes[0].Nodes[0].Text);
                 Assert.Null(Slave("COM1", "COM1_2#"));
                 Assert.Equal("800", (string)Slave("COM1", "Meter").Attribute("timeout"));
-                Assert.Equal("COM12", GlobalClass.slavenmae_group["COM1Meter"]);
-                Assert.False(GlobalClass.slavenmae_group.ContainsKey("COM1COM1_2#"));
+                Assert.Equal("COM12", GlobalClass.slavename_group["COM1Meter"]);
+                Assert.False(GlobalClass.slavename_group.ContainsKey("COM1COM1_2#"));
             }
         }
 
@@ -172,10 +172,10 @@ namespace RalvoDor.Tests
         {
             using (MainForm form = Open("NORVERIO-S2E1"))
             {
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
                 Select(form, "COM1");
                 bool refused = false;
-                var added = Ui.Answering(() => Ui.Click(form, "menu_addsalve_click"), Answer<AddressGrid>(dialog =>
+                var added = Ui.Answering(() => Ui.Click(form, "menu_addslave_click"), Answer<AddressGrid>(dialog =>
                 {
                     DataGridView grid = Control<DataGridView>(dialog, "AddressView_grid");
                     grid.Rows.Add("03 (4x) Read Holding Registers(读保持寄存器)", "0", "10", "0", "500", false);
@@ -212,7 +212,7 @@ namespace RalvoDor.Tests
         static System.Collections.Generic.List<string> MappingSlave(MainForm form, string port, Action<AddressGrid> act)
         {
             Select(form, port);
-            return Ui.Answering(() => Ui.Click(form, "menu_addsalve_click"), Answer(act, "GridClose_btn_Click"));
+            return Ui.Answering(() => Ui.Click(form, "menu_addslave_click"), Answer(act, "GridClose_btn_Click"));
         }
 
         /// <summary>Types the name, the number and one row (function, gateway address), then presses Save.</summary>
@@ -229,9 +229,9 @@ namespace RalvoDor.Tests
         {
             using (MainForm form = Open("NORVERIO-S4E2"))
             {
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
                 MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor1", "5", Read03, "0"));
-                var registry = GlobalClass.slavenmae_group.ToList();
+                var registry = GlobalClass.slavename_group.ToList();
                 bool open = false;
                 var seen = MappingSlave(form, "COM1", dialog =>
                 {
@@ -244,7 +244,7 @@ namespace RalvoDor.Tests
                 Assert.Equal(new[] { "The slave address already exists", "Please correct the error and save again" }, seen.Skip(1).Take(2));
                 Assert.Equal("5", (string)Slave("COM1", "Sensor1").Attribute("slavenum"));
                 Assert.Single(GlobalClass.config.Root.Element("address").Elements("slaves"));
-                Assert.Equal(registry, GlobalClass.slavenmae_group.ToList());
+                Assert.Equal(registry, GlobalClass.slavename_group.ToList());
             }
         }
 
@@ -253,7 +253,7 @@ namespace RalvoDor.Tests
         {
             using (MainForm form = Open("NORVERIO-S4E2"))
             {
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
                 MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor1", "5", Read03, "0"));
                 bool refused = false;
                 var seen = MappingSlave(form, "COM2", dialog =>
@@ -290,7 +290,7 @@ namespace RalvoDor.Tests
         {
             using (MainForm form = Open("NORVERIO-S4E2"))
             {
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
                 MappingSlave(form, "COM1", dialog => Save(dialog, "Sensor1", "5", Read03, "0"));
                 MappingSlave(form, "COM2", dialog => Save(dialog, "Sensor1", "5", Read03, "100"));
                 int stored = 0;
@@ -313,7 +313,7 @@ namespace RalvoDor.Tests
                 Assert.Null(Slave("COM2", "Sensor1"));
                 Assert.NotNull(Slave("COM1", "Sensor1"));
                 Assert.Empty(Tree(form).Nodes[0].Nodes[1].Nodes);
-                Assert.Equal(new[] { "COM1Sensor1" }, GlobalClass.slavenmae_group.Keys);
+                Assert.Equal(new[] { "COM1Sensor1" }, GlobalClass.slavename_group.Keys);
             }
         }
 
@@ -328,7 +328,7 @@ namespace RalvoDor.Tests
                 Ui.Answering(() => Ui.Click(form, "toolStripMenuItem_rename_Click"),
                     Answer<changeslavename>(dialog => Control<TextBox>(dialog, "newname_textbox").Text = "Pump", "OK_btn_Click"));
                 Assert.NotNull(Slave("COM1", "Pump"));
-                Assert.True(GlobalClass.slavenmae_group.ContainsKey("COM1Pump"));
+                Assert.True(GlobalClass.slavename_group.ContainsKey("COM1Pump"));
 
                 // The renamed node keeps its old key; Ctrl+C finds the slave by the name shown.
                 Ui.Call(form, "ConfigTree_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.C));
@@ -352,11 +352,11 @@ namespace RalvoDor.Tests
             using (MainForm form = Open("MG-S1EX"))
             {
                 AddSlave(form, "COM1");
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
                 Assert.Equal("Current mode ：Mapping model", Status(form));
                 Assert.Empty(Tree(form).Nodes[0].Nodes[0].Nodes);
                 Assert.Equal("2", GlobalClass.config.Root.Element("workinfo").Element("workmode").Value);
-                Ui.Click(form, "directouput_menu_item_Click");
+                Ui.Click(form, "directoutput_menu_item_Click");
                 Assert.Equal("Current mode ：Transmission transparent", Status(form));
             }
         }
@@ -389,7 +389,7 @@ namespace RalvoDor.Tests
             string file = Path.Combine(Path.GetTempPath(), "tree-test-config.xml");
             using (MainForm form = Open("NORVERIO-S4E2"))
             {
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
                 GlobalClass.config.Root.Element("address").Add(new XElement("slaves", new XAttribute("name", "Meter"),
                     new XAttribute("comport", "COM3"), new XAttribute("slavenum", "4")));
                 foreach (var box in new[] { "MGIP:127.0.0.9", "MGSUBIP:255.0.0.0", "NET_GW:127.0.0.1", "DNSMainIP:127.0.0.1", "DNSBackupIP:127.0.0.2", "MGPORT_DATA:1502", "MGPORT_CONTROL:1024" })
@@ -421,7 +421,7 @@ namespace RalvoDor.Tests
                 Assert.Equal("Meter", Select(form, "COM3/Meter").Text);
                 Assert.Equal("127.0.0.9", Ui.Get<TextBox>(form, "MGIP_TEXTBOX").Text);
                 Assert.Equal("Current mode ：Mapping model", Status(form));
-                Assert.Equal("COM34", GlobalClass.slavenmae_group["COM3Meter"]);
+                Assert.Equal("COM34", GlobalClass.slavename_group["COM3Meter"]);
             }
         }
 

@@ -134,7 +134,7 @@ namespace RalvoDor.Tests
             MainForm form = Start(gateway.Port);
             if (mode == 2)
             {
-                Ui.Click(form, "refliction_menu_item_Click");
+                Ui.Click(form, "reflection_menu_item_Click");
             }
             Ui.Call(form, "add_device", model);
             XElement address = GlobalClass.config.Root.Element("address");

@@ -45,9 +45,9 @@ namespace RalvoDor.Properties
             get { return (System.Drawing.Bitmap)ResourceManager.GetObject("directout", resourceCulture); }
         }
 
-        internal static System.Drawing.Bitmap refliction
+        internal static System.Drawing.Bitmap reflection
         {
-            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("refliction", resourceCulture); }
+            get { return (System.Drawing.Bitmap)ResourceManager.GetObject("reflection", resourceCulture); }
         }
     }
 }

@@ -6,14 +6,14 @@ using ProtocolReaderLib.Model;
 namespace Sys
 {
     /// <summary>
-    /// An answer from an MG-IOT device; the layout is written at the top of Cmdpacket_Down.
+    /// An answer from an MG-IOT device; the layout is written at the top of CmdPacket_Down.
     /// The fields past the CRC are those of a scan answer.
     /// </summary>
     public class CmdPacket_UP
     {
         public byte[] Datas { get; set; }
 
-        public CRCCheck CrcCheck => Cmdpacket_Down.Crc16(Datas, Datas.Length - 2) == (Datas[Datas.Length - 2] | Datas[Datas.Length - 1] << 8)
+        public CRCCheck CrcCheck => CmdPacket_Down.Crc16(Datas, Datas.Length - 2) == (Datas[Datas.Length - 2] | Datas[Datas.Length - 1] << 8)
             ? CRCCheck.CRCisRight : CRCCheck.CRCisError;
 
         public string MacString => BytesToolsHelper.MyMACToString(Take(4, 6));

@@ -599,7 +599,7 @@ namespace RalvoDor.IOT.UI
             // 0x5dc is 1500 ms, matching the polling window below. It limits only the blocking
             // Receive calls.
             GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
-            Cmdpacket_Down down = new Cmdpacket_Down();
+            CmdPacket_Down down = new CmdPacket_Down();
             // Column 3 holds the MAC. The reply is checked against this same value.
             down.MACString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[3].Value.ToString();
             GlobalClass.UDPclient.Send(down.LightDevice, down.LightDevice.Length, remoteEP);
@@ -717,16 +717,16 @@ namespace RalvoDor.IOT.UI
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
             IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
             GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
-            Cmdpacket_Down down = new Cmdpacket_Down();
+            CmdPacket_Down down = new CmdPacket_Down();
             // The editable columns 4 to 9 of the selected row are what gets sent. Columns 0 to 3
             // are read-only, so the MAC always matches what the scan or import put there.
             down.MACString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[3].Value.ToString();
             down.IPString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[4].Value.ToString();
-            down.Subnettring = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[5].Value.ToString();
-            down.Getwaytring = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[6].Value.ToString();
-            down.DNSMainIPtring = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[7].Value.ToString();
-            down.DNSBackupIPtring = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[8].Value.ToString();
-            down.EnableDHCPtring = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[9].Value.ToString();
+            down.SubnetString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[5].Value.ToString();
+            down.GetwayString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[6].Value.ToString();
+            down.DNSMainIPString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[7].Value.ToString();
+            down.DNSBackupIPString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[8].Value.ToString();
+            down.EnableDHCPString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[9].Value.ToString();
             GlobalClass.UDPclient.Send(down.DatasConfig, down.DatasConfig.Length, remoteEP);
             DateTime now = DateTime.Now;
             TimeSpan span = (TimeSpan) (DateTime.Now - now);
@@ -824,7 +824,7 @@ namespace RalvoDor.IOT.UI
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
             IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
             GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
-            Cmdpacket_Down down = new Cmdpacket_Down();
+            CmdPacket_Down down = new CmdPacket_Down();
             GlobalClass.UDPclient.Send(down.DatasScan, down.DatasScan.Length, remoteEP);
             DateTime now = DateTime.Now;
             TimeSpan span = (TimeSpan) (DateTime.Now - now);

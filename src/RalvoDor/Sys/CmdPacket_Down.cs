@@ -16,20 +16,20 @@ namespace Sys
     /// versions (4 each), IP, subnet, gateway, main DNS, backup DNS, DHCP (73 bytes); configure
     /// MAC, a result byte, 0 when taken (13 bytes); light MAC (12 bytes).
     /// </summary>
-    public class Cmdpacket_Down
+    public class CmdPacket_Down
     {
         public string MACString { get; set; }
         public string IPString { get; set; }
-        public string Subnettring { get; set; }
-        public string Getwaytring { get; set; }
-        public string DNSMainIPtring { get; set; }
-        public string DNSBackupIPtring { get; set; }
-        public string EnableDHCPtring { get; set; }
+        public string SubnetString { get; set; }
+        public string GetwayString { get; set; }
+        public string DNSMainIPString { get; set; }
+        public string DNSBackupIPString { get; set; }
+        public string EnableDHCPString { get; set; }
 
         public byte[] DatasScan => Packet(CmdType.Scan);
 
-        public byte[] DatasConfig => Packet(CmdType.DownInf, Mac(), Ip(IPString), Ip(Subnettring), Ip(Getwaytring),
-            Ip(DNSMainIPtring), Ip(DNSBackupIPtring), new[] { (byte)(EnableDHCPtring == "1" ? EnableDHCP.Enable : EnableDHCP.NoEnable) });
+        public byte[] DatasConfig => Packet(CmdType.DownInf, Mac(), Ip(IPString), Ip(SubnetString), Ip(GetwayString),
+            Ip(DNSMainIPString), Ip(DNSBackupIPString), new[] { (byte)(EnableDHCPString == "1" ? EnableDHCP.Enable : EnableDHCP.NoEnable) });
 
         public byte[] LightDevice => Packet(CmdType.Light, Mac());
 
