@@ -11,7 +11,7 @@ namespace RalvoDor
     public partial class inputpassword : Form
     {
         /// <summary>
-        /// Which window asks: 0 the debug window (MainForm.3.cs), 1 the MAC change (MainForm.8.cs).
+        /// Which window asks: 0 the debug window (MainForm.WorkModeAndLink.cs), 1 the MAC change (MainForm.Menus.cs).
         /// </summary>
         public int windowswitch;
 
