@@ -318,14 +318,13 @@ namespace RalvoDor
                                 try
                                 {
                                         NetcardInfo info = new NetcardInfo();
-                                        UnicastIPAddressInformationCollection Properties = network.GetIPProperties().UnicastAddresses;
-                                        for (int i = 0; i < Properties.Count(); i++)
+                                        UnicastIPAddressInformationCollection addresses = network.GetIPProperties().UnicastAddresses;
+                                        for (int i = 0; i < addresses.Count; i++)
                                         {
-                                            if (Properties[i].Address.AddressFamily == AddressFamily.InterNetwork)
+                                            if (addresses[i].Address.AddressFamily == AddressFamily.InterNetwork)
                                             {
-                                                info.IPandMAC.IPAddress = Properties[i].Address;
-                                                string strlocalnet = "192.168.1.";
-                                                if (info.IPandMAC.IPAddress.ToString().Contains(strlocalnet) == true)
+                                                info.IPandMAC.IPAddress = addresses[i].Address;
+                                                if (info.IPandMAC.IPAddress.ToString().Contains("192.168.1."))
                                                     break;
                                             }
                                         }
@@ -339,17 +338,17 @@ namespace RalvoDor
                                         // That entry keeps its first Name and Description, and
                                         // only its IP is replaced with the later adapter's
                                         // address, when that adapter has an IPv4 address.
-                                        var neeNetcardinfo = result
+                                        var sameMac = result
                                                              .Where(m => GlobalClass.ByteEquals(m.IPandMAC.MAC, info.IPandMAC.MAC));
 
-                                        if (neeNetcardinfo.Any())
+                                        if (sameMac.Any())
                                         {
-                                            var toDelete = neeNetcardinfo.FirstOrDefault();
+                                            var existing = sameMac.FirstOrDefault();
                                             // If an exception is raised here, the inner catch
                                             // handles it and this adapter only sets the error string.
-                                            if (info.IPandMAC.IPAddress != null && !info.IPandMAC.IPAddress.Equals(toDelete.IPandMAC.IPAddress))
+                                            if (info.IPandMAC.IPAddress != null && !info.IPandMAC.IPAddress.Equals(existing.IPandMAC.IPAddress))
                                             {
-                                                toDelete.IPandMAC.IPAddress = info.IPandMAC.IPAddress;
+                                                existing.IPandMAC.IPAddress = info.IPandMAC.IPAddress;
                                             }
                                         }
                                         else
