@@ -83,7 +83,7 @@ namespace RalvoDor
         }        
 
         public static void SaveComPortToXML(string COMPORTname, string COMmode , string COMRATE ,
-            string DATABit, string oddcheck, string stopBit , string WorkMode_vx, string datatime,
+            string DATABit, string oddcheck, string stopBit , string WorkMode, string datatime,
             string frametime, string TimeoutMode, string SlaveResDelay)
         {
             // The query is deferred and re-run by each First(). A port name not found in config
@@ -123,7 +123,7 @@ namespace RalvoDor
             comconfig.First().Element("StopBit").Value = stopBit;
             // The element name "WorkModde" is spelled as the XML file spells it. Renaming it here
             // alone would make Element() return null.
-            switch (WorkMode_vx)
+            switch (WorkMode)
             {
                 case "ModBus RTU":
                     comconfig.First().Element("WorkModde").Value = "1";
@@ -182,7 +182,7 @@ namespace RalvoDor
         /// in the COM node, or the write throws before any other field is set.
         /// </summary>
         public static void SaveComPortToXMLNew(string COMPORTname, string COMType, string COMmode, string COMRATE,
-           string DATABit, string oddcheck, string stopBit, string WorkMode_vx, string datatime,
+           string DATABit, string oddcheck, string stopBit, string WorkMode, string datatime,
            string frametime, string TimeoutMode, string SlaveResDelay)
         {
             var comconfig = from el in config.Root.Elements("ComPort").Elements("COM")
@@ -215,7 +215,7 @@ namespace RalvoDor
             }
 
             comconfig.First().Element("StopBit").Value = stopBit;
-            switch (WorkMode_vx)
+            switch (WorkMode)
             {
                 case "ModBus RTU":
                     comconfig.First().Element("WorkModde").Value = "1";
