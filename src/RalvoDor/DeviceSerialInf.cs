@@ -75,8 +75,8 @@ namespace RalvoDor
             {
                 // Empty or non-numeric text throws here, as does a value beyond int, and the catch
                 // handles it.
-                int b = Convert.ToInt32(textbox_Getwaynumber.Text);
-                if (b > 247 || b < 1)
+                int number = Convert.ToInt32(textbox_Getwaynumber.Text);
+                if (number > 247 || number < 1)
                 {
                     if (GlobalClass.Language == "zh")
                         MessageBox.Show("输入的整数范围为“1-247”");
@@ -90,11 +90,11 @@ namespace RalvoDor
                     textbox_Getwaynumber.Text =intport.First().Element("ModBusNo").Value;
                     textbox_Getwaynumber.Focus();
                 }
-                else if (textbox_Getwaynumber.Text != b.ToString())
+                else if (textbox_Getwaynumber.Text != number.ToString())
                 {
                     // A leading zero, a sign or spaces are dropped. Setting Text raises TextChanged
                     // again, so the plain number goes through the checks below and is what OK stores.
-                    textbox_Getwaynumber.Text = b.ToString();
+                    textbox_Getwaynumber.Text = number.ToString();
                 }
                 else
                 {

@@ -89,10 +89,10 @@ namespace RalvoDor
                 return;
             }
 
-            int i;
+            int port;
             // Empty text fails TryParse and gets the range message. The key filter blocks typing
             // '-', but a negative number can still be pasted, so it is refused here too.
-            if (!int.TryParse(this.textBox2.Text, out i) || i < 0 || i > 65535)
+            if (!int.TryParse(this.textBox2.Text, out port) || port < 0 || port > 65535)
             {
                 if (GlobalClass.Language == "zh")
                     MessageBox.Show("端口范围（0-65535）");
@@ -103,7 +103,7 @@ namespace RalvoDor
             // The endpoint is written only after both checks pass, so a rejected entry leaves it
             // unchanged.
             ipEndPoint.Address = address;
-            ipEndPoint.Port = i;
+            ipEndPoint.Port = port;
             this.DialogResult = DialogResult.OK;//设置返回值
         }
 

@@ -43,14 +43,14 @@ namespace RalvoDor
             Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(GlobalClass.Language);
             InitializeComponent();
 
-            String StartindMsg = "";
+            String startingMsg = "";
             if (GlobalClass.Language == "zh")
             {
-                StartindMsg = "启动画面：我们正在努力的加载程序，请稍后...";
+                startingMsg = "启动画面：我们正在努力的加载程序，请稍后...";
             }
             else
             {
-                StartindMsg = "We are trying to load the program, please wait a moment...";
+                startingMsg = "We are trying to load the program, please wait a moment...";
             }
 
             ShowInTaskbar = false;
@@ -68,7 +68,7 @@ namespace RalvoDor
                         // Clear wipes the Sky picture, so the splash shows a flat grey background
                         // with the text and logo.
                         g.Clear(Color.FromArgb(192, 192, 192));
-                        g.DrawString(StartindMsg, ft, Brushes.Black, 40, 210);
+                        g.DrawString(startingMsg, ft, Brushes.Black, 40, 210);
                         // The logo is drawn after the text, so where the two overlap the logo
                         // covers the text.
                         g.DrawImage(logoicon, -10, -20, 450, 210);
@@ -82,7 +82,7 @@ namespace RalvoDor
                     using (Graphics g = Graphics.FromImage(bitmap))
                     {
                         g.Clear(Color.FromArgb(192, 192, 192));
-                        g.DrawString(StartindMsg, ft, Brushes.Black, 40, 210);
+                        g.DrawString(startingMsg, ft, Brushes.Black, 40, 210);
                         g.DrawImage(logoicon, -10, -20, 450, 210);
                     }
                 }
