@@ -245,7 +245,7 @@ namespace RalvoDor
             resources.ApplyResources(this.NET_GW_TEXTBOX, "NET_GW_TEXTBOX");
             this.NET_GW_TEXTBOX.BackColor = System.Drawing.SystemColors.ControlLightLight;
             this.NET_GW_TEXTBOX.Name = "NET_GW_TEXTBOX";
-            this.NET_GW_TEXTBOX.Leave += new System.EventHandler(this.NET_GW_TEXTBOX_TextChanged);
+            this.NET_GW_TEXTBOX.Leave += new System.EventHandler(this.NET_GW_TEXTBOX_Leave);
             // 
             // MGPORT_CONTROL_TEXTBOX
             // 
@@ -266,14 +266,14 @@ namespace RalvoDor
             resources.ApplyResources(this.MGSUBIP_TEXTBOX, "MGSUBIP_TEXTBOX");
             this.MGSUBIP_TEXTBOX.BackColor = System.Drawing.SystemColors.ControlLightLight;
             this.MGSUBIP_TEXTBOX.Name = "MGSUBIP_TEXTBOX";
-            this.MGSUBIP_TEXTBOX.Leave += new System.EventHandler(this.MGSUBIP_TEXTBOX_TextChanged);
+            this.MGSUBIP_TEXTBOX.Leave += new System.EventHandler(this.MGSUBIP_TEXTBOX_Leave);
             // 
             // MGIP_TEXTBOX
             // 
             resources.ApplyResources(this.MGIP_TEXTBOX, "MGIP_TEXTBOX");
             this.MGIP_TEXTBOX.BackColor = System.Drawing.SystemColors.ControlLightLight;
             this.MGIP_TEXTBOX.Name = "MGIP_TEXTBOX";
-            this.MGIP_TEXTBOX.Leave += new System.EventHandler(this.MGIP_TEXTBOX_TextChanged);
+            this.MGIP_TEXTBOX.Leave += new System.EventHandler(this.MGIP_TEXTBOX_Leave);
             // 
             // label5
             // 

@@ -715,7 +715,7 @@ namespace RalvoDor
             }
         }
 
-        private void MGIP_TEXTBOX_TextChanged(object sender, EventArgs e)
+        private void MGIP_TEXTBOX_Leave(object sender, EventArgs e)
         {
 
             IPAddress ipAdress;
@@ -740,7 +740,7 @@ namespace RalvoDor
             }
         }
       
-        private void MGSUBIP_TEXTBOX_TextChanged(object sender, EventArgs e)
+        private void MGSUBIP_TEXTBOX_Leave(object sender, EventArgs e)
         {
             IPAddress ipAdress;
             bool isLegal = IPAddress.TryParse(MGSUBIP_TEXTBOX.Text.Trim(), out ipAdress);

@@ -13,7 +13,7 @@ namespace RalvoDor
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        private void NET_GW_TEXTBOX_TextChanged(object sender, EventArgs e)
+        private void NET_GW_TEXTBOX_Leave(object sender, EventArgs e)
         {
             System.Net.IPAddress aa;
             // The address has to parse and also have exactly four dot-separated parts, because
@@ -21,8 +21,7 @@ namespace RalvoDor
             if (!(System.Net.IPAddress.TryParse(NET_GW_TEXTBOX.Text.Trim(), out aa)) | NET_GW_TEXTBOX.Text.Trim().Split(new char[] { '.' }).Length != 4 )
             {
                 // When the input is rejected, the textbox is reset to the GateWayIP stored for
-                // EHT1. Changing Text raises this handler again, and then the stored value is
-                // checked.
+                // EHT1.
                 IEnumerable<XElement> slaves = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort") where (string)el.Attribute("name") == "EHT1" select el;
 
                 NET_GW_TEXTBOX.Text = slaves.First().Element("GateWayIP").Value;

@@ -369,7 +369,7 @@ namespace RalvoDor.Tests
                 XElement eth = GlobalClass.config.Root.Element("InternetPort").Element("IntPort");
                 eth.Element("DNSBackupIP").Value = "8.8.4.4";
                 foreach (var field in new[] { Tuple.Create("DNSBackupIP_TEXTBOX", "DNSBackupIP_TEXTBOX_Leave", "DNSBackupIP"),
-                    Tuple.Create("MGIP_TEXTBOX", "MGIP_TEXTBOX_TextChanged", "RemotIP"), Tuple.Create("NET_GW_TEXTBOX", "NET_GW_TEXTBOX_TextChanged", "GateWayIP") })
+                    Tuple.Create("MGIP_TEXTBOX", "MGIP_TEXTBOX_Leave", "RemotIP"), Tuple.Create("NET_GW_TEXTBOX", "NET_GW_TEXTBOX_Leave", "GateWayIP") })
                 {
                     TextBox box = Ui.Get<TextBox>(form, field.Item1);
                     box.Text = "10.1";
