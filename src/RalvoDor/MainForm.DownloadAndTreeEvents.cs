@@ -612,21 +612,21 @@ namespace RalvoDor
                     {
                         MessageBox.Show("Integer range is \"0 - 65535\"");
                     }
-                    var elecuck =
+                    var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
                     // Restores ModTcpPort from the EHT1 entry. First() throws if no EHT1 IntPort
                     // exists, and that exception escapes this handler.
-                    MGPORT_DATA_TEXTBOX.Text = elecuck.First().Element("ModTcpPort").Value;
+                    MGPORT_DATA_TEXTBOX.Text = eth1.First().Element("ModTcpPort").Value;
 
                 }
             }
             catch
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGPORT_DATA_TEXTBOX.Text = elecuck.First().Element("ModTcpPort").Value;
+                MGPORT_DATA_TEXTBOX.Text = eth1.First().Element("ModTcpPort").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("请输入范围为“0-65535”的整数");
@@ -652,20 +652,20 @@ namespace RalvoDor
                     {
                         MessageBox.Show("Please enter an integer between \"0 - 65535\"");
                     }
-                    var elecuck =
+                    var eth1 =
                             GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
                     // The control port restores from MGConfigPort, not ModTcpPort, so each box is
                     // tied to its own element.
-                    MGPORT_CONTROL_TEXTBOX.Text = elecuck.First().Element("MGConfigPort").Value;
+                    MGPORT_CONTROL_TEXTBOX.Text = eth1.First().Element("MGConfigPort").Value;
                 }
             }
             catch
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGPORT_CONTROL_TEXTBOX.Text = elecuck.First().Element("MGConfigPort").Value;
+                MGPORT_CONTROL_TEXTBOX.Text = eth1.First().Element("MGConfigPort").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("请输入范围为“0-65535”的整数");
@@ -693,17 +693,17 @@ namespace RalvoDor
                     {
                         MessageBox.Show("Please enter an integer between \"0 - 65535\"");
                     }
-                    var elecuck =
+                    var eth1 =
                              GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
-                    TEXTBOX_WatchDogOutTime.Text = elecuck.First().Element("WatchDogTimeOut").Value;
+                    TEXTBOX_WatchDogOutTime.Text = eth1.First().Element("WatchDogTimeOut").Value;
                 }
             }
             catch
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                TEXTBOX_WatchDogOutTime.Text = elecuck.First().Element("WatchDogTimeOut").Value;
+                TEXTBOX_WatchDogOutTime.Text = eth1.First().Element("WatchDogTimeOut").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("请输入范围为“0-65535”的整数");
@@ -725,10 +725,10 @@ namespace RalvoDor
             // an address is checked once the user leaves the box, not while it is typed.
             if (!(isLegal & (MGIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGIP_TEXTBOX.Text = elecuck.First().Element("RemotIP").Value;
+                MGIP_TEXTBOX.Text = eth1.First().Element("RemotIP").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("输入的IP地址格式不正确！");
@@ -748,10 +748,10 @@ namespace RalvoDor
             // address that TryParse accepts is allowed.
             if (!(isLegal & (MGSUBIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGSUBIP_TEXTBOX.Text = elecuck.First().Element("SubNet").Value;
+                MGSUBIP_TEXTBOX.Text = eth1.First().Element("SubNet").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("输入的子网掩码格式不正确！");

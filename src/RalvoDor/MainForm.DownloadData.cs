@@ -22,15 +22,15 @@ namespace RalvoDor
                     {
                         if (DialogResult.OK == MessageBox.Show("您确定要修改当前设备的MAC地址为：" + temp, "警告", MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
                         {
-                            for (int index1 = 0; index1 < 6; index1++)
+                            for (int i = 0; i < 6; i++)
                             {
-                                GlobalClass.send_data[GlobalClass.data_length] = GET_MGIP_MAC(index1, temp, '-');
+                                GlobalClass.send_data[GlobalClass.data_length] = GET_MGIP_MAC(i, temp, '-');
                                 GlobalClass.data_length++;
                             }
                         }
                         else
                         {
-                            for (int index2 = 0; index2 < 6; index2++)
+                            for (int i = 0; i < 6; i++)
                             {
                                 GlobalClass.send_data[GlobalClass.data_length] = 0;
                                 GlobalClass.data_length++;
@@ -41,15 +41,15 @@ namespace RalvoDor
                     {
                         if (DialogResult.OK == MessageBox.Show("Are you sure you want to change the MAC address of the current device to " + temp, "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
                         {
-                            for (int index1 = 0; index1 < 6; index1++)
+                            for (int i = 0; i < 6; i++)
                             {
-                                GlobalClass.send_data[GlobalClass.data_length] = GET_MGIP_MAC(index1, temp, '-');
+                                GlobalClass.send_data[GlobalClass.data_length] = GET_MGIP_MAC(i, temp, '-');
                                 GlobalClass.data_length++;
                             }
                         }
                         else
                         {
-                            for (int index2 = 0; index2 < 6; index2++)
+                            for (int i = 0; i < 6; i++)
                             {
                                 GlobalClass.send_data[GlobalClass.data_length] = 0;
                                 GlobalClass.data_length++;
@@ -59,7 +59,7 @@ namespace RalvoDor
                 }
                 else
                 {
-                    for (int index1 = 0; index1 < 6; index1++)
+                    for (int i = 0; i < 6; i++)
                     {
                         GlobalClass.send_data[GlobalClass.data_length] = 0;
                         GlobalClass.data_length++;
@@ -317,24 +317,24 @@ namespace RalvoDor
 
         public void fill_address(int mode)
         {
-            int temp = 0;
-            int temp2 = GlobalClass.data_length;
+            int row_count = 0;
+            int count_index = GlobalClass.data_length;
             UInt32 num = 0;
 
             GlobalClass.data_length += 2;
 
-            IEnumerable<System.Xml.Linq.XElement> COM = from el in fill_root.Element("address").Elements("slaves") select el;
+            IEnumerable<System.Xml.Linq.XElement> slaves = from el in fill_root.Element("address").Elements("slaves") select el;
 
             if (mode == 1)
             {
                 num = 0;
 
-                temp = COM.Count(); // number of master address
+                row_count = slaves.Count(); // number of master address
 
-                GlobalClass.send_data[temp2] = Convert.ToByte(temp / 0x100);
-                GlobalClass.send_data[temp2 + 1] = Convert.ToByte(temp % 0x100);
+                GlobalClass.send_data[count_index] = Convert.ToByte(row_count / 0x100);
+                GlobalClass.send_data[count_index + 1] = Convert.ToByte(row_count % 0x100);
 
-                foreach (var item in COM)
+                foreach (var item in slaves)
                 {
                     switch (item.Attribute("comport").Value)
                     {
@@ -384,11 +384,11 @@ namespace RalvoDor
             {
                 num = 0;
 
-                foreach (var item in COM)
+                foreach (var item in slaves)
                 {
 
                     // Modbus的TCP/RTU主站数量
-                    temp += (from el in item.Elements("sladdress") select el).Count();
+                    row_count += (from el in item.Elements("sladdress") select el).Count();
 
                     foreach (var item1 in item.Elements("sladdress"))
                     {
@@ -440,8 +440,8 @@ namespace RalvoDor
                     }
                 }
 
-                GlobalClass.send_data[temp2] = Convert.ToByte(temp / 0x100);
-                GlobalClass.send_data[temp2 + 1] = Convert.ToByte(temp % 0x100);
+                GlobalClass.send_data[count_index] = Convert.ToByte(row_count / 0x100);
+                GlobalClass.send_data[count_index + 1] = Convert.ToByte(row_count % 0x100);
             }
 
         }

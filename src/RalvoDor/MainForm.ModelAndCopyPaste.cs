@@ -15,16 +15,16 @@ namespace RalvoDor
     {
         private void NET_GW_TEXTBOX_Leave(object sender, EventArgs e)
         {
-            System.Net.IPAddress aa;
+            System.Net.IPAddress address;
             // The address has to parse and also have exactly four dot-separated parts, because
             // TryParse alone also accepts short forms such as a single number.
-            if (!(System.Net.IPAddress.TryParse(NET_GW_TEXTBOX.Text.Trim(), out aa)) | NET_GW_TEXTBOX.Text.Trim().Split(new char[] { '.' }).Length != 4 )
+            if (!(System.Net.IPAddress.TryParse(NET_GW_TEXTBOX.Text.Trim(), out address)) | NET_GW_TEXTBOX.Text.Trim().Split(new char[] { '.' }).Length != 4 )
             {
                 // When the input is rejected, the textbox is reset to the GateWayIP stored for
                 // EHT1.
-                IEnumerable<XElement> slaves = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort") where (string)el.Attribute("name") == "EHT1" select el;
+                IEnumerable<XElement> eth1 = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort") where (string)el.Attribute("name") == "EHT1" select el;
 
-                NET_GW_TEXTBOX.Text = slaves.First().Element("GateWayIP").Value;
+                NET_GW_TEXTBOX.Text = eth1.First().Element("GateWayIP").Value;
 
                 if (GlobalClass.Language == "zh")
                 {
@@ -684,10 +684,10 @@ namespace RalvoDor
         {
             if (ConfigTree.SelectedNode != null)
             {
-                Keys aa = e.KeyCode;
+                Keys key = e.KeyCode;
                 // Delete acts only on slave nodes at level 2. The Ctrl shortcuts are checked after
                 // this.
-                if (aa == Keys.Delete && ConfigTree.SelectedNode.Level == 2)
+                if (key == Keys.Delete && ConfigTree.SelectedNode.Level == 2)
                 {
                     menu_delslave_click(sender, e);
                 }
@@ -697,7 +697,7 @@ namespace RalvoDor
                     return;
                 }
 
-                switch (aa)
+                switch (key)
                 {
                     case Keys.C:
                         // Ctrl+C on a port (level 1) copies all its slaves, and on a slave (level

@@ -16,28 +16,28 @@ namespace RalvoDor
             // loaded XML template. The parse is strictly sequential: GlobalClass.data_length is
             // the read cursor, and every field advances it by exactly its byte width, so the order
             // of steps below must match the device's byte layout.
-            System.Reflection.Assembly ass = System.Reflection.Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             // Only types 0 to 3 load a template and reset the cursor. Any other value keeps the
             // previous GlobalClass.config and does not reset GlobalClass.data_length, so parsing
             // continues from wherever the last run stopped.
             if (type == 0)
             {
-                GlobalClass.config = XDocument.Load(ass.GetManifestResourceStream("RalvoDor.addressmod.xml"));
+                GlobalClass.config = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.addressmod.xml"));
                 GlobalClass.data_length = 0;
             }
             if (type == 1)
             {
-                GlobalClass.config = XDocument.Load(ass.GetManifestResourceStream("RalvoDor.addressmod_1.xml"));
+                GlobalClass.config = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.addressmod_1.xml"));
                 GlobalClass.data_length = 0;
             }
             if (type == 2)
             {
-                GlobalClass.config = XDocument.Load(ass.GetManifestResourceStream("RalvoDor.addressmod_2.xml"));
+                GlobalClass.config = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.addressmod_2.xml"));
                 GlobalClass.data_length = 0;
             }
             if (type == 3)
             {
-                GlobalClass.config = XDocument.Load(ass.GetManifestResourceStream("RalvoDor.addressmod_3.xml"));
+                GlobalClass.config = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.addressmod_3.xml"));
                 GlobalClass.data_length = 0;
             }
             XElement root = GlobalClass.config.Root;
