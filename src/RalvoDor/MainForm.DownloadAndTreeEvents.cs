@@ -134,21 +134,20 @@ namespace RalvoDor
                             }
                             else
                             {
-                                byte[] vs = new byte[4];
                                 // Version bytes are taken from the handshake reply in Ax_byte:
                                 // hardware at offsets 2..5, software at 6..9.
-                                vs = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 2, 4);
-                                byte[] vh = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 6, 4);
+                                byte[] hardware = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 2, 4);
+                                byte[] software = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 6, 4);
                                 string vshow;
                                 if (GlobalClass.Language == "zh")
                                 {
-                                    vshow = "设备版本：" + "H" + BytesToolsHelper.MyVerToString(vs) + "&"
-                                                      + "S" + BytesToolsHelper.MyVerToString(vh);
+                                    vshow = "设备版本：" + "H" + BytesToolsHelper.MyVerToString(hardware) + "&"
+                                                      + "S" + BytesToolsHelper.MyVerToString(software);
                                 }
                                 else
                                 {
-                                    vshow = "Version：" + "H" + BytesToolsHelper.MyVerToString(vs) + "&"
-                                                      + "S" + BytesToolsHelper.MyVerToString(vh);
+                                    vshow = "Version：" + "H" + BytesToolsHelper.MyVerToString(hardware) + "&"
+                                                      + "S" + BytesToolsHelper.MyVerToString(software);
                                 }
                                 // Records that this device returned version data; the other
                                 // handshake branch sets it to false.

@@ -58,10 +58,10 @@ namespace RalvoDor
                 uint uitemp = Convert.ToUInt32(GlobalClass.send_data[GlobalClass.data_length + 11]);
                 switch (uitemp)
                 {
-                    case (uint)0:
+                    case 0:
                         temp_datachangeout = "False";
                         break;
-                    case (uint)1:
+                    case 1:
                         temp_datachangeout = "True";
                         break;
                 }

@@ -120,7 +120,6 @@ namespace RalvoDor
             // failed copy leaves nothing to paste.
             GlobalClass.copyslave = new XElement("root");
             XElement rootconfig = GlobalClass.config.Root;
-            XElement address = rootconfig.Element("address");
             // Slaves are matched to the selected port by comport against the tree node Name.
             IEnumerable<XElement> slaves = from el in rootconfig.Elements("address").Elements("slaves") where (string)el.Attribute("comport") == ConfigTree.SelectedNode.Name select el;
 
@@ -656,7 +655,6 @@ namespace RalvoDor
         {
             GlobalClass.copyslave = new XElement("root");
             XElement rootconfig = GlobalClass.config.Root;
-            XElement address = rootconfig.Element("address");
             // A single slave is matched by its name and its parent port's Name, which is a level-2
             // node.
             IEnumerable<XElement> slaves = from el in rootconfig.Elements("address").Elements("slaves") where ((string)el.Attribute("name") == ConfigTree.SelectedNode.Text & (string)el.Attribute("comport") == ConfigTree.SelectedNode.Parent.Name) select el;
