@@ -222,14 +222,14 @@ namespace RalvoDor
                             {
                                 setTipBarMessage("Download completed!");
                             }
-                            IPAddress ipAdress;  //设置Ip地址变量  将文本框中的IP地址信息转化为IPAdress类型
+                            IPAddress ipAddress;  //设置Ip地址变量  将文本框中的IP地址信息转化为IPAdress类型
 
                             // On success the endpoint is pointed at the newly written IP and
                             // control port. A later reconnect then targets the gateway's new
                             // address.
-                            IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAdress);
+                            IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAddress);
                             int port = int.Parse(MGPORT_CONTROL_TEXTBOX.Text);//记录下位机的端口
-                            ipEndPoint.Address = ipAdress;
+                            ipEndPoint.Address = ipAddress;
                             ipEndPoint.Port = port;
                         }
                         else if (Ax_byte[0] == 0xEE && Ax_byte[1] == 0xEE)
@@ -717,8 +717,8 @@ namespace RalvoDor
         private void MGIP_TEXTBOX_Leave(object sender, EventArgs e)
         {
 
-            IPAddress ipAdress;
-            bool isLegal = IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAdress);
+            IPAddress ipAddress;
+            bool isLegal = IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAddress);
             // The four-part check rejects inputs that TryParse accepts in shorter forms (e.g.
             // "10.1" gives two parts) and IPv6 text. The handler hangs on the box's Leave event, so
             // an address is checked once the user leaves the box, not while it is typed.
@@ -741,8 +741,8 @@ namespace RalvoDor
       
         private void MGSUBIP_TEXTBOX_Leave(object sender, EventArgs e)
         {
-            IPAddress ipAdress;
-            bool isLegal = IPAddress.TryParse(MGSUBIP_TEXTBOX.Text.Trim(), out ipAdress);
+            IPAddress ipAddress;
+            bool isLegal = IPAddress.TryParse(MGSUBIP_TEXTBOX.Text.Trim(), out ipAddress);
             // The same rule applies to the mask. Only the format is checked here; any four-part
             // address that TryParse accepts is allowed.
             if (!(isLegal & (MGSUBIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))

@@ -14,7 +14,7 @@ namespace RalvoDor
 {
     public partial class MainForm : Form
     {
-        private void getback_address()//执行恢复传感器地质
+        private void getback_address()//执行恢复传感器地址
         {
             // The config must already have an address element; if it is missing, xEle is null and
             // the Add calls throw.

@@ -437,7 +437,7 @@ namespace RalvoDor
                     element.Attribute("comport").Value = ConfigTree.SelectedNode.Name;
 
                     // The clone starts with no sladdress children, and only entries that pass the
-                    // limit checks are added back. A slave cut short by a limit is therefore
+                    // limit checks are added back. A slave cut short by an area limit is therefore
                     // pasted with fewer entries rather than dropped.
                     XElement tempslave = new XElement(element);
                     tempslave.Elements("sladdress").Remove();
