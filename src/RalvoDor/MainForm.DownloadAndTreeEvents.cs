@@ -134,21 +134,20 @@ namespace RalvoDor
                             }
                             else
                             {
-                                byte[] vs = new byte[4];
                                 // Version bytes are taken from the handshake reply in Ax_byte:
                                 // hardware at offsets 2..5, software at 6..9.
-                                vs = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 2, 4);
-                                byte[] vh = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 6, 4);
+                                byte[] hardware = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 2, 4);
+                                byte[] software = BytesToolsHelper.MyByteTakeSpecial(Ax_byte, 6, 4);
                                 string vshow;
                                 if (GlobalClass.Language == "zh")
                                 {
-                                    vshow = "设备版本：" + "H" + BytesToolsHelper.MyVerToString(vs) + "&"
-                                                      + "S" + BytesToolsHelper.MyVerToString(vh);
+                                    vshow = "设备版本：" + "H" + BytesToolsHelper.MyVerToString(hardware) + "&"
+                                                      + "S" + BytesToolsHelper.MyVerToString(software);
                                 }
                                 else
                                 {
-                                    vshow = "Version：" + "H" + BytesToolsHelper.MyVerToString(vs) + "&"
-                                                      + "S" + BytesToolsHelper.MyVerToString(vh);
+                                    vshow = "Version：" + "H" + BytesToolsHelper.MyVerToString(hardware) + "&"
+                                                      + "S" + BytesToolsHelper.MyVerToString(software);
                                 }
                                 // Records that this device returned version data; the other
                                 // handshake branch sets it to false.
@@ -223,14 +222,14 @@ namespace RalvoDor
                             {
                                 setTipBarMessage("Download completed!");
                             }
-                            IPAddress ipAdress;  //设置Ip地址变量  将文本框中的IP地址信息转化为IPAdress类型
+                            IPAddress ipAddress;  //设置Ip地址变量  将文本框中的IP地址信息转化为IPAdress类型
 
                             // On success the endpoint is pointed at the newly written IP and
                             // control port. A later reconnect then targets the gateway's new
                             // address.
-                            IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAdress);
+                            IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAddress);
                             int port = int.Parse(MGPORT_CONTROL_TEXTBOX.Text);//记录下位机的端口
-                            ipEndPoint.Address = ipAdress;
+                            ipEndPoint.Address = ipAddress;
                             ipEndPoint.Port = port;
                         }
                         else if (Ax_byte[0] == 0xEE && Ax_byte[1] == 0xEE)
@@ -612,21 +611,21 @@ namespace RalvoDor
                     {
                         MessageBox.Show("Integer range is \"0 - 65535\"");
                     }
-                    var elecuck =
+                    var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
                     // Restores ModTcpPort from the EHT1 entry. First() throws if no EHT1 IntPort
                     // exists, and that exception escapes this handler.
-                    MGPORT_DATA_TEXTBOX.Text = elecuck.First().Element("ModTcpPort").Value;
+                    MGPORT_DATA_TEXTBOX.Text = eth1.First().Element("ModTcpPort").Value;
 
                 }
             }
             catch
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGPORT_DATA_TEXTBOX.Text = elecuck.First().Element("ModTcpPort").Value;
+                MGPORT_DATA_TEXTBOX.Text = eth1.First().Element("ModTcpPort").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("请输入范围为“0-65535”的整数");
@@ -652,20 +651,20 @@ namespace RalvoDor
                     {
                         MessageBox.Show("Please enter an integer between \"0 - 65535\"");
                     }
-                    var elecuck =
+                    var eth1 =
                             GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
                     // The control port restores from MGConfigPort, not ModTcpPort, so each box is
                     // tied to its own element.
-                    MGPORT_CONTROL_TEXTBOX.Text = elecuck.First().Element("MGConfigPort").Value;
+                    MGPORT_CONTROL_TEXTBOX.Text = eth1.First().Element("MGConfigPort").Value;
                 }
             }
             catch
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGPORT_CONTROL_TEXTBOX.Text = elecuck.First().Element("MGConfigPort").Value;
+                MGPORT_CONTROL_TEXTBOX.Text = eth1.First().Element("MGConfigPort").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("请输入范围为“0-65535”的整数");
@@ -693,17 +692,17 @@ namespace RalvoDor
                     {
                         MessageBox.Show("Please enter an integer between \"0 - 65535\"");
                     }
-                    var elecuck =
+                    var eth1 =
                              GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
-                    TEXTBOX_WatchDogOutTime.Text = elecuck.First().Element("WatchDogTimeOut").Value;
+                    TEXTBOX_WatchDogOutTime.Text = eth1.First().Element("WatchDogTimeOut").Value;
                 }
             }
             catch
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                TEXTBOX_WatchDogOutTime.Text = elecuck.First().Element("WatchDogTimeOut").Value;
+                TEXTBOX_WatchDogOutTime.Text = eth1.First().Element("WatchDogTimeOut").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("请输入范围为“0-65535”的整数");
@@ -715,20 +714,20 @@ namespace RalvoDor
             }
         }
 
-        private void MGIP_TEXTBOX_TextChanged(object sender, EventArgs e)
+        private void MGIP_TEXTBOX_Leave(object sender, EventArgs e)
         {
 
-            IPAddress ipAdress;
-            bool isLegal = IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAdress);
+            IPAddress ipAddress;
+            bool isLegal = IPAddress.TryParse(MGIP_TEXTBOX.Text.Trim(), out ipAddress);
             // The four-part check rejects inputs that TryParse accepts in shorter forms (e.g.
             // "10.1" gives two parts) and IPv6 text. The handler hangs on the box's Leave event, so
             // an address is checked once the user leaves the box, not while it is typed.
             if (!(isLegal & (MGIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGIP_TEXTBOX.Text = elecuck.First().Element("RemotIP").Value;
+                MGIP_TEXTBOX.Text = eth1.First().Element("RemotIP").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("输入的IP地址格式不正确！");
@@ -740,18 +739,18 @@ namespace RalvoDor
             }
         }
       
-        private void MGSUBIP_TEXTBOX_TextChanged(object sender, EventArgs e)
+        private void MGSUBIP_TEXTBOX_Leave(object sender, EventArgs e)
         {
-            IPAddress ipAdress;
-            bool isLegal = IPAddress.TryParse(MGSUBIP_TEXTBOX.Text.Trim(), out ipAdress);
+            IPAddress ipAddress;
+            bool isLegal = IPAddress.TryParse(MGSUBIP_TEXTBOX.Text.Trim(), out ipAddress);
             // The same rule applies to the mask. Only the format is checked here; any four-part
             // address that TryParse accepts is allowed.
             if (!(isLegal & (MGSUBIP_TEXTBOX.Text.Trim().Split('.').Length == 4)))
             {
-                var elecuck =
+                var eth1 =
                     GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
 
-                MGSUBIP_TEXTBOX.Text = elecuck.First().Element("SubNet").Value;
+                MGSUBIP_TEXTBOX.Text = eth1.First().Element("SubNet").Value;
                 if (GlobalClass.Language == "zh")
                 {
                     MessageBox.Show("输入的子网掩码格式不正确！");

@@ -14,7 +14,7 @@ namespace RalvoDor
 {
     public partial class MainForm : Form
     {
-        private void getback_address()//执行恢复传感器地质
+        private void getback_address()//执行恢复传感器地址
         {
             // The config must already have an address element; if it is missing, xEle is null and
             // the Add calls throw.
@@ -58,10 +58,10 @@ namespace RalvoDor
                 uint uitemp = Convert.ToUInt32(GlobalClass.send_data[GlobalClass.data_length + 11]);
                 switch (uitemp)
                 {
-                    case (uint)0:
+                    case 0:
                         temp_datachangeout = "False";
                         break;
-                    case (uint)1:
+                    case 1:
                         temp_datachangeout = "True";
                         break;
                 }

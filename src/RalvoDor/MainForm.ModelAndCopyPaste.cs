@@ -13,19 +13,18 @@ namespace RalvoDor
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        private void NET_GW_TEXTBOX_TextChanged(object sender, EventArgs e)
+        private void NET_GW_TEXTBOX_Leave(object sender, EventArgs e)
         {
-            System.Net.IPAddress aa;
+            System.Net.IPAddress address;
             // The address has to parse and also have exactly four dot-separated parts, because
             // TryParse alone also accepts short forms such as a single number.
-            if (!(System.Net.IPAddress.TryParse(NET_GW_TEXTBOX.Text.Trim(), out aa)) | NET_GW_TEXTBOX.Text.Trim().Split(new char[] { '.' }).Length != 4 )
+            if (!(System.Net.IPAddress.TryParse(NET_GW_TEXTBOX.Text.Trim(), out address)) | NET_GW_TEXTBOX.Text.Trim().Split(new char[] { '.' }).Length != 4 )
             {
                 // When the input is rejected, the textbox is reset to the GateWayIP stored for
-                // EHT1. Changing Text raises this handler again, and then the stored value is
-                // checked.
-                IEnumerable<XElement> slaves = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort") where (string)el.Attribute("name") == "EHT1" select el;
+                // EHT1.
+                IEnumerable<XElement> eth1 = from el in GlobalClass.config.Root.Element("InternetPort").Elements("IntPort") where (string)el.Attribute("name") == "EHT1" select el;
 
-                NET_GW_TEXTBOX.Text = slaves.First().Element("GateWayIP").Value;
+                NET_GW_TEXTBOX.Text = eth1.First().Element("GateWayIP").Value;
 
                 if (GlobalClass.Language == "zh")
                 {
@@ -121,7 +120,6 @@ namespace RalvoDor
             // failed copy leaves nothing to paste.
             GlobalClass.copyslave = new XElement("root");
             XElement rootconfig = GlobalClass.config.Root;
-            XElement address = rootconfig.Element("address");
             // Slaves are matched to the selected port by comport against the tree node Name.
             IEnumerable<XElement> slaves = from el in rootconfig.Elements("address").Elements("slaves") where (string)el.Attribute("comport") == ConfigTree.SelectedNode.Name select el;
 
@@ -439,7 +437,7 @@ namespace RalvoDor
                     element.Attribute("comport").Value = ConfigTree.SelectedNode.Name;
 
                     // The clone starts with no sladdress children, and only entries that pass the
-                    // limit checks are added back. A slave cut short by a limit is therefore
+                    // limit checks are added back. A slave cut short by an area limit is therefore
                     // pasted with fewer entries rather than dropped.
                     XElement tempslave = new XElement(element);
                     tempslave.Elements("sladdress").Remove();
@@ -657,7 +655,6 @@ namespace RalvoDor
         {
             GlobalClass.copyslave = new XElement("root");
             XElement rootconfig = GlobalClass.config.Root;
-            XElement address = rootconfig.Element("address");
             // A single slave is matched by its name and its parent port's Name, which is a level-2
             // node.
             IEnumerable<XElement> slaves = from el in rootconfig.Elements("address").Elements("slaves") where ((string)el.Attribute("name") == ConfigTree.SelectedNode.Text & (string)el.Attribute("comport") == ConfigTree.SelectedNode.Parent.Name) select el;
@@ -685,10 +682,10 @@ namespace RalvoDor
         {
             if (ConfigTree.SelectedNode != null)
             {
-                Keys aa = e.KeyCode;
+                Keys key = e.KeyCode;
                 // Delete acts only on slave nodes at level 2. The Ctrl shortcuts are checked after
                 // this.
-                if (aa == Keys.Delete && ConfigTree.SelectedNode.Level == 2)
+                if (key == Keys.Delete && ConfigTree.SelectedNode.Level == 2)
                 {
                     menu_delslave_click(sender, e);
                 }
@@ -698,7 +695,7 @@ namespace RalvoDor
                     return;
                 }
 
-                switch (aa)
+                switch (key)
                 {
                     case Keys.C:
                         // Ctrl+C on a port (level 1) copies all its slaves, and on a slave (level
