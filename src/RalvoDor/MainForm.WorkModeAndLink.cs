@@ -24,7 +24,7 @@ namespace RalvoDor
             // Only these model names produce a tree; any other name leaves the tree empty. Index 0
             // is then the device node, and the code below relies on that. Image index 2 marks the
             // device and 0 marks a port.
-            switch ((string)GlobalClass.config.Root.Element("workinfo").Element("modelname").Value)
+            switch (GlobalClass.config.Root.Element("workinfo").Element("modelname").Value)
             {
                 case "NORVERIO-MG-S1E1":
                     ConfigTree.Nodes.Add("NORVERIO-MG-S1E1", "NORVERIO-MG-S1E1", 2, 2);
@@ -129,12 +129,12 @@ namespace RalvoDor
                 // Each slave goes under the port node whose key equals its comport attribute. A
                 // comport that does not match one of the nodes built for this model makes the
                 // indexer return null and throws.
-                ConfigTree.Nodes[0].Nodes[(string)el.Attribute("comport").Value].Nodes.Add(el.Attribute("name").Value, el.Attribute("name").Value, 1, 1);
+                ConfigTree.Nodes[0].Nodes[el.Attribute("comport").Value].Nodes.Add(el.Attribute("name").Value, el.Attribute("name").Value, 1, 1);
                 // The key is comport plus name, and the value is comport plus slavenum; for
                 // example, a slave "S1" on COM1 with slavenum 3 gives "COM1S1" mapped to "COM13".
                 // A second slave with the same port and name adds a second tree node but only the
                 // first map entry.
-                if (!GlobalClass.slavename_group.Keys.Contains((string)el.Attribute("comport").Value + el.Attribute("name").Value))
+                if (!GlobalClass.slavename_group.Keys.Contains(el.Attribute("comport").Value + el.Attribute("name").Value))
                 {
                     GlobalClass.slavename_group.Add(el.Attribute("comport").Value + el.Attribute("name").Value, el.Attribute("comport").Value + el.Attribute("slavenum").Value);
                 }
@@ -160,7 +160,7 @@ namespace RalvoDor
         /// </summary>
         private void directoutput_menu_item_Click(object sender, EventArgs e)
         {
-            string str = "";
+            string modelname = "";
             // Nothing happens when this mode is already selected, which avoids rebuilding the tree
             // for no reason.
             if (workmode == 2)
@@ -201,7 +201,7 @@ namespace RalvoDor
                     }
 
                     workmode_tipbar.Image = Properties.Resources.directout;
-                    str = (string)GlobalClass.config.Element("config").Element("workinfo").Element("modelname").Value;
+                    modelname = GlobalClass.config.Element("config").Element("workinfo").Element("modelname").Value;
 
                     // In transparent mode the device node is removed and rebuilt, and the slave
                     // name map is cleared, so no slave nodes from address-mapping mode remain.
@@ -210,7 +210,7 @@ namespace RalvoDor
 
                     GlobalClass.slavename_group.Clear();
 
-                    add_device(str);
+                    add_device(modelname);
                 }
             }
         }
@@ -219,7 +219,7 @@ namespace RalvoDor
         /// </summary>
         private void reflection_menu_item_Click(object sender, EventArgs e)
         {
-            string str = "";
+            string modelname = "";
             if (workmode == 1)
             {
                 if (ConfigTree.Nodes.Count == 0)
@@ -255,7 +255,7 @@ namespace RalvoDor
                         workmode_tipbar.Text = "Current mode ：" + "Mapping model";
                     }
                     workmode_tipbar.Image = Properties.Resources.reflection;
-                    str = (string)GlobalClass.config.Element("config").Element("workinfo").Element("modelname").Value;
+                    modelname = GlobalClass.config.Element("config").Element("workinfo").Element("modelname").Value;
 
                     // Same rebuild as when switching to transparent mode, so nodes from the
                     // previous mode do not remain under the ports.
@@ -263,7 +263,7 @@ namespace RalvoDor
 
                     GlobalClass.slavename_group.Clear();
 
-                    add_device(str);
+                    add_device(modelname);
                 }
             }
         }
@@ -363,7 +363,7 @@ namespace RalvoDor
                     if (DS.DialogResult == DialogResult.OK)
                     {
                         ///判定设备的工作模式是否进行了改变，如果发生了变化就进行同步操作
-                        string beforesetsla = (string)GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1").First().Element("ModBusNo").Value;
+                        string savedModBusNo = GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1").First().Element("ModBusNo").Value;
 
                         // The dialog may have written a new workmode into the XML while the field
                         // still holds the old one. Calling the matching menu handler brings the
@@ -382,7 +382,7 @@ namespace RalvoDor
 
                         // First() throws when no IntPort named EHT1 exists, so every model that
                         // reaches this dialog needs that entry.
-                        GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1").First().Element("ModBusNo").Value = beforesetsla;
+                        GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1").First().Element("ModBusNo").Value = savedModBusNo;
                     }
                 }
                 else if (ConfigTree.SelectedNode.Level == 1)
