@@ -104,9 +104,9 @@ namespace RalvoDor
                     Array.Clear(GlobalClass.send_data, 0, GlobalClass.send_data.Length);
                     // 39-byte fixed header; byte 1 selects the device model. It may come in
                     // pieces, as may the port block below, so both are read with ReceiveAll.
-                    byte[] receive_data_two = new byte[39];
-                    this.ReceiveAll(receive_data_two);
-                    switch (receive_data_two[1])
+                    byte[] reply = new byte[39];
+                    this.ReceiveAll(reply);
+                    switch (reply[1])
                     {
                         case 1:
                             // The tree holds at most one device root. It and its slave names are
@@ -152,7 +152,7 @@ namespace RalvoDor
                     // This reads the COM list after the switch above has replaced the tree's
                     // device. The port count used to size the next read depends on that model.
                     IEnumerable<XElement> commList = from el in GlobalClass.config.Root.Element("ComPort").Elements("COM") select el;
-                    byte[] receive_data_one;
+                    byte[] port_block;
                     // This uses the & operator, so both flags are always evaluated;
                     // PortTypeCan_Ver comes from the version step of this same upload.
                     if ((GlobalClass.PortTypeCan_Ver) & (GlobalClass.PortTypeCan_Dev))
@@ -161,32 +161,32 @@ namespace RalvoDor
                         // version reply and the model flag allow the port-type field. Otherwise it
                         // is 15 bytes. The count comes from the loaded config, so the model must
                         // be added before this line.
-                        receive_data_one = new byte[0x10 * commList.Count<XElement>()];
+                        port_block = new byte[0x10 * commList.Count()];
                     }
                     else
                     {
-                        receive_data_one = new byte[0xf * commList.Count<XElement>()];
+                        port_block = new byte[0xf * commList.Count()];
                     }
-                    this.ReceiveAll(receive_data_one);
-                    receive_data_two = Enumerable.ToArray<byte>(Enumerable.Concat<byte>(receive_data_two, receive_data_one));
+                    this.ReceiveAll(port_block);
+                    reply = reply.Concat(port_block).ToArray();
                     // Payload length comes from the last two bytes of the header plus port block,
                     // read big-endian and scaled by 12: bytes 0x01,0x02 give 258 * 12 = 3096 bytes
                     // still to read.
-                    int num2 = ((receive_data_two[receive_data_two.Length - 2] * 0x100) + receive_data_two[receive_data_two.Length - 1]) * 12;
+                    int payload_length = ((reply[reply.Length - 2] * 0x100) + reply[reply.Length - 1]) * 12;
                     // The whole reply is later copied into GlobalClass.send_data, so the announced
                     // payload must fit in the space left after the bytes already held; otherwise
                     // the upload fails as a socket error.
-                    if (num2 > GlobalClass.send_data.Length - receive_data_two.Length)
+                    if (payload_length > GlobalClass.send_data.Length - reply.Length)
                     {
                         throw new SocketException((int)SocketError.MessageSize);
                     }
-                    byte[] receive_data_three = new byte[0x400];
+                    byte[] chunk = new byte[0x400];
                     int sum = 0;
-                    while (sum < num2)
+                    while (sum < payload_length)
                     {
                         // Never asks for more than the remaining payload, so bytes after the
                         // announced length stay in the socket.
-                        int receive_num = this.MG_CONFIG.Receive(receive_data_three, Math.Min(receive_data_three.Length, num2 - sum), SocketFlags.None);
+                        int receive_num = this.MG_CONFIG.Receive(chunk, Math.Min(chunk.Length, payload_length - sum), SocketFlags.None);
 
                         // A zero-byte receive means the peer closed the link. Throwing sends it
                         // through the catch below, which resets the state and closes the socket
@@ -199,18 +199,18 @@ namespace RalvoDor
                         // stale tail bytes from an earlier read are not appended.
                         if (receive_num == 0x400)
                         {
-                            receive_data_two = Enumerable.ToArray<byte>(Enumerable.Concat<byte>(receive_data_two, receive_data_three));
+                            reply = reply.Concat(chunk).ToArray();
                             sum += receive_num;
                         }
                         else if (receive_num < 0x400)
                         {
-                            byte[] receive_data_four = new byte[receive_num];
-                            Array.Copy(receive_data_three, receive_data_four, receive_num);
+                            byte[] chunk_part = new byte[receive_num];
+                            Array.Copy(chunk, chunk_part, receive_num);
                             sum += receive_num;
-                            receive_data_two = Enumerable.ToArray<byte>(Enumerable.Concat<byte>(receive_data_two, receive_data_four));
+                            reply = reply.Concat(chunk_part).ToArray();
                         }
                     }
-                    Array.Copy(receive_data_two, GlobalClass.send_data, receive_data_two.Length);
+                    Array.Copy(reply, GlobalClass.send_data, reply.Length);
                     this.step_B = 4;
                 }
                 if (this.step_B == 4)
@@ -316,15 +316,15 @@ namespace RalvoDor
                     this.step_B = 0;
                 }
             }
-            catch (SocketException exception3)
+            catch (SocketException ex)
             {
                 if (GlobalClass.Language == "zh")
                 {
-                    MessageBox.Show(exception3.Message + "\n连接出现问题，请重新连接");
+                    MessageBox.Show(ex.Message + "\n连接出现问题，请重新连接");
                 }
                 else
                 {
-                    MessageBox.Show(exception3.Message + "\nconnection failure, please reconnect");
+                    MessageBox.Show(ex.Message + "\nconnection failure, please reconnect");
                 }
                 this.data_receive_timer.Stop();
                 this.step_B = 0;
