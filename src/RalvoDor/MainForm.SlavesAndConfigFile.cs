@@ -414,7 +414,7 @@ namespace RalvoDor
         {
             // The check counts top-level tree nodes, meaning the gateway node, not individual
             // slaves.
-            if (ConfigTree.Nodes.Count != 0)//至少有一个从站
+            if (ConfigTree.Nodes.Count != 0)//至少有一个设备
             {
                 try
                 {
@@ -502,7 +502,7 @@ namespace RalvoDor
         /// <param name="filepath">配置文件路径</param>
         private void ImportConfig(string filepath)
         {
-            XDocument Conit;
+            XDocument importedConfig;
             XmlReaderSettings readerSettings = new XmlReaderSettings();
             // DTDs are ignored and there is no resolver, so loading an imported file never fetches
             // external entities.
@@ -514,11 +514,11 @@ namespace RalvoDor
             {
                 using (XmlReader reader = XmlReader.Create(filepath, readerSettings))
                 {
-                    Conit = XDocument.Load(reader);
+                    importedConfig = XDocument.Load(reader);
                 }
                 // If workinfo or modelname is missing, a NullReferenceException is thrown and
                 // caught below as "not a correct configuration file".
-                string devicename = Conit.Root.Element("workinfo").Element("modelname").Value;
+                string devicename = importedConfig.Root.Element("workinfo").Element("modelname").Value;
                 if (devices.Contains(devicename))
                 {
                     //正确配置      
@@ -555,7 +555,7 @@ namespace RalvoDor
             // Each port's master mode is updated only when exactly one COM element has that name.
             // With none or duplicates, the previous global value is kept. ComMode "1" gives 1, and
             // any other value gives 0.
-            var result = from el in Conit.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM1" select el;
+            var result = from el in importedConfig.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM1" select el;
             if (result.Count() == 1)
             {
                 if (result.First().Element("ComMode").Value == "1")
@@ -567,7 +567,7 @@ namespace RalvoDor
                     GlobalClass.com1mastermode = 0;
                 }
             }
-            result = from el in Conit.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM2" select el;
+            result = from el in importedConfig.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM2" select el;
             if (result.Count() == 1)
             {
                 if (result.First().Element("ComMode").Value == "1")
@@ -579,7 +579,7 @@ namespace RalvoDor
                     GlobalClass.com2mastermode = 0;
                 }
             }
-            result = from el in Conit.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM3" select el;
+            result = from el in importedConfig.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM3" select el;
             if (result.Count() == 1)
             {
                 if (result.First().Element("ComMode").Value == "1")
@@ -591,7 +591,7 @@ namespace RalvoDor
                     GlobalClass.com3mastermode = 0;
                 }
             }
-            result = from el in Conit.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM4" select el;
+            result = from el in importedConfig.Root.Elements("ComPort").Elements("COM") where (string)el.Attribute("name") == "COM4" select el;
             if (result.Count() == 1)
             {
                 if (result.First().Element("ComMode").Value == "1")
@@ -605,7 +605,7 @@ namespace RalvoDor
             }
             // The document is assigned only after validation. The setfrom_* calls below read
             // GlobalClass.config, so they must come after this line.
-            GlobalClass.config = Conit;
+            GlobalClass.config = importedConfig;
             GlobalClass.modulename = GlobalClass.config.Root.Element("workinfo").Element("modelname").Value;
             // Replacing copyslave with an empty root drops any pass-through slaves kept from the
             // previous configuration.
