@@ -227,13 +227,13 @@ namespace RalvoDor
             strIP = ConfigurationManager.AppSettings["IPaddress"];
             iPort = int.Parse(ConfigurationManager.AppSettings["Port"]);
             ipEndPoint = new IPEndPoint(IPAddress.Parse(strIP), iPort);//IP端口终结点
-            Assembly assemblyskin = Assembly.GetExecutingAssembly();
+            Assembly assembly = Assembly.GetExecutingAssembly();
             // This template is only a starting value. add_device reloads GlobalClass.config from
             // the template that matches the chosen model, which drops anything written into it
             // before.
-            GlobalClass.config = XDocument.Load(assemblyskin.GetManifestResourceStream("RalvoDor.addressmod.xml"));
-            GlobalClass.IOTModbusconfig = XDocument.Load(assemblyskin.GetManifestResourceStream("RalvoDor.IOT.ConfigurationFile.IOT_Modbus.xml"));
-            GlobalClass.IOTGetwayconfig = XDocument.Load(assemblyskin.GetManifestResourceStream("RalvoDor.IOT.ConfigurationFile.IOT_Getway.xml"));
+            GlobalClass.config = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.addressmod.xml"));
+            GlobalClass.IOTModbusconfig = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.IOT.ConfigurationFile.IOT_Modbus.xml"));
+            GlobalClass.IOTGetwayconfig = XDocument.Load(assembly.GetManifestResourceStream("RalvoDor.IOT.ConfigurationFile.IOT_Getway.xml"));
             
             ConfigTree.Nodes.Clear();//清空配置树
             ToolStripMenuItem add_menu;
@@ -541,8 +541,7 @@ namespace RalvoDor
         {
             // Name holds the model string set in MainForm_Load. Text cannot be used here because
             // it might be translated.
-            string valve = ((ToolStripMenuItem)sender).Name;
-            add_device(valve);
+            add_device(((ToolStripMenuItem)sender).Name);
         }
 
 
