@@ -74,7 +74,7 @@ namespace RalvoDor.Tests
         public void Scan_lists_the_device()
         {
             StartDevice();
-            Assert.Empty(Run("StarScan"));
+            Assert.Empty(Run("StartScan"));
             Assert.Equal(1, Grid().RowCount);
             Assert.Equal(new[] { "MG-IOT01", "1.0.0.0", "1.0.2.0", StandInMac, "192.168.1.200", "255.255.255.0", "192.168.1.1", "8.8.8.8", "8.8.4.4", "0" }, Row(0));
             Assert.StartsWith("Search complete", Status);
@@ -85,9 +85,9 @@ namespace RalvoDor.Tests
         {
             StartDevice();
             AddRow(scan, StandInMac, "10.77.0.50", "1");
-            Assert.Empty(Run("StarConfig"));
+            Assert.Empty(Run("StartConfig"));
             Assert.Equal("Configuration completed", Status);
-            Run("StarScan");
+            Run("StartScan");
             Assert.Equal(new[] { "MG-IOT01", "1.0.0.0", "1.0.2.0", StandInMac, "10.77.0.50", "255.255.0.0", "10.77.0.1", "1.1.1.1", "9.9.9.9", "1" }, Row(0));
         }
 
@@ -107,10 +107,10 @@ namespace RalvoDor.Tests
         public void Export_writes_the_list_and_import_reads_it_back()
         {
             StartDevice();
-            Run("StarScan");
+            Run("StartScan");
             string file = Path.Combine(Path.GetTempPath(), "iot-scan-test.xml");
             // button_Export_Click after its save dialog:
-            Ui.Call(scan, "Updataxml");
+            Ui.Call(scan, "UpdateXml");
             GlobalClass.IOTGetwayconfig.Save(file);
             string[] scanned = Row(0);
             Ui.Call(scan, "ClearDataGridView_SCAN");
@@ -150,9 +150,9 @@ namespace RalvoDor.Tests
             byte[] badCrc = IotStandIn.Seal(0x1A, new byte[67]);
             badCrc[72] ^= 1;
             AnswerOnceWith(badCrc);
-            Assert.Equal(new[] { "CRC error,please search again" }, Run("StarScan"));
+            Assert.Equal(new[] { "CRC error,please search again" }, Run("StartScan"));
             AnswerOnceWith(IotStandIn.Seal(0x1A, new byte[66]));
-            Assert.Equal(new[] { "Length error of returned data" }, Run("StarScan"));
+            Assert.Equal(new[] { "Length error of returned data" }, Run("StartScan"));
             Assert.Equal(0, Grid().RowCount);
 
             AddRow(scan, StandInMac, "192.168.1.200", "0");

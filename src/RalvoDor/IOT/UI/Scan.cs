@@ -82,7 +82,7 @@ namespace RalvoDor.IOT.UI
             {
                 // The XML is rebuilt from the grid just before saving, so edits made in the grid
                 // are what gets exported.
-                this.Updataxml();
+                this.UpdateXml();
                 string fileName = this.saveConFigXml.FileName;
                 GlobalClass.IOTGetwayconfig.Save(fileName);
                 if (GlobalClass.Language == "zh")
@@ -100,7 +100,7 @@ namespace RalvoDor.IOT.UI
             }
         }
 
-        public void Updataxml()
+        public void UpdateXml()
         {
             // The document is first reset to the embedded template so the export contains only the
             // rows now in the grid, and repeated exports do not duplicate devices.
@@ -197,7 +197,7 @@ namespace RalvoDor.IOT.UI
                 Task.Factory.StartNew(delegate {
                     try
                     {
-                        this.StarScan();
+                        this.StartScan();
                     }
                     catch (Exception exception)
                     {
@@ -347,7 +347,7 @@ namespace RalvoDor.IOT.UI
 
         /// <summary>
         /// The loaded file replaces the shared document. A later export still rebuilds from the
-        /// grid through Updataxml.
+        /// grid through UpdateXml.
         /// </summary>
         private void ImportConfig(string filenpath)
         {
@@ -620,7 +620,7 @@ namespace RalvoDor.IOT.UI
             {
                 try
                 {
-                    // The light reply must be exactly 12 bytes. The config reply in StarConfig
+                    // The light reply must be exactly 12 bytes. The config reply in StartConfig
                     // must be 13 bytes, and the two checks differ in the value expected in byte 3.
                     if (buffer.Length == 12)
                     {
@@ -712,7 +712,7 @@ namespace RalvoDor.IOT.UI
             this.comboBox_Portname.SelectedItem = GlobalClass.Netcard;
         }
 
-        private void StarConfig()
+        private void StartConfig()
         {
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
             IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
@@ -819,7 +819,7 @@ namespace RalvoDor.IOT.UI
             this.FinishScan = true;
         }
 
-        private void StarScan()
+        private void StartScan()
         {
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
             IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
@@ -970,7 +970,7 @@ namespace RalvoDor.IOT.UI
                 else
                 {
                     // Moving the current cell commits any edit still open in the IP, SubNet,
-                    // gateway, DNS or DHCP cells, so StarConfig reads the values the user typed
+                    // gateway, DNS or DHCP cells, so StartConfig reads the values the user typed
                     // rather than the old ones.
                     this.DataGridView_SCAN.ClearSelection();
                     this.DataGridView_SCAN.CurrentCell = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[0];
@@ -980,7 +980,7 @@ namespace RalvoDor.IOT.UI
                     Task.Factory.StartNew(delegate {
                         try
                         {
-                            this.StarConfig();
+                            this.StartConfig();
                         }
                         catch (Exception exception)
                         {
