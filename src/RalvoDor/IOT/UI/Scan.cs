@@ -83,8 +83,7 @@ namespace RalvoDor.IOT.UI
                 // The XML is rebuilt from the grid just before saving, so edits made in the grid
                 // are what gets exported.
                 this.UpdateXml();
-                string fileName = this.saveConFigXml.FileName;
-                GlobalClass.IOTGetwayconfig.Save(fileName);
+                GlobalClass.IOTGetwayconfig.Save(this.saveConFigXml.FileName);
                 if (GlobalClass.Language == "zh")
                 {
                     this.ShowMessage("导出完成", null);
@@ -128,8 +127,7 @@ namespace RalvoDor.IOT.UI
             {
                 if (this.openConFigXml.ShowDialog() == DialogResult.OK)
                 {
-                    string conFIFilename = this.openConFigXml.FileName;
-                    this.ImportConfig(conFIFilename);
+                    this.ImportConfig(this.openConFigXml.FileName);
                 }
                 else
                 {
@@ -281,15 +279,14 @@ namespace RalvoDor.IOT.UI
         {
             if (this.comboBox_Portname.SelectedItem != null)
             {
-                char[] separator = new char[] { ' ' };
-                string[] source = this.comboBox_Portname.SelectedItem.ToString().Split(separator);
+                string[] source = this.comboBox_Portname.SelectedItem.ToString().Split(' ');
                 // The full item text is kept so that Scan_Load can reselect the same entry by
                 // string equality.
                 GlobalClass.Netcard = this.comboBox_Portname.SelectedItem.ToString();
                 // LocalIP is the last space-separated token of the item text, and it is later
                 // passed to IPAddress.Parse. The text built in comboBox_Portname_Click must
                 // therefore keep a parseable address as its final token.
-                GlobalClass.LocalIP = source.Last<string>();
+                GlobalClass.LocalIP = source.Last();
             }
         }
 
@@ -358,7 +355,7 @@ namespace RalvoDor.IOT.UI
             XElement element = GlobalClass.IOTGetwayconfig.Root.Element("devices");
             // The count is taken from the file before the loop. It is shown only when every device
             // was added.
-            int num = element.Elements("device").Count<XElement>();
+            int num = element.Elements("device").Count();
             try
             {
                 foreach (XElement element2 in element.Elements("device"))
@@ -604,12 +601,12 @@ namespace RalvoDor.IOT.UI
             down.MACString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[3].Value.ToString();
             GlobalClass.UDPclient.Send(down.LightDevice, down.LightDevice.Length, remoteEP);
             DateTime now = DateTime.Now;
-            TimeSpan span = (TimeSpan) (DateTime.Now - now);
+            TimeSpan span = DateTime.Now - now;
             // This busy-waits on Available for up to 1500 ms. Only the first datagram is read
             // afterwards, and any later replies are left unread when the client is closed.
             while ((span.TotalMilliseconds < 1500.0) && (GlobalClass.UDPclient.Available == 0))
             {
-                span = (TimeSpan) (DateTime.Now - now);
+                span = DateTime.Now - now;
             }
             byte[] buffer = null;
             if (GlobalClass.UDPclient.Available > 0)
@@ -729,10 +726,10 @@ namespace RalvoDor.IOT.UI
             down.EnableDHCPString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[9].Value.ToString();
             GlobalClass.UDPclient.Send(down.DatasConfig, down.DatasConfig.Length, remoteEP);
             DateTime now = DateTime.Now;
-            TimeSpan span = (TimeSpan) (DateTime.Now - now);
+            TimeSpan span = DateTime.Now - now;
             while ((span.TotalMilliseconds < 1500.0) && (GlobalClass.UDPclient.Available == 0))
             {
-                span = (TimeSpan) (DateTime.Now - now);
+                span = DateTime.Now - now;
             }
             byte[] buffer = null;
             if (GlobalClass.UDPclient.Available > 0)
@@ -827,10 +824,10 @@ namespace RalvoDor.IOT.UI
             CmdPacket_Down down = new CmdPacket_Down();
             GlobalClass.UDPclient.Send(down.DatasScan, down.DatasScan.Length, remoteEP);
             DateTime now = DateTime.Now;
-            TimeSpan span = (TimeSpan) (DateTime.Now - now);
+            TimeSpan span = DateTime.Now - now;
             while ((span.TotalMilliseconds < 1500.0) && (GlobalClass.UDPclient.Available == 0))
             {
-                span = (TimeSpan) (DateTime.Now - now);
+                span = DateTime.Now - now;
             }
             byte[] buffer = null;
             int num = 0;
@@ -886,12 +883,12 @@ namespace RalvoDor.IOT.UI
                     }
                     buffer = null;
                     now = DateTime.Now;
-                    span = (TimeSpan) (DateTime.Now - now);
+                    span = DateTime.Now - now;
                     // After the first reply, each later reply gets only a 500 ms polling window.
                     // The 1500 ms window applies only to the first one.
                     while ((span.TotalMilliseconds < 500.0) && (GlobalClass.UDPclient.Available == 0))
                     {
-                        span = (TimeSpan) (DateTime.Now - now);
+                        span = DateTime.Now - now;
                     }
                     // When no further reply arrives, Receive blocks for the 1500 ms ReceiveTimeout
                     // and then throws. The catch below leaves buffer null, which ends the while
