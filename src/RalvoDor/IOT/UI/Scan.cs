@@ -592,10 +592,10 @@ namespace RalvoDor.IOT.UI
             // Binding to the chosen card's address with port 0 lets the system pick a free local
             // port and ties the broadcast to that card.
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
-            // 0x5dc is 1500 ms, matching the polling window below. It limits only the blocking
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 8583);
+            // The 1500 ms timeout matches the polling window below. It limits only the blocking
             // Receive calls.
-            GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
+            GlobalClass.UDPclient.Client.ReceiveTimeout = 1500;
             CmdPacket_Down down = new CmdPacket_Down();
             // Column 3 holds the MAC. The reply is checked against this same value.
             down.MACString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[3].Value.ToString();
@@ -626,9 +626,9 @@ namespace RalvoDor.IOT.UI
                         };
                         // Only a reply whose CrcCheck is 0 is accepted. Any other value is
                         // reported as a CRC error.
-                        if (pu.CrcCheck == 0)
+                        if (pu.CrcCheck == CRCCheck.CRCisRight)
                         {
-                            if ((buffer[2] == 0x67) && (buffer[3] == 0x1c))
+                            if ((buffer[2] == 0x67) && (buffer[3] == (byte)CmdType.Light))
                             {
                                 // The MAC carried in the reply is compared case-insensitively with
                                 // the row's MAC. A reply to the broadcast from another device is
@@ -712,8 +712,8 @@ namespace RalvoDor.IOT.UI
         private void StartConfig()
         {
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
-            GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 8583);
+            GlobalClass.UDPclient.Client.ReceiveTimeout = 1500;
             CmdPacket_Down down = new CmdPacket_Down();
             // The editable columns 4 to 9 of the selected row are what gets sent. Columns 0 to 3
             // are read-only, so the MAC always matches what the scan or import put there.
@@ -745,9 +745,9 @@ namespace RalvoDor.IOT.UI
                         CmdPacket_UP pu = new CmdPacket_UP {
                             Datas = buffer
                         };
-                        if (pu.CrcCheck == 0)
+                        if (pu.CrcCheck == CRCCheck.CRCisRight)
                         {
-                            if ((buffer[2] == 0x67) && (buffer[3] == 0x1b))
+                            if ((buffer[2] == 0x67) && (buffer[3] == (byte)CmdType.DownInf))
                             {
                                 byte[] bytes = BytesToolsHelper.MyByteTakeSpecial(buffer, 4, 6);
                                 if (down.MACString.ToUpper() == BytesToolsHelper.MyMACToString(bytes).ToUpper())
@@ -819,8 +819,8 @@ namespace RalvoDor.IOT.UI
         private void StartScan()
         {
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
-            GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 8583);
+            GlobalClass.UDPclient.Client.ReceiveTimeout = 1500;
             CmdPacket_Down down = new CmdPacket_Down();
             GlobalClass.UDPclient.Send(down.DatasScan, down.DatasScan.Length, remoteEP);
             DateTime now = DateTime.Now;
@@ -841,9 +841,9 @@ namespace RalvoDor.IOT.UI
             {
                 try
                 {
-                    // A device reply must be exactly 0x49 = 73 bytes. Any other length pops a
+                    // A device reply must be exactly 73 bytes. Any other length pops a
                     // message box, but the loop still goes on to read the next datagram.
-                    if (buffer.Length == 0x49)
+                    if (buffer.Length == 73)
                     {
                         // This counts every reply of the right length, including ones that then
                         // fail the CRC check, so the reported total can exceed the rows actually
@@ -852,7 +852,7 @@ namespace RalvoDor.IOT.UI
                         CmdPacket_UP pu = new CmdPacket_UP {
                             Datas = buffer
                         };
-                        if (pu.CrcCheck == 0)
+                        if (pu.CrcCheck == CRCCheck.CRCisRight)
                         {
                             this.DataGridViewAddOne(pu.DeviceModel, pu.HardwareVer, pu.SoftVer, pu.MacString, pu.IPAddressString, pu.Subnet, pu.GetwayIP, pu.DNSMainIP, pu.DNSBackupIP, pu.EnableDHCP);
                             if (GlobalClass.Language == "zh")
