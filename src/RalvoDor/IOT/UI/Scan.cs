@@ -346,31 +346,31 @@ namespace RalvoDor.IOT.UI
         /// The loaded file replaces the shared document. A later export still rebuilds from the
         /// grid through UpdateXml.
         /// </summary>
-        private void ImportConfig(string filenpath)
+        private void ImportConfig(string filePath)
         {
             this.ClearDataGridView_SCAN();
-            GlobalClass.IOTGetwayconfig = XDocument.Load(filenpath);
+            GlobalClass.IOTGetwayconfig = XDocument.Load(filePath);
             // The file's root must have a "devices" child. Without it, the next line throws
             // outside this try, and button_Import_Click reports the file as not matching.
-            XElement element = GlobalClass.IOTGetwayconfig.Root.Element("devices");
+            XElement devices = GlobalClass.IOTGetwayconfig.Root.Element("devices");
             // The count is taken from the file before the loop. It is shown only when every device
             // was added.
-            int num = element.Elements("device").Count();
+            int count = devices.Elements("device").Count();
             try
             {
-                foreach (XElement element2 in element.Elements("device"))
+                foreach (XElement device in devices.Elements("device"))
                 {
                     // A device missing any of the ten attributes throws here. Rows added before it
                     // stay in the grid, and the count message is not shown.
-                    this.DataGridViewAddOne(element2.Attribute("DeviceType").Value, element2.Attribute("HardwareVersion").Value, element2.Attribute("SoftwareVersion").Value, element2.Attribute("MAC").Value, element2.Attribute("IP").Value, element2.Attribute("SubNet").Value, element2.Attribute("GateWayIP").Value, element2.Attribute("DNSMainIP").Value, element2.Attribute("DNSBackupIP").Value, element2.Attribute("EnableDHCP").Value);
+                    this.DataGridViewAddOne(device.Attribute("DeviceType").Value, device.Attribute("HardwareVersion").Value, device.Attribute("SoftwareVersion").Value, device.Attribute("MAC").Value, device.Attribute("IP").Value, device.Attribute("SubNet").Value, device.Attribute("GateWayIP").Value, device.Attribute("DNSMainIP").Value, device.Attribute("DNSBackupIP").Value, device.Attribute("EnableDHCP").Value);
                 }
                 if (GlobalClass.Language == "zh")
                 {
-                    this.ShowMessage("已导入" + num + "条设备信息", null);
+                    this.ShowMessage("已导入" + count + "条设备信息", null);
                 }
                 else
                 {
-                    this.ShowMessage(num + " informations has been imported", null);
+                    this.ShowMessage(count + " informations has been imported", null);
                 }
             }
             catch (Exception exception)
@@ -621,12 +621,12 @@ namespace RalvoDor.IOT.UI
                     // must be 13 bytes, and the two checks differ in the value expected in byte 3.
                     if (buffer.Length == 12)
                     {
-                        CmdPacket_UP pu = new CmdPacket_UP {
+                        CmdPacket_UP reply = new CmdPacket_UP {
                             Datas = buffer
                         };
                         // Only a reply whose CrcCheck is 0 is accepted. Any other value is
                         // reported as a CRC error.
-                        if (pu.CrcCheck == CRCCheck.CRCisRight)
+                        if (reply.CrcCheck == CRCCheck.CRCisRight)
                         {
                             if ((buffer[2] == 0x67) && (buffer[3] == (byte)CmdType.Light))
                             {
@@ -742,10 +742,10 @@ namespace RalvoDor.IOT.UI
                 {
                     if (buffer.Length == 13)
                     {
-                        CmdPacket_UP pu = new CmdPacket_UP {
+                        CmdPacket_UP reply = new CmdPacket_UP {
                             Datas = buffer
                         };
-                        if (pu.CrcCheck == CRCCheck.CRCisRight)
+                        if (reply.CrcCheck == CRCCheck.CRCisRight)
                         {
                             if ((buffer[2] == 0x67) && (buffer[3] == (byte)CmdType.DownInf))
                             {
@@ -830,13 +830,13 @@ namespace RalvoDor.IOT.UI
                 span = DateTime.Now - now;
             }
             byte[] buffer = null;
-            int num = 0;
+            int found = 0;
             if (GlobalClass.UDPclient.Available > 0)
             {
                 buffer = GlobalClass.UDPclient.Receive(ref remoteEP);
             }
             // The loop runs only while a datagram was read. If nothing arrived in the first 1500
-            // ms, num stays 0 and the "no device" message is shown.
+            // ms, found stays 0 and the "no device" message is shown.
             while (buffer != null)
             {
                 try
@@ -848,20 +848,20 @@ namespace RalvoDor.IOT.UI
                         // This counts every reply of the right length, including ones that then
                         // fail the CRC check, so the reported total can exceed the rows actually
                         // added.
-                        num++;
-                        CmdPacket_UP pu = new CmdPacket_UP {
+                        found++;
+                        CmdPacket_UP reply = new CmdPacket_UP {
                             Datas = buffer
                         };
-                        if (pu.CrcCheck == CRCCheck.CRCisRight)
+                        if (reply.CrcCheck == CRCCheck.CRCisRight)
                         {
-                            this.DataGridViewAddOne(pu.DeviceModel, pu.HardwareVer, pu.SoftVer, pu.MacString, pu.IPAddressString, pu.Subnet, pu.GetwayIP, pu.DNSMainIP, pu.DNSBackupIP, pu.EnableDHCP);
+                            this.DataGridViewAddOne(reply.DeviceModel, reply.HardwareVer, reply.SoftVer, reply.MacString, reply.IPAddressString, reply.Subnet, reply.GetwayIP, reply.DNSMainIP, reply.DNSBackupIP, reply.EnableDHCP);
                             if (GlobalClass.Language == "zh")
                             {
-                                this.ShowMessage("正在搜索中，已搜索到" + num + "台设备,请勿关闭窗口", null);
+                                this.ShowMessage("正在搜索中，已搜索到" + found + "台设备,请勿关闭窗口", null);
                             }
                             else
                             {
-                                this.ShowMessage("In search, " + num + " devices have been found ", null);
+                                this.ShowMessage("In search, " + found + " devices have been found ", null);
                             }
                         }
                         else if (GlobalClass.Language == "zh")
@@ -904,15 +904,15 @@ namespace RalvoDor.IOT.UI
                     this.FinishScan = true;
                 }
             }
-            if (num != 0)
+            if (found != 0)
             {
                 if (GlobalClass.Language == "zh")
                 {
-                    this.ShowMessage("搜索完成，共搜索到" + num + "台设备", null);
+                    this.ShowMessage("搜索完成，共搜索到" + found + "台设备", null);
                 }
                 else
                 {
-                    this.ShowMessage("Search complete ，" + num + "devices were searched ", null);
+                    this.ShowMessage("Search complete ，" + found + "devices were searched ", null);
                 }
             }
             else if (GlobalClass.Language == "zh")
