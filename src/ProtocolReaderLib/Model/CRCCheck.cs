@@ -6,7 +6,7 @@ namespace ProtocolReaderLib.Model
     public enum CRCCheck : byte
     {
         /// <summary>
-        /// Values are the single status byte on the wire, so 0x00 means the CRC matched.
+        /// The CRC of a device answer matched, as CmdPacket_UP.CrcCheck works it out.
         /// </summary>
         CRCisRight = 0x00,  //CRC正确
         CRCisError = 0x01   //CRC错误
