@@ -82,9 +82,8 @@ namespace RalvoDor.IOT.UI
             {
                 // The XML is rebuilt from the grid just before saving, so edits made in the grid
                 // are what gets exported.
-                this.Updataxml();
-                string fileName = this.saveConFigXml.FileName;
-                GlobalClass.IOTGetwayconfig.Save(fileName);
+                this.UpdateXml();
+                GlobalClass.IOTGetwayconfig.Save(this.saveConFigXml.FileName);
                 if (GlobalClass.Language == "zh")
                 {
                     this.ShowMessage("导出完成", null);
@@ -100,7 +99,7 @@ namespace RalvoDor.IOT.UI
             }
         }
 
-        public void Updataxml()
+        public void UpdateXml()
         {
             // The document is first reset to the embedded template so the export contains only the
             // rows now in the grid, and repeated exports do not duplicate devices.
@@ -128,8 +127,7 @@ namespace RalvoDor.IOT.UI
             {
                 if (this.openConFigXml.ShowDialog() == DialogResult.OK)
                 {
-                    string conFIFilename = this.openConFigXml.FileName;
-                    this.ImportConfig(conFIFilename);
+                    this.ImportConfig(this.openConFigXml.FileName);
                 }
                 else
                 {
@@ -197,7 +195,7 @@ namespace RalvoDor.IOT.UI
                 Task.Factory.StartNew(delegate {
                     try
                     {
-                        this.StarScan();
+                        this.StartScan();
                     }
                     catch (Exception exception)
                     {
@@ -281,15 +279,14 @@ namespace RalvoDor.IOT.UI
         {
             if (this.comboBox_Portname.SelectedItem != null)
             {
-                char[] separator = new char[] { ' ' };
-                string[] source = this.comboBox_Portname.SelectedItem.ToString().Split(separator);
+                string[] source = this.comboBox_Portname.SelectedItem.ToString().Split(' ');
                 // The full item text is kept so that Scan_Load can reselect the same entry by
                 // string equality.
                 GlobalClass.Netcard = this.comboBox_Portname.SelectedItem.ToString();
                 // LocalIP is the last space-separated token of the item text, and it is later
                 // passed to IPAddress.Parse. The text built in comboBox_Portname_Click must
                 // therefore keep a parseable address as its final token.
-                GlobalClass.LocalIP = source.Last<string>();
+                GlobalClass.LocalIP = source.Last();
             }
         }
 
@@ -347,33 +344,33 @@ namespace RalvoDor.IOT.UI
 
         /// <summary>
         /// The loaded file replaces the shared document. A later export still rebuilds from the
-        /// grid through Updataxml.
+        /// grid through UpdateXml.
         /// </summary>
-        private void ImportConfig(string filenpath)
+        private void ImportConfig(string filePath)
         {
             this.ClearDataGridView_SCAN();
-            GlobalClass.IOTGetwayconfig = XDocument.Load(filenpath);
+            GlobalClass.IOTGetwayconfig = XDocument.Load(filePath);
             // The file's root must have a "devices" child. Without it, the next line throws
             // outside this try, and button_Import_Click reports the file as not matching.
-            XElement element = GlobalClass.IOTGetwayconfig.Root.Element("devices");
+            XElement devices = GlobalClass.IOTGetwayconfig.Root.Element("devices");
             // The count is taken from the file before the loop. It is shown only when every device
             // was added.
-            int num = element.Elements("device").Count<XElement>();
+            int count = devices.Elements("device").Count();
             try
             {
-                foreach (XElement element2 in element.Elements("device"))
+                foreach (XElement device in devices.Elements("device"))
                 {
                     // A device missing any of the ten attributes throws here. Rows added before it
                     // stay in the grid, and the count message is not shown.
-                    this.DataGridViewAddOne(element2.Attribute("DeviceType").Value, element2.Attribute("HardwareVersion").Value, element2.Attribute("SoftwareVersion").Value, element2.Attribute("MAC").Value, element2.Attribute("IP").Value, element2.Attribute("SubNet").Value, element2.Attribute("GateWayIP").Value, element2.Attribute("DNSMainIP").Value, element2.Attribute("DNSBackupIP").Value, element2.Attribute("EnableDHCP").Value);
+                    this.DataGridViewAddOne(device.Attribute("DeviceType").Value, device.Attribute("HardwareVersion").Value, device.Attribute("SoftwareVersion").Value, device.Attribute("MAC").Value, device.Attribute("IP").Value, device.Attribute("SubNet").Value, device.Attribute("GateWayIP").Value, device.Attribute("DNSMainIP").Value, device.Attribute("DNSBackupIP").Value, device.Attribute("EnableDHCP").Value);
                 }
                 if (GlobalClass.Language == "zh")
                 {
-                    this.ShowMessage("已导入" + num + "条设备信息", null);
+                    this.ShowMessage("已导入" + count + "条设备信息", null);
                 }
                 else
                 {
-                    this.ShowMessage(num + " informations has been imported", null);
+                    this.ShowMessage(count + " informations has been imported", null);
                 }
             }
             catch (Exception exception)
@@ -595,21 +592,21 @@ namespace RalvoDor.IOT.UI
             // Binding to the chosen card's address with port 0 lets the system pick a free local
             // port and ties the broadcast to that card.
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
-            // 0x5dc is 1500 ms, matching the polling window below. It limits only the blocking
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 8583);
+            // The 1500 ms timeout matches the polling window below. It limits only the blocking
             // Receive calls.
-            GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
+            GlobalClass.UDPclient.Client.ReceiveTimeout = 1500;
             CmdPacket_Down down = new CmdPacket_Down();
             // Column 3 holds the MAC. The reply is checked against this same value.
             down.MACString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[3].Value.ToString();
             GlobalClass.UDPclient.Send(down.LightDevice, down.LightDevice.Length, remoteEP);
             DateTime now = DateTime.Now;
-            TimeSpan span = (TimeSpan) (DateTime.Now - now);
+            TimeSpan span = DateTime.Now - now;
             // This busy-waits on Available for up to 1500 ms. Only the first datagram is read
             // afterwards, and any later replies are left unread when the client is closed.
             while ((span.TotalMilliseconds < 1500.0) && (GlobalClass.UDPclient.Available == 0))
             {
-                span = (TimeSpan) (DateTime.Now - now);
+                span = DateTime.Now - now;
             }
             byte[] buffer = null;
             if (GlobalClass.UDPclient.Available > 0)
@@ -620,18 +617,18 @@ namespace RalvoDor.IOT.UI
             {
                 try
                 {
-                    // The light reply must be exactly 12 bytes. The config reply in StarConfig
+                    // The light reply must be exactly 12 bytes. The config reply in StartConfig
                     // must be 13 bytes, and the two checks differ in the value expected in byte 3.
                     if (buffer.Length == 12)
                     {
-                        CmdPacket_UP pu = new CmdPacket_UP {
+                        CmdPacket_UP reply = new CmdPacket_UP {
                             Datas = buffer
                         };
                         // Only a reply whose CrcCheck is 0 is accepted. Any other value is
                         // reported as a CRC error.
-                        if (pu.CrcCheck == 0)
+                        if (reply.CrcCheck == CRCCheck.CRCisRight)
                         {
-                            if ((buffer[2] == 0x67) && (buffer[3] == 0x1c))
+                            if ((buffer[2] == 0x67) && (buffer[3] == (byte)CmdType.Light))
                             {
                                 // The MAC carried in the reply is compared case-insensitively with
                                 // the row's MAC. A reply to the broadcast from another device is
@@ -712,11 +709,11 @@ namespace RalvoDor.IOT.UI
             this.comboBox_Portname.SelectedItem = GlobalClass.Netcard;
         }
 
-        private void StarConfig()
+        private void StartConfig()
         {
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
-            GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 8583);
+            GlobalClass.UDPclient.Client.ReceiveTimeout = 1500;
             CmdPacket_Down down = new CmdPacket_Down();
             // The editable columns 4 to 9 of the selected row are what gets sent. Columns 0 to 3
             // are read-only, so the MAC always matches what the scan or import put there.
@@ -729,10 +726,10 @@ namespace RalvoDor.IOT.UI
             down.EnableDHCPString = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[9].Value.ToString();
             GlobalClass.UDPclient.Send(down.DatasConfig, down.DatasConfig.Length, remoteEP);
             DateTime now = DateTime.Now;
-            TimeSpan span = (TimeSpan) (DateTime.Now - now);
+            TimeSpan span = DateTime.Now - now;
             while ((span.TotalMilliseconds < 1500.0) && (GlobalClass.UDPclient.Available == 0))
             {
-                span = (TimeSpan) (DateTime.Now - now);
+                span = DateTime.Now - now;
             }
             byte[] buffer = null;
             if (GlobalClass.UDPclient.Available > 0)
@@ -745,12 +742,12 @@ namespace RalvoDor.IOT.UI
                 {
                     if (buffer.Length == 13)
                     {
-                        CmdPacket_UP pu = new CmdPacket_UP {
+                        CmdPacket_UP reply = new CmdPacket_UP {
                             Datas = buffer
                         };
-                        if (pu.CrcCheck == 0)
+                        if (reply.CrcCheck == CRCCheck.CRCisRight)
                         {
-                            if ((buffer[2] == 0x67) && (buffer[3] == 0x1b))
+                            if ((buffer[2] == 0x67) && (buffer[3] == (byte)CmdType.DownInf))
                             {
                                 byte[] bytes = BytesToolsHelper.MyByteTakeSpecial(buffer, 4, 6);
                                 if (down.MACString.ToUpper() == BytesToolsHelper.MyMACToString(bytes).ToUpper())
@@ -819,52 +816,52 @@ namespace RalvoDor.IOT.UI
             this.FinishScan = true;
         }
 
-        private void StarScan()
+        private void StartScan()
         {
             GlobalClass.UDPclient = new UdpClient(new IPEndPoint(IPAddress.Parse(GlobalClass.LocalIP), 0));
-            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 0x2187);
-            GlobalClass.UDPclient.Client.ReceiveTimeout = 0x5dc;
+            IPEndPoint remoteEP = new IPEndPoint(IPAddress.Parse("255.255.255.255"), 8583);
+            GlobalClass.UDPclient.Client.ReceiveTimeout = 1500;
             CmdPacket_Down down = new CmdPacket_Down();
             GlobalClass.UDPclient.Send(down.DatasScan, down.DatasScan.Length, remoteEP);
             DateTime now = DateTime.Now;
-            TimeSpan span = (TimeSpan) (DateTime.Now - now);
+            TimeSpan span = DateTime.Now - now;
             while ((span.TotalMilliseconds < 1500.0) && (GlobalClass.UDPclient.Available == 0))
             {
-                span = (TimeSpan) (DateTime.Now - now);
+                span = DateTime.Now - now;
             }
             byte[] buffer = null;
-            int num = 0;
+            int found = 0;
             if (GlobalClass.UDPclient.Available > 0)
             {
                 buffer = GlobalClass.UDPclient.Receive(ref remoteEP);
             }
             // The loop runs only while a datagram was read. If nothing arrived in the first 1500
-            // ms, num stays 0 and the "no device" message is shown.
+            // ms, found stays 0 and the "no device" message is shown.
             while (buffer != null)
             {
                 try
                 {
-                    // A device reply must be exactly 0x49 = 73 bytes. Any other length pops a
+                    // A device reply must be exactly 73 bytes. Any other length pops a
                     // message box, but the loop still goes on to read the next datagram.
-                    if (buffer.Length == 0x49)
+                    if (buffer.Length == 73)
                     {
                         // This counts every reply of the right length, including ones that then
                         // fail the CRC check, so the reported total can exceed the rows actually
                         // added.
-                        num++;
-                        CmdPacket_UP pu = new CmdPacket_UP {
+                        found++;
+                        CmdPacket_UP reply = new CmdPacket_UP {
                             Datas = buffer
                         };
-                        if (pu.CrcCheck == 0)
+                        if (reply.CrcCheck == CRCCheck.CRCisRight)
                         {
-                            this.DataGridViewAddOne(pu.DeviceModel, pu.HardwareVer, pu.SoftVer, pu.MacString, pu.IPAddressString, pu.Subnet, pu.GetwayIP, pu.DNSMainIP, pu.DNSBackupIP, pu.EnableDHCP);
+                            this.DataGridViewAddOne(reply.DeviceModel, reply.HardwareVer, reply.SoftVer, reply.MacString, reply.IPAddressString, reply.Subnet, reply.GetwayIP, reply.DNSMainIP, reply.DNSBackupIP, reply.EnableDHCP);
                             if (GlobalClass.Language == "zh")
                             {
-                                this.ShowMessage("正在搜索中，已搜索到" + num + "台设备,请勿关闭窗口", null);
+                                this.ShowMessage("正在搜索中，已搜索到" + found + "台设备,请勿关闭窗口", null);
                             }
                             else
                             {
-                                this.ShowMessage("In search, " + num + " devices have been found ", null);
+                                this.ShowMessage("In search, " + found + " devices have been found ", null);
                             }
                         }
                         else if (GlobalClass.Language == "zh")
@@ -886,12 +883,12 @@ namespace RalvoDor.IOT.UI
                     }
                     buffer = null;
                     now = DateTime.Now;
-                    span = (TimeSpan) (DateTime.Now - now);
+                    span = DateTime.Now - now;
                     // After the first reply, each later reply gets only a 500 ms polling window.
                     // The 1500 ms window applies only to the first one.
                     while ((span.TotalMilliseconds < 500.0) && (GlobalClass.UDPclient.Available == 0))
                     {
-                        span = (TimeSpan) (DateTime.Now - now);
+                        span = DateTime.Now - now;
                     }
                     // When no further reply arrives, Receive blocks for the 1500 ms ReceiveTimeout
                     // and then throws. The catch below leaves buffer null, which ends the while
@@ -907,15 +904,15 @@ namespace RalvoDor.IOT.UI
                     this.FinishScan = true;
                 }
             }
-            if (num != 0)
+            if (found != 0)
             {
                 if (GlobalClass.Language == "zh")
                 {
-                    this.ShowMessage("搜索完成，共搜索到" + num + "台设备", null);
+                    this.ShowMessage("搜索完成，共搜索到" + found + "台设备", null);
                 }
                 else
                 {
-                    this.ShowMessage("Search complete ，" + num + "devices were searched ", null);
+                    this.ShowMessage("Search complete ，" + found + "devices were searched ", null);
                 }
             }
             else if (GlobalClass.Language == "zh")
@@ -970,7 +967,7 @@ namespace RalvoDor.IOT.UI
                 else
                 {
                     // Moving the current cell commits any edit still open in the IP, SubNet,
-                    // gateway, DNS or DHCP cells, so StarConfig reads the values the user typed
+                    // gateway, DNS or DHCP cells, so StartConfig reads the values the user typed
                     // rather than the old ones.
                     this.DataGridView_SCAN.ClearSelection();
                     this.DataGridView_SCAN.CurrentCell = this.DataGridView_SCAN.Rows[this.DataGridView_SCAN.CurrentCell.RowIndex].Cells[0];
@@ -980,7 +977,7 @@ namespace RalvoDor.IOT.UI
                     Task.Factory.StartNew(delegate {
                         try
                         {
-                            this.StarConfig();
+                            this.StartConfig();
                         }
                         catch (Exception exception)
                         {
