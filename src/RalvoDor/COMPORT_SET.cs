@@ -85,7 +85,7 @@ namespace RalvoDor
                 GlobalClass.SaveComPortToXML(comportname, mode_combo.Text, baud_combo.Text, databit_combo.Text, parity_combo.Text,
                     stopbit_combo.Text, protocol_combo.Text, datatime_updown.Value.ToString(), frame_combo.Text, timeoutmode_combo.Text, delay_updown.Value.ToString());
             }
-            // 1 master, 0 slave: the tree menus and MainMenutrip_MouseEnter read these.
+            // 1 master, 0 slave: the tree menus and ConfigTree_Groupbox_MouseHover read these.
             int master = mode_combo.SelectedIndex == 0 ? 1 : 0;
             switch (comportname)
             {

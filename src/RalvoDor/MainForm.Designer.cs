@@ -67,7 +67,7 @@ namespace RalvoDor
             this.DisConnect_menu = new System.Windows.Forms.ToolStripMenuItem();
             this.下载网关配置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.上载网关配置信息ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.Settings_menu = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemScan = new System.Windows.Forms.ToolStripMenuItem();
             this.高级ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.DeBugForm_show_menuitem = new System.Windows.Forms.ToolStripMenuItem();
@@ -360,7 +360,7 @@ namespace RalvoDor
             this.ConfigTree_Groupbox.ForeColor = System.Drawing.SystemColors.WindowText;
             this.ConfigTree_Groupbox.Name = "ConfigTree_Groupbox";
             this.ConfigTree_Groupbox.TabStop = false;
-            this.ConfigTree_Groupbox.MouseHover += new System.EventHandler(this.MainMenutrip_MouseEnter);
+            this.ConfigTree_Groupbox.MouseHover += new System.EventHandler(this.ConfigTree_Groupbox_MouseHover);
             // 
             // ConfigTree
             // 
@@ -524,7 +524,7 @@ namespace RalvoDor
             this.Trans_menu,
             this.下载网关配置ToolStripMenuItem,
             this.上载网关配置信息ToolStripMenuItem,
-            this.toolStripMenuItem1,
+            this.Settings_menu,
             this.ToolStripMenuItemScan});
             this.通讯ToolStripMenuItem.ForeColor = System.Drawing.SystemColors.MenuText;
             this.通讯ToolStripMenuItem.Name = "通讯ToolStripMenuItem";
@@ -561,11 +561,11 @@ namespace RalvoDor
             this.上载网关配置信息ToolStripMenuItem.Name = "上载网关配置信息ToolStripMenuItem";
             this.上载网关配置信息ToolStripMenuItem.Click += new System.EventHandler(this.upload_address_btn_Click);
             // 
-            // toolStripMenuItem1
+            // Settings_menu
             // 
-            resources.ApplyResources(this.toolStripMenuItem1, "toolStripMenuItem1");
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            resources.ApplyResources(this.Settings_menu, "Settings_menu");
+            this.Settings_menu.Name = "Settings_menu";
+            this.Settings_menu.Click += new System.EventHandler(this.Settings_menu_Click);
             // 
             // ToolStripMenuItemScan
             // 

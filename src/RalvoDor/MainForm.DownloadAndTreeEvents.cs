@@ -518,11 +518,11 @@ namespace RalvoDor
         }
 
         /// <summary>
-        /// Each time the menu is entered, the tree and config are brought back in line with the
-        /// port modes. Nodes are reached by fixed position, so the tree must have one root with
-        /// four port children in COM1..COM4 order.
+        /// Each time the mouse rests on the tree's group box, the tree and config are brought
+        /// back in line with the port modes. Nodes are reached by fixed position, so the tree must
+        /// have one root with four port children in COM1..COM4 order.
         /// </summary>
-        private void MainMenutrip_MouseEnter(object sender, EventArgs e)
+        private void ConfigTree_Groupbox_MouseHover(object sender, EventArgs e)
         {
             var com1 = GlobalClass.config.Root.Element("ComPort").Elements("COM").Where(el => (string)el.Attribute("name") == "COM1").Elements("ComType");
             if (com1.Count() > 0)

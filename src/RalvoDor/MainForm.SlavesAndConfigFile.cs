@@ -359,7 +359,7 @@ namespace RalvoDor
                             {
                                 MessageBox.Show("Connection gateway failed, Please check the configure port is correct!");
                             }
-                            toolStripMenuItem1_Click(sender, e);
+                            Settings_menu_Click(sender, e);
                         }
                     }
                     else
@@ -381,7 +381,7 @@ namespace RalvoDor
                             MessageBox.Show("Connection gateway failed, please check configuration and network connection!");
                         }
                         
-                        toolStripMenuItem1_Click(sender, e);
+                        Settings_menu_Click(sender, e);
                     }
                 }
                 catch (SocketException EXP)
@@ -402,7 +402,7 @@ namespace RalvoDor
                         MessageBox.Show(EXP.Message + "\n Please check configuration and network connection!");
                     }
 
-                    toolStripMenuItem1_Click(sender, e);
+                    Settings_menu_Click(sender, e);
                 }
             }
         }

@@ -317,7 +317,7 @@ namespace RalvoDor
 
 
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void Settings_menu_Click(object sender, EventArgs e)
         {
             // The dialog is seeded with the current endpoint, so the user edits the existing
             // values rather than starting blank.

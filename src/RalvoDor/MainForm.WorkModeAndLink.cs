@@ -494,7 +494,7 @@ namespace RalvoDor
                     cs.ShowDialog();
                     if (cs.DialogResult == DialogResult.OK)
                     {
-                        MainMenutrip_MouseEnter(sender, e);
+                        ConfigTree_Groupbox_MouseHover(sender, e);
                     }
                 }
                 else if (ConfigTree.SelectedNode.Level == 2)

@@ -98,7 +98,7 @@ namespace RalvoDor
         private System.Windows.Forms.Timer data_receive_timer;
         private System.Windows.Forms.ToolStripMenuItem changeMAC_menuitem;
         private System.Windows.Forms.ImageList configtree_imageList;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem Settings_menu;
         private System.Windows.Forms.ToolStripMenuItem 下载网关配置ToolStripMenuItem;
         private System.Windows.Forms.Timer timer_DownLoadConn;
         private System.Windows.Forms.Label label_DownStatu;

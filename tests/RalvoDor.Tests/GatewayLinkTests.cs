@@ -203,7 +203,7 @@ namespace RalvoDor.Tests
             GatewayStandIn gateway = new GatewayStandIn(0, 1);
             gateway.Start();
             MainForm form = Start(1);
-            Ui.Answering(() => Ui.Click(form, "toolStripMenuItem1_Click"), dialog =>
+            Ui.Answering(() => Ui.Click(form, "Settings_menu_Click"), dialog =>
             {
                 Ui.Get<TextBox>(dialog, "textBox2").Text = gateway.Port.ToString();
                 Ui.Click(dialog, "button1_Click");
