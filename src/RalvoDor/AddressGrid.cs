@@ -854,7 +854,7 @@ namespace RalvoDor
 
                 if (oldac1_1.Count() > 0)
                 {
-                    XElement el = new XElement((XElement)oldac1_1.First());
+                    XElement el = new XElement(oldac1_1.First());
 
                     var oldac1_1_add = from tt in el.Elements("sladdress") select tt;
 
@@ -867,14 +867,14 @@ namespace RalvoDor
                         if (GlobalClass.Language == "zh")
                         {
                             MessageBox.Show("总命令条数将为" +
-                                Convert.ToInt32(oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
+                                (oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
                                 + "条，超过512条，请修改");
 
                         }
                         else
                         {
                             MessageBox.Show("The total number of orders will be " +
-                                Convert.ToInt32(oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
+                                (oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
                                 + ", more than 512, please modify!");
 
                         }
@@ -1126,7 +1126,7 @@ namespace RalvoDor
                 }
                 else
                 {
-                    this.Text = this.Text = "Slave address mapping table of \"" + name_textbox.Text.Trim();
+                    this.Text = "Slave address mapping table of \"" + name_textbox.Text.Trim();
                 }
             }
             else
@@ -1232,8 +1232,7 @@ namespace RalvoDor
             // With only the placeholder present, there is nothing to delete.
             if (this.AddressView_grid.Rows.Count > 1)
             {
-                int index_temp = this.AddressView_grid.SelectedRows.Count;
-                for (int i = index_temp; i > 0; i--)
+                for (int i = this.AddressView_grid.SelectedRows.Count; i > 0; i--)
                 {
                     // The last row is the uncommitted placeholder, which DataGridView refuses to
                     // remove, so it is skipped even when selected.
