@@ -124,20 +124,20 @@ namespace RalvoDor
         {
             XElement oldelement;
             oldelement = GlobalClass.config.Root;
-            UInt32 number_path = 1;
-            bool issame_path = true;
+            UInt32 candidate_num = 1;
+            bool num_taken = true;
 
-            var xel =
+            var stored =
                 from el in oldelement.Elements("address").Elements("slaves")
                 where (string)el.Attribute("name") == GlobalClass.Slavename
                 & (string)el.Attribute("comport") == COMport_name
                 select el;
 
-            if (xel.Count() > 0)
+            if (stored.Count() > 0)
             {
                 name_textbox.Text = GlobalClass.Slavename;
-                slave_num_textbox.Text = xel.First().Attribute("slavenum").Value;
-                foreach (XElement el in xel.First().Elements("sladdress"))
+                slave_num_textbox.Text = stored.First().Attribute("slavenum").Value;
+                foreach (XElement el in stored.First().Elements("sladdress"))
                 {
                     // Entries with an unknown function code are reported and not added to the
                     // grid. A save rebuilds this slave from the grid rows, so such entries drop
@@ -195,60 +195,60 @@ namespace RalvoDor
             {
                 // No stored slave with this name on this port, so the search starts at number 1
                 // for a free one.
-                var xel1 = oldelement.Elements("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == COMport_name);
-                // xel2.First() throws when the config has no IntPort named EHT1, and both search
-                // loops below read it on every pass.
-                var xel2 = GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
-                if(xel1.Count()>0)
-                    while (issame_path)
+                var port_slaves = oldelement.Elements("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == COMport_name);
+                // eht1_port.First() throws when the config has no IntPort named EHT1. Both search
+                // loops read it for each number whose default name is not registered.
+                var eht1_port = GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
+                if(port_slaves.Count()>0)
+                    while (num_taken)
                     {
                         // Default names have the form port + "_" + n + "#", and registry keys put
                         // the port in front again. For port "COM1" and n = 2 the candidate key is
                         // "COM1COM1_2#". A number is skipped when that name is already registered
                         // or when it equals the ModBusNo of the EHT1 port.
                         if (!GlobalClass.slavename_group.Keys.Contains(COMport_name + COMport_name + "_" +
-                                   number_path.ToString() + "#") && number_path != Convert.ToUInt32(xel2.First().Element("ModBusNo").Value))
+                                   candidate_num.ToString() + "#") && candidate_num != Convert.ToUInt32(eht1_port.First().Element("ModBusNo").Value))
                         {
-                            if (xel1.Count() > 0)
+                            if (port_slaves.Count() > 0)
                             {
                                 // n is free when no slave on this port already uses it as
-                                // slavenum. A match sets issame_path and stops the scan. A full
-                                // scan without a match leaves issame_path false, which ends the
+                                // slavenum. A match sets num_taken and stops the scan. A full
+                                // scan without a match leaves num_taken false, which ends the
                                 // search.
-                                foreach (var xel3 in xel1)
+                                foreach (var slave in port_slaves)
                                 {
-                                    if (number_path == Convert.ToUInt32(xel3.Attribute("slavenum").Value))
+                                    if (candidate_num == Convert.ToUInt32(slave.Attribute("slavenum").Value))
                                     {
-                                        issame_path = true;
+                                        num_taken = true;
                                         break;
                                     }
                                     else
-                                        issame_path = false;
+                                        num_taken = false;
                                 }
                             }
                             else
                                 break;
 
 
-                            if (!issame_path)
+                            if (!num_taken)
                             {
                                 break;
                             }
                         }
-                        number_path++;
+                        candidate_num++;
                     }
                 else
-                    while (issame_path)
+                    while (num_taken)
                     {
                         if (!GlobalClass.slavename_group.Keys.Contains(COMport_name + COMport_name + "_" +
-                                   number_path.ToString() + "#") && number_path != Convert.ToUInt32(xel2.First().Element("ModBusNo").Value))
+                                   candidate_num.ToString() + "#") && candidate_num != Convert.ToUInt32(eht1_port.First().Element("ModBusNo").Value))
                             break;
-                        number_path++;
+                        candidate_num++;
                     }
                 // Example: on port "COM2" with slave numbers 1 and 2 in use, and 3 neither
                 // registered nor the EHT1 number, the defaults become name "COM2_3#" and number 3.
-                name_textbox.Text = COMport_name + "_" + number_path.ToString() + "#";
-                slave_num_textbox.Text = number_path.ToString();
+                name_textbox.Text = COMport_name + "_" + candidate_num.ToString() + "#";
+                slave_num_textbox.Text = candidate_num.ToString();
             }
             // Both copies start equal; slaveaddreold changes only on save.
             slaveaddre = slave_num_textbox.Text;
