@@ -274,8 +274,9 @@ namespace RalvoDor
         /// <summary>
         /// Runs every save check in order: name, free slave number in 1-247, blank cells and numeric
         /// fields per row, count range per function, gateway end address, overlaps within the
-        /// table, overlaps with other slaves, and total entry count. It stops at the first failure,
-        /// shows one message and leaves can_save_end false. Cell indices 0-5 follow the column
+        /// table, overlaps with other slaves, and total entry count. The row checks stop at the first
+        /// failure with one message and leave can_save_end false; the total entry count is checked
+        /// even after a failed row, so a second message can follow. Cell indices 0-5 follow the column
         /// order ModBusNum, StartRemoteAddress, DataNums, BRINERIO_address, TimeOut, DataChange_chk.
         /// Letting the user reorder columns changes only their display position, not these indices.
         /// </summary>
@@ -839,7 +840,7 @@ namespace RalvoDor
                 XElement oldelement1;
                 oldelement1 = GlobalClass.config.Root;
 
-                var oldac_add =
+                var all_entries =
                     from el in oldelement1.Element("address").Elements("slaves").Elements("sladdress")
                     select el;
 
@@ -847,34 +848,34 @@ namespace RalvoDor
                 // saved, together with the port, not by name. A rename typed into the name box
                 // therefore still finds the old element. A slave not stored yet counts as an empty
                 // element, so the limit applies to it too.
-                var oldac1_1 =
+                var this_slave =
                     (from el in oldelement1.Element("address").Elements("slaves")
                     where (string)el.Attribute("slavenum") == slaveaddreold & (string)el.Attribute("comport") == COMport_name
-                    select el).DefaultIfEmpty(new XElement("slaves")); //oldac1_1是匹配的地址 或者没有匹配的地址
+                    select el).DefaultIfEmpty(new XElement("slaves")); //this_slave是匹配的地址 或者没有匹配的地址
 
-                if (oldac1_1.Count() > 0)
+                if (this_slave.Count() > 0)
                 {
-                    XElement el = new XElement(oldac1_1.First());
+                    XElement el = new XElement(this_slave.First());
 
-                    var oldac1_1_add = from tt in el.Elements("sladdress") select tt;
+                    var this_slave_entries = from tt in el.Elements("sladdress") select tt;
 
                     // Entries after saving = all stored entries - this slave's stored entries +
                     // real grid rows (Rows.Count - 1 leaves out the placeholder). For example, 500
                     // stored, 20 of them this slave's, and 33 grid rows give 500 - 20 + 33 = 513,
                     // which exceeds the 512 limit.
-                    if (oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1 > 512)
+                    if (all_entries.Count() - this_slave_entries.Count() + AddressView_grid.Rows.Count - 1 > 512)
                     {
                         if (GlobalClass.Language == "zh")
                         {
                             MessageBox.Show("总命令条数将为" +
-                                (oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
+                                (all_entries.Count() - this_slave_entries.Count() + AddressView_grid.Rows.Count - 1).ToString()
                                 + "条，超过512条，请修改");
 
                         }
                         else
                         {
                             MessageBox.Show("The total number of orders will be " +
-                                (oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
+                                (all_entries.Count() - this_slave_entries.Count() + AddressView_grid.Rows.Count - 1).ToString()
                                 + ", more than 512, please modify!");
 
                         }
