@@ -340,7 +340,7 @@ namespace RalvoDor
                     return;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (GlobalClass.Language == "zh")
                 {
@@ -718,7 +718,7 @@ namespace RalvoDor
                                                         Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[1].Value),
                                                         Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value));
                                         }
-                                        catch (Exception ex)
+                                        catch (Exception)
                                         {
                                             if (GlobalClass.Language == "zh")
                                             {
@@ -768,7 +768,7 @@ namespace RalvoDor
                                                     break;
                                                 }
                                             }
-                                            catch (Exception ex)
+                                            catch (Exception)
                                             {
                                                 if (GlobalClass.Language == "zh")
                                                 {
@@ -981,7 +981,7 @@ namespace RalvoDor
                                     newelement1.Element("MGaddress").Value =
                                         AddressView_grid.Rows[i].Cells[3].Value.ToString().PadLeft(4, '0');
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
                                     if (GlobalClass.Language == "zh")
                                     {
@@ -1652,7 +1652,7 @@ namespace RalvoDor
                                                     Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[1].Value),
                                                     Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value));
                                     }
-                                    catch (Exception ex)
+                                    catch (Exception)
                                     {
                                         if (GlobalClass.Language == "zh")
                                         {
