@@ -91,9 +91,9 @@ namespace RalvoDor
         /// list exactly, because the switches in this form compare whole labels and a combo cell
         /// only accepts values from its list. Unknown codes return "错误", which callers test for.
         /// </summary>
-        private string FUC_STRING(string FUC_NUM)
+        private string FUC_STRING(string code)
         {
-            switch (FUC_NUM)
+            switch (code)
             {
                 case "01":
                     return "01 (0x) Read Coils(读线圈)";
@@ -1757,9 +1757,9 @@ namespace RalvoDor
         /// Convert.ToInt32 throws FormatException on non-numeric MODUFC text, and codes outside the
         /// eight listed return "错误".
         /// </summary>
-        private string choose_area(string FUNC)
+        private string choose_area(string code)
         {
-            switch (Convert.ToInt32(FUNC))
+            switch (Convert.ToInt32(code))
             {
                 case (int)(FUNC_NUM.Read_01):
                     return "0区";
