@@ -91,9 +91,9 @@ namespace RalvoDor
         /// list exactly, because the switches in this form compare whole labels and a combo cell
         /// only accepts values from its list. Unknown codes return "错误", which callers test for.
         /// </summary>
-        private string FUC_STRING(string FUC_NUM)
+        private string FUC_STRING(string code)
         {
-            switch (FUC_NUM)
+            switch (code)
             {
                 case "01":
                     return "01 (0x) Read Coils(读线圈)";
@@ -124,20 +124,20 @@ namespace RalvoDor
         {
             XElement oldelement;
             oldelement = GlobalClass.config.Root;
-            UInt32 number_path = 1;
-            bool issame_path = true;
+            UInt32 candidate_num = 1;
+            bool num_taken = true;
 
-            var xel =
+            var stored =
                 from el in oldelement.Elements("address").Elements("slaves")
                 where (string)el.Attribute("name") == GlobalClass.Slavename
                 & (string)el.Attribute("comport") == COMport_name
                 select el;
 
-            if (xel.Count() > 0)
+            if (stored.Count() > 0)
             {
                 name_textbox.Text = GlobalClass.Slavename;
-                slave_num_textbox.Text = xel.First().Attribute("slavenum").Value;
-                foreach (XElement el in xel.First().Elements("sladdress"))
+                slave_num_textbox.Text = stored.First().Attribute("slavenum").Value;
+                foreach (XElement el in stored.First().Elements("sladdress"))
                 {
                     // Entries with an unknown function code are reported and not added to the
                     // grid. A save rebuilds this slave from the grid rows, so such entries drop
@@ -195,60 +195,60 @@ namespace RalvoDor
             {
                 // No stored slave with this name on this port, so the search starts at number 1
                 // for a free one.
-                var xel1 = oldelement.Elements("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == COMport_name);
-                // xel2.First() throws when the config has no IntPort named EHT1, and both search
-                // loops below read it on every pass.
-                var xel2 = GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
-                if(xel1.Count()>0)
-                    while (issame_path)
+                var port_slaves = oldelement.Elements("address").Elements("slaves").Where(el => (string)el.Attribute("comport") == COMport_name);
+                // eht1_port.First() throws when the config has no IntPort named EHT1. Both search
+                // loops read it for each number whose default name is not registered.
+                var eht1_port = GlobalClass.config.Root.Element("InternetPort").Elements("IntPort").Where(el => (string)el.Attribute("name") == "EHT1");
+                if(port_slaves.Count()>0)
+                    while (num_taken)
                     {
                         // Default names have the form port + "_" + n + "#", and registry keys put
                         // the port in front again. For port "COM1" and n = 2 the candidate key is
                         // "COM1COM1_2#". A number is skipped when that name is already registered
                         // or when it equals the ModBusNo of the EHT1 port.
                         if (!GlobalClass.slavename_group.Keys.Contains(COMport_name + COMport_name + "_" +
-                                   number_path.ToString() + "#") && number_path != Convert.ToUInt32(xel2.First().Element("ModBusNo").Value))
+                                   candidate_num.ToString() + "#") && candidate_num != Convert.ToUInt32(eht1_port.First().Element("ModBusNo").Value))
                         {
-                            if (xel1.Count() > 0)
+                            if (port_slaves.Count() > 0)
                             {
                                 // n is free when no slave on this port already uses it as
-                                // slavenum. A match sets issame_path and stops the scan. A full
-                                // scan without a match leaves issame_path false, which ends the
+                                // slavenum. A match sets num_taken and stops the scan. A full
+                                // scan without a match leaves num_taken false, which ends the
                                 // search.
-                                foreach (var xel3 in xel1)
+                                foreach (var slave in port_slaves)
                                 {
-                                    if (number_path == Convert.ToUInt32(xel3.Attribute("slavenum").Value))
+                                    if (candidate_num == Convert.ToUInt32(slave.Attribute("slavenum").Value))
                                     {
-                                        issame_path = true;
+                                        num_taken = true;
                                         break;
                                     }
                                     else
-                                        issame_path = false;
+                                        num_taken = false;
                                 }
                             }
                             else
                                 break;
 
 
-                            if (!issame_path)
+                            if (!num_taken)
                             {
                                 break;
                             }
                         }
-                        number_path++;
+                        candidate_num++;
                     }
                 else
-                    while (issame_path)
+                    while (num_taken)
                     {
                         if (!GlobalClass.slavename_group.Keys.Contains(COMport_name + COMport_name + "_" +
-                                   number_path.ToString() + "#") && number_path != Convert.ToUInt32(xel2.First().Element("ModBusNo").Value))
+                                   candidate_num.ToString() + "#") && candidate_num != Convert.ToUInt32(eht1_port.First().Element("ModBusNo").Value))
                             break;
-                        number_path++;
+                        candidate_num++;
                     }
                 // Example: on port "COM2" with slave numbers 1 and 2 in use, and 3 neither
                 // registered nor the EHT1 number, the defaults become name "COM2_3#" and number 3.
-                name_textbox.Text = COMport_name + "_" + number_path.ToString() + "#";
-                slave_num_textbox.Text = number_path.ToString();
+                name_textbox.Text = COMport_name + "_" + candidate_num.ToString() + "#";
+                slave_num_textbox.Text = candidate_num.ToString();
             }
             // Both copies start equal; slaveaddreold changes only on save.
             slaveaddre = slave_num_textbox.Text;
@@ -274,8 +274,9 @@ namespace RalvoDor
         /// <summary>
         /// Runs every save check in order: name, free slave number in 1-247, blank cells and numeric
         /// fields per row, count range per function, gateway end address, overlaps within the
-        /// table, overlaps with other slaves, and total entry count. It stops at the first failure,
-        /// shows one message and leaves can_save_end false. Cell indices 0-5 follow the column
+        /// table, overlaps with other slaves, and total entry count. The row checks stop at the first
+        /// failure with one message and leave can_save_end false; the total entry count is checked
+        /// even after a failed row, so a second message can follow. Cell indices 0-5 follow the column
         /// order ModBusNum, StartRemoteAddress, DataNums, BRINERIO_address, TimeOut, DataChange_chk.
         /// Letting the user reorder columns changes only their display position, not these indices.
         /// </summary>
@@ -339,7 +340,7 @@ namespace RalvoDor
                     return;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (GlobalClass.Language == "zh")
                 {
@@ -717,7 +718,7 @@ namespace RalvoDor
                                                         Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[1].Value),
                                                         Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value));
                                         }
-                                        catch (Exception ex)
+                                        catch (Exception)
                                         {
                                             if (GlobalClass.Language == "zh")
                                             {
@@ -767,7 +768,7 @@ namespace RalvoDor
                                                     break;
                                                 }
                                             }
-                                            catch (Exception ex)
+                                            catch (Exception)
                                             {
                                                 if (GlobalClass.Language == "zh")
                                                 {
@@ -839,7 +840,7 @@ namespace RalvoDor
                 XElement oldelement1;
                 oldelement1 = GlobalClass.config.Root;
 
-                var oldac_add =
+                var all_entries =
                     from el in oldelement1.Element("address").Elements("slaves").Elements("sladdress")
                     select el;
 
@@ -847,34 +848,34 @@ namespace RalvoDor
                 // saved, together with the port, not by name. A rename typed into the name box
                 // therefore still finds the old element. A slave not stored yet counts as an empty
                 // element, so the limit applies to it too.
-                var oldac1_1 =
+                var this_slave =
                     (from el in oldelement1.Element("address").Elements("slaves")
                     where (string)el.Attribute("slavenum") == slaveaddreold & (string)el.Attribute("comport") == COMport_name
-                    select el).DefaultIfEmpty(new XElement("slaves")); //oldac1_1是匹配的地址 或者没有匹配的地址
+                    select el).DefaultIfEmpty(new XElement("slaves")); //this_slave是匹配的地址 或者没有匹配的地址
 
-                if (oldac1_1.Count() > 0)
+                if (this_slave.Count() > 0)
                 {
-                    XElement el = new XElement((XElement)oldac1_1.First());
+                    XElement el = new XElement(this_slave.First());
 
-                    var oldac1_1_add = from tt in el.Elements("sladdress") select tt;
+                    var this_slave_entries = from tt in el.Elements("sladdress") select tt;
 
                     // Entries after saving = all stored entries - this slave's stored entries +
                     // real grid rows (Rows.Count - 1 leaves out the placeholder). For example, 500
                     // stored, 20 of them this slave's, and 33 grid rows give 500 - 20 + 33 = 513,
                     // which exceeds the 512 limit.
-                    if (oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1 > 512)
+                    if (all_entries.Count() - this_slave_entries.Count() + AddressView_grid.Rows.Count - 1 > 512)
                     {
                         if (GlobalClass.Language == "zh")
                         {
                             MessageBox.Show("总命令条数将为" +
-                                Convert.ToInt32(oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
+                                (all_entries.Count() - this_slave_entries.Count() + AddressView_grid.Rows.Count - 1).ToString()
                                 + "条，超过512条，请修改");
 
                         }
                         else
                         {
                             MessageBox.Show("The total number of orders will be " +
-                                Convert.ToInt32(oldac_add.Count() - oldac1_1_add.Count() + AddressView_grid.Rows.Count - 1).ToString()
+                                (all_entries.Count() - this_slave_entries.Count() + AddressView_grid.Rows.Count - 1).ToString()
                                 + ", more than 512, please modify!");
 
                         }
@@ -980,7 +981,7 @@ namespace RalvoDor
                                     newelement1.Element("MGaddress").Value =
                                         AddressView_grid.Rows[i].Cells[3].Value.ToString().PadLeft(4, '0');
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
                                     if (GlobalClass.Language == "zh")
                                     {
@@ -1126,7 +1127,7 @@ namespace RalvoDor
                 }
                 else
                 {
-                    this.Text = this.Text = "Slave address mapping table of \"" + name_textbox.Text.Trim();
+                    this.Text = "Slave address mapping table of \"" + name_textbox.Text.Trim();
                 }
             }
             else
@@ -1232,8 +1233,7 @@ namespace RalvoDor
             // With only the placeholder present, there is nothing to delete.
             if (this.AddressView_grid.Rows.Count > 1)
             {
-                int index_temp = this.AddressView_grid.SelectedRows.Count;
-                for (int i = index_temp; i > 0; i--)
+                for (int i = this.AddressView_grid.SelectedRows.Count; i > 0; i--)
                 {
                     // The last row is the uncommitted placeholder, which DataGridView refuses to
                     // remove, so it is skipped even when selected.
@@ -1652,7 +1652,7 @@ namespace RalvoDor
                                                     Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[1].Value),
                                                     Convert.ToUInt32(this.AddressView_grid.Rows[i].Cells[2].Value));
                                     }
-                                    catch (Exception ex)
+                                    catch (Exception)
                                     {
                                         if (GlobalClass.Language == "zh")
                                         {
@@ -1757,9 +1757,9 @@ namespace RalvoDor
         /// Convert.ToInt32 throws FormatException on non-numeric MODUFC text, and codes outside the
         /// eight listed return "错误".
         /// </summary>
-        private string choose_area(string FUNC)
+        private string choose_area(string code)
         {
-            switch (Convert.ToInt32(FUNC))
+            switch (Convert.ToInt32(code))
             {
                 case (int)(FUNC_NUM.Read_01):
                     return "0区";
