@@ -7,7 +7,7 @@ using Xunit;
 
 namespace RalvoDor.Tests
 {
-    /// <summary>The device tree's jobs through MainForm's handlers, then the rules they rest on.</summary>
+    /// <summary>The device tree through MainForm's handlers, then the rules it rests on.</summary>
     public class DeviceTreeTests
     {
         static MainForm Open(string model)

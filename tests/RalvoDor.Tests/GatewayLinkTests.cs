@@ -11,7 +11,7 @@ using Xunit;
 
 namespace RalvoDor.Tests
 {
-    /// <summary>The gateway link (issue 5) against the gateway stand-in on a free 127.0.0.1 port.</summary>
+    /// <summary>The gateway link against the gateway stand-in on a free 127.0.0.1 port.</summary>
     public class GatewayLinkTests
     {
         static MainForm Start(int port)
